@@ -1,0 +1,250 @@
+using UnityEngine;
+
+namespace Module013
+{
+    /// <summary>
+    /// Same rules as level 2 on a 12-wide grid, except that the figure starts at (-3, 3) and the
+    /// goal is (10, -3).
+    /// </summary>
+    public class AiMModule013Level3Controller : MonoBehaviour
+    {
+        public GameObject[] body;
+        public GameObject[] steny;
+
+        float time_left;
+        public GameObject xvalue;
+        public GameObject yvalue;
+
+        Transform lastPos;
+        public GameObject panned;
+        public GameObject knight;
+
+        public GameObject finish;
+        public GameObject start;
+        public GameObject tryAgainPanel;
+
+        GameObject wrong;
+        public Sprite wrong_dot;
+
+        public GameObject reasonText;
+
+        bool end;
+
+        int curr_x = -3;
+        int curr_y = 3;
+
+        void showRestart()
+        {
+            end = true;
+
+            reasonText.GetComponent<UnityEngine.UI.Text>().text = AiMTranslator.Translate("Vypršal čas!");
+
+            reasonText.transform.parent.Find("RetryButton/RetryText").GetComponent<UnityEngine.UI.Text>().text = AiMTranslator.Translate("Skúsiť znova");
+
+            tryAgainPanel.SetActive(true);
+        }
+
+        void Start()
+        {
+            time_left = 105;
+            tryAgainPanel.SetActive(false);
+
+            xvalue.GetComponent<TextMesh>().text = "-3";
+            yvalue.GetComponent<TextMesh>().text = "3";
+
+            wrong = start;
+        }
+
+        void FixedUpdate()
+        {
+            if (!AiMCore.GetSingleton().IsOptionsScreenVisible() && !AiMCore.GetSingleton().IsLeaderboardScreenVisible())
+            {
+                time_left -= Time.deltaTime;
+            }
+
+            if (time_left <= 0)
+            {
+                time_left = 0;
+                // This guard lets the timeout handling run only once.
+                if (!end)
+                {
+                    transform.parent.transform.parent.GetComponent<AiMModule013PlayScreen>().Wait(2f);
+                    reasonText.GetComponent<UnityEngine.UI.Text>().text = AiMTranslator.Translate("Vypršal čas!");
+
+                    showRestart();
+                }
+            }
+        }
+
+        void OnEnable()
+        {
+            xvalue.GetComponent<TextMesh>().text = curr_x.ToString();
+            yvalue.GetComponent<TextMesh>().text = curr_y.ToString();
+            ResetLevel();
+        }
+
+        void OnGUI()
+        {
+            float dpoffset = AiMHelpers.ConvertDpToPx(5);
+
+            AiMCore.GetSingleton().m_basic_text_style.fontSize = (int)AiMHelpers.ConvertDpToPx(30);
+            AiMCore.GetSingleton().m_basic_text_style.alignment = TextAnchor.MiddleCenter;
+
+            var timestr = AiMTranslator.Translate("Time: ") + string.Format("{0:0}:{1:00}", Mathf.Floor((int)time_left / 60), (int)time_left % 60);
+            GUI.Label(new Rect(0, dpoffset, Screen.width, AiMHelpers.ConvertDpToPx(50)), timestr, AiMCore.GetSingleton().m_basic_text_style);
+        }
+
+        public int getIndex(int x, int y)
+        {
+            // Uses the same layout as level 2, with row y=3 at index 0. Example: (10, -3) gives 12
+            // + 72 = 84.
+            return x + 2 + 12 * (3 - y);
+        }
+
+        public int getValueX()
+        {
+            return int.Parse(xvalue.GetComponent<TextMesh>().text);
+        }
+
+        public int getValueY()
+        {
+            return int.Parse(yvalue.GetComponent<TextMesh>().text);
+        }
+
+        public void setPoint(int x, int y)
+        {
+            knight.transform.position = body[getIndex(x, y)].transform.position;
+        }
+
+        public void ResetLevel()
+        {
+            end = false;
+            time_left = 105;
+            tryAgainPanel.SetActive(false);
+
+            for (int i = 0; i < body.Length; i++)
+            {
+                if (body[i])
+                {
+                    body[i].SetActive(false);
+                }
+            }
+            knight.transform.position = start.transform.position;
+            knight.transform.eulerAngles = new Vector3(0, 0, 90);
+            xvalue.GetComponent<TextMesh>().text = -3 + "";
+            yvalue.GetComponent<TextMesh>().text = 3 + "";
+            curr_x = -3;
+            curr_y = 3;
+        }
+
+        public bool canWalk(int x1, int y1, int x2, int y2)
+        {
+            // Clears the last wrong marker before the new move is checked.
+            wrong.SetActive(false);
+            if (x1 != x2 && y1 != y2)
+            {
+                return false;
+            }
+
+            if (y1 == y2)
+            {
+                // Column -3 has no body cell, so the horizontal scan starts at -2.
+                if (x2 == -3)
+                {
+                    x2 = -2;
+                }
+                var a = Mathf.Min(x1, x2);
+                var b = Mathf.Max(x1, x2);
+
+                // The larger end of the range is excluded from the scan.
+                for (int i = a; i < b; i++)
+                {
+                    if (!body[getIndex(i, y1)])
+                    {
+                        if (body[getIndex(x1, y1)])
+                        {
+                            wrong = body[getIndex(x1, y1)];
+                            wrong.transform.Find("Text").GetComponent<TextMesh>().text = string.Empty;
+                            wrong.GetComponent<UnityEngine.UI.Image>().sprite = wrong_dot;
+                            wrong.SetActive(true);
+                        }
+                        return false;
+                    }
+                }
+
+                // Rotation follows the direction of travel from the current cell x2 to the target
+                // x1.
+                if (x1 < x2)
+                {
+                    knight.transform.eulerAngles = new Vector3(0, 0, -90);
+                }
+                else
+                {
+                    knight.transform.eulerAngles = new Vector3(0, 0, 90);
+                }
+
+            }
+            else if (x1 == x2)
+            {
+                var a = Mathf.Min(y1, y2);
+                var b = Mathf.Max(y1, y2);
+
+                for (int i = a; i < b; i++)
+                {
+                    if (!body[getIndex(x1, i)])
+                    {
+                        if (body[getIndex(x1, y1)])
+                        {
+                            wrong = body[getIndex(x1, y1)];
+                            wrong.transform.Find("Text").GetComponent<TextMesh>().text = string.Empty;
+                            wrong.GetComponent<UnityEngine.UI.Image>().sprite = wrong_dot;
+                            wrong.SetActive(true);
+                        }
+                        return false;
+                    }
+                }
+                if (y1 < y2)
+                {
+                    knight.transform.eulerAngles = new Vector3(0, 0, 0);
+                }
+                else
+                {
+                    knight.transform.eulerAngles = new Vector3(0, 0, 180);
+                }
+            }
+
+            return true;
+        }
+
+        public void walkNow()
+        {
+            var x = getValueX();
+            var y = getValueY();
+
+            // The target is passed first, then the current cell.
+            if (canWalk(x, y, curr_x, curr_y))
+            {
+                // At the goal the figure moves to finish, and curr_x and curr_y stay unchanged.
+                if (x == 10 && y == -3)
+                {
+                    knight.transform.position = finish.transform.position;
+                    end = true;
+                    // A timer of zero together with end being true keeps the timeout panel from
+                    // overriding the win panel.
+                    time_left = 0;
+
+                    transform.parent.transform.parent.GetComponent<AiMModule013PlayScreen>().Wait(2f);
+                    reasonText.GetComponent<UnityEngine.UI.Text>().text = AiMTranslator.Translate("Vyhral si!");
+                    reasonText.transform.parent.Find("RetryButton/RetryText").GetComponent<UnityEngine.UI.Text>().text = AiMTranslator.Translate("Nová hra");
+                    tryAgainPanel.SetActive(true);
+                }
+                else
+                {
+                    setPoint(x, y);
+                    curr_x = x;
+                    curr_y = y;
+                }
+            }
+        }
+    }
+}
