@@ -1,0 +1,73 @@
+// The start: builds in code the scene that Unity would have loaded, then runs the frame loop on typed
+// commands (see the README). `--module ID` opens that module directly.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class AiMStart
+{
+	public static void Main(string[] args) {
+		int starting_module = 0;
+		int index = Array.IndexOf(args, "--module");
+		if (index >= 0 && index + 1 < args.Length) {
+			starting_module = int.Parse(args[index + 1]);
+		}
+		Host.Load(() => BuildScene(starting_module));
+		Host.Run(Console.In, Console.Out);
+	}
+
+	/// <summary>
+	/// The whole scene: the root with AiMCore and AiMUserData, the shell screens, every module and the
+	/// overlays last, so that an overlay's Update runs after the screen below it (one Escape, one action).
+	/// </summary>
+	public static void BuildScene(int starting_module) {
+		GameObject root = new GameObject("AiM");
+		root.SetActive(false);
+		AiMCore core = root.AddComponent<AiMCore>();
+		root.AddComponent<AiMUserData>();
+		core.m_testing_starting_module = starting_module;
+
+		core.m_welcome_screen = MakeScreen<AiMWelcomeScreen>("WelcomeScreen", root).gameObject;
+		core.m_login_screen = MakeScreen<AiMLoginScreen>("LoginScreen", root).gameObject;
+		AiMCategoriesScreen categories = MakeScreen<AiMCategoriesScreen>("CategoriesScreen", root);
+		categories.m_categories_textures = new Texture2D[] {
+			Art("Numbers"), Art("Functions"), Art("Geometry"), Art("Chance"), Art("Logic")
+		};
+		core.m_categories_screen = categories.gameObject;
+		core.m_choose_module_screen = MakeScreen<AiMChooseModuleScreen>("ChooseModuleScreen", root).gameObject;
+
+		List<GameObject> modules = new List<GameObject>();
+		core.m_modules = modules.ToArray();
+
+		core.m_options_screen = MakeScreen<AiMOptionsScreen>("OptionsScreen", root).gameObject;
+		core.m_leaderboard_screen = MakeScreen<AiMLeaderboardScreen>("LeaderboardScreen", root).gameObject;
+
+		Host.FillDefaults();
+		root.SetActive(true);
+	}
+
+	// ---- ---- ---- ----
+
+	/// <summary>An object under parent, inactive unless said otherwise.</summary>
+	static GameObject Make(string name, GameObject parent, bool active = false) {
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	static T MakeScreen<T>(string name, GameObject parent) where T : Component {
+		return Make(name, parent).AddComponent<T>();
+	}
+
+	/// <summary>A prefab: kept outside the scene, only copied by Instantiate.</summary>
+	static GameObject MakePrefab(string name) {
+		GameObject go = new GameObject(name);
+		go.inScene = false;
+		return go;
+	}
+
+	static Texture2D Art(string name) {
+		return Host.Placeholder<Texture2D>(name);
+	}
+}
