@@ -37,6 +37,7 @@ public static partial class AiMStart
 		core.m_choose_module_screen = MakeScreen<AiMChooseModuleScreen>("ChooseModuleScreen", root).gameObject;
 
 		List<GameObject> modules = new List<GameObject>();
+		modules.Add(BuildModule001(root));
 		core.m_modules = modules.ToArray();
 
 		core.m_options_screen = MakeScreen<AiMOptionsScreen>("OptionsScreen", root).gameObject;
@@ -64,6 +65,28 @@ public static partial class AiMStart
 	static GameObject MakePrefab(string name) {
 		GameObject go = new GameObject(name);
 		go.inScene = false;
+		return go;
+	}
+
+	/// <summary>An active child with a SpriteRenderer; its sprite is blank art.</summary>
+	static GameObject MakeSprite(string name, GameObject parent) {
+		GameObject go = Make(name, parent, true);
+		go.AddComponent<SpriteRenderer>();
+		return go;
+	}
+
+	/// <summary>A child "Text" with TextMesh and MeshRenderer, as child 0.</summary>
+	static GameObject MakeText(GameObject parent) {
+		GameObject go = Make("Text", parent, true);
+		go.AddComponent<TextMesh>();
+		go.AddComponent<MeshRenderer>();
+		return go;
+	}
+
+	/// <summary>A sprite with a text child, as the cards are.</summary>
+	static GameObject MakeTextSprite(string name, GameObject parent) {
+		GameObject go = MakeSprite(name, parent);
+		MakeText(go);
 		return go;
 	}
 

@@ -459,9 +459,10 @@ namespace UnityEngine
 			return EventSystems.EventSystem.ClickButton(text);
 		}
 
-		/// <summary>The active object with that name.</summary>
+		/// <summary>The active object with that name, else the active one whose TextMesh reads it.</summary>
 		public static GameObject Find(string name) {
-			return AllSceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+			return AllSceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy)
+				?? AllSceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.GetComponent<TextMesh>()?.text == name);
 		}
 
 		/// <summary>Clicks the active object: its pointer and click handlers, Button, OnMouse*, or a touch at its place.</summary>
@@ -507,6 +508,15 @@ namespace UnityEngine
 				if (c.kind != "Image") s.AppendLine(c.ToString());
 			foreach (GameObject go in AllSceneObjects()) {
 				if (!go.activeInHierarchy) continue;
+				if (go.GetComponent<SpriteRenderer>() != null || go.GetComponent<TextMesh>() != null) {
+					Vector2 p = ScreenPoint(go);
+					TextMesh text = go.GetComponent<TextMesh>();
+					if (text == null && go.transform.childCount > 0 && go.transform.GetChild(0).gameObject.activeInHierarchy)
+						text = go.transform.GetChild(0).GetComponent<TextMesh>();
+					if (text == null || go.GetComponent<TextMesh>() == null)
+						s.AppendLine(string.Format(CultureInfo.InvariantCulture, "Sprite {0}{1} at {2:0},{3:0}", go.name,
+							text == null ? "" : " \"" + text.text + "\"", p.x, Screen.height - p.y));
+				}
 				foreach (Component c in go.m_components) {
 					if (c is UI.Text t) s.AppendLine("Text " + go.name + " \"" + t.text + "\"");
 					else if (c is UI.Selectable sel) s.AppendLine(sel.GetType().Name + " " + go.name + (sel.interactable ? "" : " (disabled)") + (sel is UI.Toggle tg ? (tg.isOn ? " on" : " off") : ""));
