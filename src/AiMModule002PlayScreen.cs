@@ -654,7 +654,7 @@ public class AiMModule002PlayScreen : MonoBehaviour
 					SetCurrentLevel(0);
 				}
 			}
-			if(m_current_score > 0)
+			else if(m_current_score > 0)
 			{
 				// Only a score better than the stored one is saved.
 				if(AiMCore.GetSingleton().GetUserData().GetScore(AiMModule002Controller.GetSingleton().GetModuleId(), m_current_level) < m_current_score)

@@ -38,6 +38,7 @@ public static partial class AiMStart
 
 		List<GameObject> modules = new List<GameObject>();
 		modules.Add(BuildModule001(root));
+		modules.Add(BuildModule002(root));
 		core.m_modules = modules.ToArray();
 
 		core.m_options_screen = MakeScreen<AiMOptionsScreen>("OptionsScreen", root).gameObject;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,10 +12,6 @@ public class Module001Tests : SceneTest
 	static List<AiMModule001CardSprite> Cards { get { return Field<List<AiMModule001CardSprite>>(Play, "m_cards"); } }
 
 	static int Score { get { return Field<int>(Play, "m_current_score"); } }
-
-	static void SetField(object target, string name, object value) {
-		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-	}
 
 	static void TapCard(AiMModule001CardSprite card) {
 		Vector2 pos = Field<Vector2>(card, "m_pos");

@@ -44,6 +44,10 @@ public abstract class SceneTest : IDisposable
 		return (T) target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 	}
 
+	protected static void SetField(object target, string name, object value) {
+		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
 	public void Dispose() {
 		Assert.Empty(Host.Errors);
 		Directory.Delete(m_data_path, true);
