@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 public static partial class AiMStart
 {
@@ -39,6 +41,7 @@ public static partial class AiMStart
 		List<GameObject> modules = new List<GameObject>();
 		modules.Add(BuildModule001(root));
 		modules.Add(BuildModule002(root));
+		modules.Add(BuildModuleM004(root));
 		core.m_modules = modules.ToArray();
 
 		core.m_options_screen = MakeScreen<AiMOptionsScreen>("OptionsScreen", root).gameObject;
@@ -77,7 +80,7 @@ public static partial class AiMStart
 	}
 
 	/// <summary>A child "Text" with TextMesh and MeshRenderer, as child 0.</summary>
-	static GameObject MakeText(GameObject parent) {
+	static GameObject MakeTextMesh(GameObject parent) {
 		GameObject go = Make("Text", parent, true);
 		go.AddComponent<TextMesh>();
 		go.AddComponent<MeshRenderer>();
@@ -87,8 +90,29 @@ public static partial class AiMStart
 	/// <summary>A sprite with a text child, as the cards are.</summary>
 	static GameObject MakeTextSprite(string name, GameObject parent) {
 		GameObject go = MakeSprite(name, parent);
-		MakeText(go);
+		MakeTextMesh(go);
 		return go;
+	}
+
+	/// <summary>An active uGUI object: a RectTransform under parent.</summary>
+	static GameObject MakeUI(string name, GameObject parent) {
+		GameObject go = new GameObject(name, typeof(RectTransform));
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	static Text MakeUIText(string name, GameObject parent) {
+		return MakeUI(name, parent).AddComponent<Text>();
+	}
+
+	/// <summary>A uGUI Button with its listener and a child 0 Text, as the scene's buttons are.</summary>
+	static Button MakeButton(string name, GameObject parent, UnityAction on_click) {
+		GameObject go = MakeUI(name, parent);
+		go.AddComponent<Image>();
+		Button button = go.AddComponent<Button>();
+		button.onClick.AddListener(on_click);
+		MakeUIText("Text", go);
+		return button;
 	}
 
 	static Texture2D Art(string name) {

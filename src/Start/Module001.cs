@@ -29,7 +29,7 @@ public static partial class AiMStart
 		GameObject card = MakePrefab("Card");
 		card.AddComponent<SpriteRenderer>();
 		card.AddComponent<AiMModule001CardSprite>();
-		MakeText(card);
+		MakeTextMesh(card);
 		play_screen.m_card_prefab = card;
 		controller.m_play_screen = play;
 
