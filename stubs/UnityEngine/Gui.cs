@@ -15,10 +15,6 @@ namespace UnityEngine
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
-	public enum TextClipping { Overflow, Clip }
-
 	public sealed class Event
 	{
 		public static Event current { get; internal set; }
@@ -26,8 +22,6 @@ namespace UnityEngine
 		public EventType type;
 		/// <summary>In GUI coordinates (origin top left), relative to the window being drawn.</summary>
 		public Vector2 mousePosition;
-		public KeyCode keyCode;
-		public char character;
 
 		public void Use() { type = EventType.Used; }
 	}
@@ -35,89 +29,46 @@ namespace UnityEngine
 	public sealed class GUIContent
 	{
 		public string text;
-		public Texture image;
 
-		public GUIContent() : this(string.Empty) {}
 		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
 	}
 
 	public sealed class GUIStyleState
 	{
 		public Color textColor = Color.black;
-		public Texture2D background;
-	}
-
-	[Serializable]
-	public sealed class RectOffset
-	{
-		public int left, right, top, bottom;
-
-		public RectOffset() {}
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
 	}
 
 	[Serializable]
 	public sealed class GUIStyle
 	{
-		public string name = string.Empty;
 		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
 		public bool wordWrap;
-		public bool richText = true;
-		public TextClipping clipping;
 		public Vector2 contentOffset;
-		public float fixedWidth;
-		public float fixedHeight;
 		public GUIStyleState normal = new GUIStyleState();
-		public GUIStyleState hover = new GUIStyleState();
-		public GUIStyleState active = new GUIStyleState();
-		public GUIStyleState focused = new GUIStyleState();
-		public RectOffset padding = new RectOffset();
-		public RectOffset margin = new RectOffset();
-		public RectOffset border = new RectOffset();
 
 		public GUIStyle() {}
 
 		public GUIStyle(GUIStyle other) {
 			if (other == null) return;
-			name = other.name; font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle;
-			alignment = other.alignment; wordWrap = other.wordWrap; richText = other.richText; clipping = other.clipping;
-			contentOffset = other.contentOffset; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-			normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active); focused = Copy(other.focused);
-			padding = other.padding; margin = other.margin; border = other.border;
+			font = other.font; fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap;
+			contentOffset = other.contentOffset;
+			normal = new GUIStyleState { textColor = other.normal.textColor };
 		}
-
-		static GUIStyleState Copy(GUIStyleState s) { return new GUIStyleState { textColor = s.textColor, background = s.background }; }
-
-		public static GUIStyle none { get { return new GUIStyle(); } }
 
 		/// <summary>Grows with the font size: about half an em a character, 1.2 em a line.</summary>
 		public Vector2 CalcSize(GUIContent content) {
 			float size = fontSize > 0 ? fontSize : 13;
 			string text = content == null || content.text == null ? string.Empty : content.text;
-			return new Vector2(text.Length * size * 0.5f + padding.left + padding.right, size * 1.2f + padding.top + padding.bottom);
+			return new Vector2(text.Length * size * 0.5f, size * 1.2f);
 		}
-
-		public float CalcHeight(GUIContent content, float width) { return CalcSize(content).y; }
 	}
 
 	public sealed class GUISkin : ScriptableObject
 	{
-		public GUIStyle label = new GUIStyle();
 		public GUIStyle button = new GUIStyle { alignment = TextAnchor.MiddleCenter };
-		public GUIStyle box = new GUIStyle { alignment = TextAnchor.UpperCenter };
-		public GUIStyle toggle = new GUIStyle();
 		public GUIStyle textField = new GUIStyle();
-		public GUIStyle textArea = new GUIStyle();
-		public GUIStyle window = new GUIStyle();
-		public GUIStyle verticalSlider = new GUIStyle();
-		public GUIStyle verticalSliderThumb = new GUIStyle();
-		public GUIStyle horizontalSlider = new GUIStyle();
-		public GUIStyle horizontalSliderThumb = new GUIStyle();
-		public Font font;
 	}
 
 	public class GUI
@@ -126,9 +77,6 @@ namespace UnityEngine
 
 		public static bool enabled = true;
 		public static Color color = Color.white;
-		public static Color contentColor = Color.white;
-		public static Color backgroundColor = Color.white;
-		public static int depth;
 		public static GUISkin skin = new GUISkin();
 
 		static Vector2 s_offset;
@@ -173,24 +121,15 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static bool Button(Rect rect, string text) { return Clickable("Button", rect, text, false); }
 		public static bool Button(Rect rect, string text, GUIStyle style) { return Clickable("Button", rect, text, false); }
-		public static bool Button(Rect rect, Texture image) { return Clickable("Button", rect, Name(image), false); }
 		public static bool Button(Rect rect, Texture image, GUIStyle style) { return Clickable("Button", rect, Name(image), false); }
-		public static bool Button(Rect rect, GUIContent content, GUIStyle style) {
-			return Clickable("Button", rect, content.image != null ? Name(content.image) : content.text, false);
-		}
 
-		public static bool RepeatButton(Rect rect, string text) { return Clickable("RepeatButton", rect, text, true); }
 		public static bool RepeatButton(Rect rect, string text, GUIStyle style) { return Clickable("RepeatButton", rect, text, true); }
-		public static bool RepeatButton(Rect rect, Texture image, GUIStyle style) { return Clickable("RepeatButton", rect, Name(image), true); }
 
-		public static bool Toggle(Rect rect, bool value, string text) { return Toggle(rect, value, text, null); }
 		public static bool Toggle(Rect rect, bool value, string text, GUIStyle style) {
 			return Clickable(value ? "Toggle(on)" : "Toggle(off)", rect, text, false) ? !value : value;
 		}
 
-		public static string TextField(Rect rect, string text) { return Field("TextField", rect, text, '\0'); }
 		public static string TextField(Rect rect, string text, GUIStyle style) { return Field("TextField", rect, text, '\0'); }
 		public static string PasswordField(Rect rect, string text, char mask, GUIStyle style) { return Field("PasswordField", rect, text, mask); }
 
@@ -204,39 +143,21 @@ namespace UnityEngine
 				s_keyboard_control = id;
 				e.Use();
 			} else if (e.type == EventType.KeyDown && s_keyboard_control == id && Reachable()) {
-				foreach (char c in Input.inputString)
+				foreach (char c in Input.s_typed)
 					text = c == '\b' ? (text.Length > 0 ? text.Substring(0, text.Length - 1) : text) : text + c;
 				e.Use();
 			}
 			return text;
 		}
 
-		public static void Label(Rect rect, string text) { Host.Record("Label", text, Absolute(rect), enabled); }
 		public static void Label(Rect rect, string text, GUIStyle style) { Host.Record("Label", text, Absolute(rect), enabled); }
-		public static void Label(Rect rect, Texture image) { Host.Record("Image", Name(image), Absolute(rect), enabled); }
-		public static void Label(Rect rect, GUIContent content, GUIStyle style) { Host.Record("Label", content.text, Absolute(rect), enabled); }
 
 		public static void Box(Rect rect, string text) { Host.Record("Box", text, Absolute(rect), enabled); }
 		public static void Box(Rect rect, string text, GUIStyle style) { Host.Record("Box", text, Absolute(rect), enabled); }
-		public static void Box(Rect rect, Texture image) { Host.Record("Box", Name(image), Absolute(rect), enabled); }
 
 		public static void DrawTexture(Rect rect, Texture image) { Host.Record("Image", Name(image), Absolute(rect), enabled); }
 		public static void DrawTexture(Rect rect, Texture image, ScaleMode mode) { DrawTexture(rect, image); }
 		public static void DrawTexture(Rect rect, Texture image, ScaleMode mode, bool alpha_blend) { DrawTexture(rect, image); }
-		public static void DrawTextureWithTexCoords(Rect rect, Texture image, Rect coords) { DrawTexture(rect, image); }
-
-		public static float VerticalSlider(Rect rect, float value, float top, float bottom) {
-			int id = ++s_next_control;
-			Rect abs = Absolute(rect);
-			Host.Record("VerticalSlider", value.ToString(System.Globalization.CultureInfo.InvariantCulture), abs, enabled);
-			Event e = Event.current;
-			bool inside = abs.Contains(Input.s_gui_mouse);
-			if (e.type == EventType.MouseDown && Reachable() && inside) { s_hot_control = id; e.Use(); }
-			if (s_hot_control == id && Input.GetMouseButton(0) && abs.height > 0)
-				value = top + Mathf.Clamp01((Input.s_gui_mouse.y - abs.y) / abs.height) * (bottom - top);
-			if (e.type == EventType.MouseUp && s_hot_control == id) { s_hot_control = 0; e.Use(); }
-			return value;
-		}
 
 		public static Rect Window(int id, Rect rect, WindowFunction func, string text) {
 			Rect abs = Absolute(rect);
@@ -261,9 +182,5 @@ namespace UnityEngine
 			s_modal_this_frame = true;
 			return Window(id, rect, func, text);
 		}
-
-		public static void FocusWindow(int id) {}
-
-		public static void DragWindow() {}
 	}
 }

@@ -45,10 +45,10 @@ namespace UnityEngine
 
 		/// <summary>Clears everything and builds the scene with the given method, as a level load does.</summary>
 		public static void Load(Action build) {
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			s_build = build;
 			Clear();
 			Time.s_time = Time.s_unscaled = 0;
-			Time.timeScale = 1;
 			s_frame = 0;
 			HasQuit = false;
 			Errors.Clear();
@@ -302,7 +302,7 @@ namespace UnityEngine
 		public static void Frame() {
 			if (HasQuit) return;
 			s_frame++;
-			Time.s_time += Time.deltaTime;
+			Time.s_time += c_frame_time;
 			Time.s_unscaled += c_frame_time;
 			Input.NewFrame();
 			RunStarts();
@@ -330,8 +330,7 @@ namespace UnityEngine
 			GUI.s_modal_this_frame = false;
 			s_recording = new List<Control>();
 			foreach (EventType type in passes) {
-				KeyCode key = Input.s_keys_down.Concat(Input.s_keys_up).FirstOrDefault();
-				Event e = new Event { type = type, mousePosition = Input.s_gui_mouse, keyCode = key };
+				Event e = new Event { type = type, mousePosition = Input.s_gui_mouse };
 				foreach (Behaviour b in ActiveBehaviours()) {
 					if (!Ticks(b)) continue;
 					Event.current = e;
@@ -380,7 +379,6 @@ namespace UnityEngine
 
 		static void ReleaseAll() {
 			Input.s_held = Input.s_pressed = Input.s_released = false;
-			Input.s_second = null;
 			Input.s_keys_held.Clear();
 			Input.s_keys_down.Clear();
 			Input.s_keys_up.Clear();
@@ -475,11 +473,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Drags the active object to screen point x, y (origin top left) over several frames.</summary>
+		/// <summary>Drags the active object (touch 0) to screen point x, y (origin top left) over several frames.</summary>
 		public static bool Drag(string name, float x, float y) {
 			GameObject go = Find(name);
 			if (go == null) return false;
-			if (EventSystems.EventSystem.Drag(go, ToScreen(x, y))) return true;
 			Vector2 p = ScreenPoint(go);
 			Press(p.x, Screen.height - p.y);
 			MoveTo(x, y, 8);
@@ -519,7 +516,7 @@ namespace UnityEngine
 				}
 				foreach (Component c in go.m_components) {
 					if (c is UI.Text t) s.AppendLine("Text " + go.name + " \"" + t.text + "\"");
-					else if (c is UI.Selectable sel) s.AppendLine(sel.GetType().Name + " " + go.name + (sel.interactable ? "" : " (disabled)") + (sel is UI.Toggle tg ? (tg.isOn ? " on" : " off") : ""));
+					else if (c is UI.Selectable sel) s.AppendLine(sel.GetType().Name + " " + go.name + (sel.interactable ? "" : " (disabled)"));
 				}
 			}
 			return s.ToString();

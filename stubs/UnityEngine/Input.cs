@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity engine: Input. The host sets the mouse and keys each frame; touch 0
 // mirrors the left mouse button (Began on the press frame, Moved or Stationary while held, Ended on the
-// release frame), and a second finger can be held for a pinch.
+// release frame).
 using System;
 using System.Collections.Generic;
 
@@ -19,11 +19,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public sealed class Input
@@ -34,7 +31,6 @@ namespace UnityEngine
 		internal static Vector2 s_gui_mouse;
 		internal static HashSet<KeyCode> s_keys_held = new HashSet<KeyCode>(), s_keys_down = new HashSet<KeyCode>(), s_keys_up = new HashSet<KeyCode>();
 		internal static string s_typed = string.Empty;
-		internal static Touch? s_second;
 		static Touch[] s_touches = new Touch[0];
 
 		/// <summary>Sets this frame's state from what the host applied.</summary>
@@ -43,9 +39,8 @@ namespace UnityEngine
 			if (s_held || s_released) {
 				TouchPhase phase = s_pressed ? TouchPhase.Began : s_released ? TouchPhase.Ended
 					: s_mouse != s_last_mouse ? TouchPhase.Moved : TouchPhase.Stationary;
-				touches.Add(new Touch { fingerId = 0, position = s_mouse, deltaPosition = s_mouse - s_last_mouse, phase = phase, tapCount = 1 });
+				touches.Add(new Touch { position = s_mouse, phase = phase });
 			}
-			if (s_second.HasValue) touches.Add(s_second.Value);
 			s_touches = touches.ToArray();
 			s_gui_mouse = new Vector2(s_mouse.x, Screen.height - s_mouse.y);
 		}
@@ -53,16 +48,9 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return s_mouse; } }
 
 		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_pressed; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_released; }
 
-		public static bool GetKey(KeyCode key) { return s_keys_held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_keys_down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_keys_up.Contains(key); }
-
-		public static bool GetKey(string name) { return GetKey(KeyByName(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyByName(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyByName(name)); }
 
 		/// <summary>Unity's key names ("escape", "up", "a", "return"...) or KeyCode names.</summary>
 		public static KeyCode KeyByName(string name) {
@@ -77,27 +65,11 @@ namespace UnityEngine
 			return Enum.TryParse(name, true, out key) ? key : KeyCode.None;
 		}
 
-		public static float GetAxis(string name) {
-			if (name == "Horizontal") return (GetKey(KeyCode.RightArrow) ? 1 : 0) - (GetKey(KeyCode.LeftArrow) ? 1 : 0);
-			if (name == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1 : 0) - (GetKey(KeyCode.DownArrow) ? 1 : 0);
-			if (name == "Mouse X") return s_held ? (s_mouse.x - s_last_mouse.x) * 0.1f : 0;
-			if (name == "Mouse Y") return s_held ? (s_mouse.y - s_last_mouse.y) * 0.1f : 0;
-			return 0;
-		}
-
-		public static string inputString { get { return s_typed; } }
-
-		public static bool anyKey { get { return s_held || s_keys_held.Count > 0; } }
-
-		public static bool anyKeyDown { get { return s_pressed || s_keys_down.Count > 0; } }
-
 		public static int touchCount { get { return s_touches.Length; } }
 
 		public static Touch[] touches { get { return (Touch[]) s_touches.Clone(); } }
 
 		public static Touch GetTouch(int index) { return s_touches[index]; }
-
-		public static bool multiTouchEnabled { get; set; }
 
 		/// <summary>Clears the mouse button and key flags for the rest of this frame.</summary>
 		public static void ResetInputAxes() {

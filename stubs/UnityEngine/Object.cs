@@ -46,8 +46,6 @@ namespace UnityEngine
 		/// <summary>Takes effect at the end of the frame; null is accepted.</summary>
 		public static void Destroy(Object o) { if (!IsNull(o)) Host.s_destroy_queue.Add(o); }
 
-		public static void DestroyImmediate(Object o) { if (!IsNull(o)) Host.DestroyNow(o); }
-
 		public static T Instantiate<T>(T original) where T : Object { return (T) Cloner.Clone(original); }
 
 		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
@@ -69,12 +67,6 @@ namespace UnityEngine
 			return result.ToArray();
 		}
 
-		public static T FindObjectOfType<T>() where T : Object {
-			T[] all = FindObjectsOfType<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static void DontDestroyOnLoad(Object o) {}
 	}
 
 	public sealed class GameObject : Object
@@ -85,9 +77,6 @@ namespace UnityEngine
 		[NonSerialized] Transform m_transform;
 
 		public string tag = "Untagged";
-		public int layer;
-
-		public GameObject() : this("New Game Object") {}
 
 		public GameObject(string name) : this(name, false) {}
 
@@ -161,29 +150,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type) {
-			foreach (Component c in m_components)
-				if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() {
 			List<T> result = new List<T>();
 			foreach (Component c in m_components)
 				if (c is T t && !c.m_destroyed) result.Add(t);
 			return result.ToArray();
-		}
-
-		public T GetComponentInChildren<T>() {
-			if (activeInHierarchy || !m_in_scene) {
-				T mine = GetComponent<T>();
-				if (mine != null) return mine;
-			}
-			foreach (Transform child in m_transform.m_children) {
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null) return found;
-			}
-			return default(T);
 		}
 
 		public T[] GetComponentsInChildren<T>() {
@@ -205,31 +176,12 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public bool CompareTag(string value) { return tag == value; }
-
 		/// <summary>The first active scene object with that name.</summary>
 		public static GameObject Find(string name) {
 			foreach (GameObject go in Host.AllSceneObjects())
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) {
-			foreach (GameObject go in Host.AllSceneObjects())
-				if (go.tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-
-		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			List<GameObject> result = new List<GameObject>();
-			foreach (GameObject go in Host.AllSceneObjects())
-				if (go.tag == tag && go.activeInHierarchy) result.Add(go);
-			return result.ToArray();
-		}
-
-		public void SendMessage(string method) { Host.SendMessage(this, method); }
 	}
 
 	public class Component : Object
@@ -246,19 +198,9 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return m_game_object.GetComponent<T>(); }
 
-		public Component GetComponent(Type type) { return m_game_object.GetComponent(type); }
-
-		public T[] GetComponents<T>() { return m_game_object.GetComponents<T>(); }
-
-		public T GetComponentInChildren<T>() { return m_game_object.GetComponentInChildren<T>(); }
-
 		public T[] GetComponentsInChildren<T>() { return m_game_object.GetComponentsInChildren<T>(); }
 
 		public T GetComponentInParent<T>() { return m_game_object.GetComponentInParent<T>(); }
-
-		public bool CompareTag(string value) { return m_game_object.tag == value; }
-
-		public void SendMessage(string method) { Host.SendMessage(m_game_object, method); }
 	}
 
 	public class Behaviour : Component
@@ -293,19 +235,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine) { Host.s_coroutines.RemoveAll(c => c.m_owner == this && c.m_root == routine); }
 
-		public void StopCoroutine(Coroutine routine) { Host.s_coroutines.Remove(routine); }
-
 		public void StopCoroutine(string method) { Host.s_coroutines.RemoveAll(c => c.m_owner == this && c.m_method == method); }
-
-		public void StopAllCoroutines() { Host.s_coroutines.RemoveAll(c => c.m_owner == this); }
-
-		public void Invoke(string method, float time) {
-			Host.StartCoroutine(this, Host.InvokeLater(this, method, time), null);
-		}
-
-		public void CancelInvoke() { Host.s_coroutines.RemoveAll(c => c.m_owner == this && c.m_root is Host.Delayed); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction {}
@@ -327,8 +257,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction {}
-
 	public class Transform : Component, IEnumerable
 	{
 		[NonSerialized] internal Transform m_parent;
@@ -341,8 +269,6 @@ namespace UnityEngine
 			get { return m_parent; }
 			set { SetParent(value, true); }
 		}
-
-		public void SetParent(Transform value) { SetParent(value, true); }
 
 		public void SetParent(Transform value, bool world_position_stays) {
 			Vector3 world = position;
@@ -367,8 +293,6 @@ namespace UnityEngine
 
 		static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
-		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
-
 		public int childCount { get { return m_children.Count; } }
 
 		public Transform GetChild(int index) { return m_children[index]; }
@@ -390,23 +314,7 @@ namespace UnityEngine
 
 		public Transform FindChild(string name) { return Find(name); }
 
-		public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
-
-		public void SetAsLastSibling() {
-			if (m_parent == null) return;
-			m_parent.m_children.Remove(this);
-			m_parent.m_children.Add(this);
-		}
-
-		public void SetAsFirstSibling() {
-			if (m_parent == null) return;
-			m_parent.m_children.Remove(this);
-			m_parent.m_children.Insert(0, this);
-		}
-
 		public Vector3 localPosition { get { return m_local_position; } set { m_local_position = value; } }
-
-		public Quaternion localRotation { get { return m_local_rotation; } set { m_local_rotation = value; } }
 
 		public Vector3 localScale { get { return m_local_scale; } set { m_local_scale = value; } }
 
@@ -451,37 +359,18 @@ namespace UnityEngine
 			set { m_local_position = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
 		}
 
-		public Vector3 up { get { return rotation * Vector3.up; } }
-
-		public Vector3 right { get { return rotation * Vector3.right; } }
-
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-
 		public void Translate(Vector3 offset) { position = position + rotation * offset; }
 
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
 		public void Rotate(Vector3 euler) { m_local_rotation = m_local_rotation * Quaternion.Euler(euler); }
 
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-		public void Rotate(Vector3 axis, float angle) { m_local_rotation = m_local_rotation * Quaternion.AngleAxis(angle, axis); }
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
-		public void LookAt(Transform target) {}
 	}
 
 	public sealed class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100, 100);
 		public Vector2 anchoredPosition;
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }

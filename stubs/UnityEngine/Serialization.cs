@@ -39,7 +39,6 @@ namespace UnityEngine
 			GameObject copy = new GameObject(original.name, original.transform is RectTransform);
 			copy.m_active_self = original.m_active_self;
 			copy.tag = original.tag;
-			copy.layer = original.layer;
 			map[original] = copy;
 			map[original.transform] = copy.transform;
 			if (parent != null) {
@@ -107,7 +106,7 @@ namespace UnityEngine
 
 		static bool IsArt(Type type) {
 			return type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Sprite) || type == typeof(Font)
-				|| type == typeof(Material) || type == typeof(AudioClip);
+				|| type == typeof(Material);
 		}
 
 		static object Default(Type type, string name) {
