@@ -37,14 +37,13 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
-		Texture2D m_texture;
 		Rect m_rect;
 		float m_pixels_per_unit;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100); }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixels_per_unit) {
-			return new Sprite { m_texture = texture, m_rect = rect, m_pixels_per_unit = pixels_per_unit, name = texture.name };
+			return new Sprite { m_rect = rect, m_pixels_per_unit = pixels_per_unit, name = texture.name };
 		}
 
 		public Vector4 border { get { return Vector4.zero; } }

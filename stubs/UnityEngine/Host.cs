@@ -101,14 +101,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>OnDisable for the object that was switched off and its children that were on with it.</summary>
 		internal static void Deactivate(GameObject go) {
-			foreach (GameObject g in Walk(go).ToList()) {
-				foreach (Component c in g.m_components.ToArray())
-					if (c is Behaviour b && b.m_awoken && b.enabled && !b.m_destroyed) {
-						Send(b, "OnDisable");
-						s_coroutines.RemoveAll(r => r.m_owner == b);
-					}
-			}
+			foreach (Component c in go.m_components.ToArray())
+				if (c is Behaviour b && b.m_awoken && b.enabled && !b.m_destroyed) {
+					Send(b, "OnDisable");
+					s_coroutines.RemoveAll(r => r.m_owner == b);
+				}
+			foreach (Transform child in go.transform.m_children.ToArray())
+				if (child.gameObject.m_active_self) Deactivate(child.gameObject);
 		}
 
 		internal static void DestroyNow(Object o) {
@@ -117,7 +118,6 @@ namespace UnityEngine
 				if (go.activeInHierarchy) Deactivate(go);
 				foreach (GameObject g in Walk(go).ToList()) {
 					foreach (Component c in g.m_components) {
-						if (c is Behaviour b && b.m_awoken) Send(b, "OnDestroy");
 						c.m_destroyed = true;
 						if (c is Behaviour bb) s_behaviours.Remove(bb);
 					}
@@ -143,7 +143,7 @@ namespace UnityEngine
 		/// <summary>Fills the empty serialized fields of every object, prefabs too, as Unity's serializer does: blank art, styles, strings, arrays, lists.</summary>
 		public static void FillDefaults() { foreach (GameObject root in s_roots.ToArray()) Cloner.FillDefaults(root); }
 
-		/// <summary>Blank art with a non-zero size: a 64 x 64 texture, a sprite one world unit square, a font, a material, a clip.</summary>
+		/// <summary>Blank art with a non-zero size: a 64 x 64 texture, a sprite one world unit square, a font, a material.</summary>
 		public static T Placeholder<T>(string name) where T : Object { return (T) Placeholder(typeof(T), name); }
 
 		internal static Object Placeholder(System.Type type, string name) {
@@ -166,22 +166,17 @@ namespace UnityEngine
 			if (s_messages.TryGetValue((type, name), out m)) return m;
 			for (System.Type t = type; t != null && m == null; t = t.BaseType)
 				m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-			if (m == null && (name == "OnApplicationPause" || name.Contains("2D"))) {
-				for (System.Type t = type; t != null && m == null; t = t.BaseType)
-					m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-						.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 1);
-			}
 			if (m != null && m.DeclaringType.Assembly == typeof(Host).Assembly) m = null;
 			s_messages[(type, name)] = m;
 			return m;
 		}
 
 		/// <summary>Calls the message; an exception is logged as Unity logs it and the frame goes on.</summary>
-		internal static object Send(Behaviour b, string name, params object[] args) {
+		internal static object Send(Behaviour b, string name) {
 			MethodInfo m = FindMessage(b.GetType(), name);
 			if (m == null) return null;
 			try {
-				object result = m.Invoke(b, m.GetParameters().Length == 0 ? null : args);
+				object result = m.Invoke(b, null);
 				if (result is IEnumerator routine && name == "Start") StartCoroutine((MonoBehaviour) b, routine, null);
 				return result;
 			} catch (TargetInvocationException e) {
@@ -193,17 +188,6 @@ namespace UnityEngine
 		internal static void Log(Exception e) {
 			Errors.Add(e);
 			Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
-		}
-
-		internal static void SendMessage(GameObject go, string name) {
-			foreach (Component c in go.m_components.ToArray())
-				if (c is Behaviour b) Send(b, name);
-		}
-
-		/// <summary>Sends a message with one argument (a collision, a pause flag) to the behaviours of an object.</summary>
-		public static void SendMessage(GameObject go, string name, object argument) {
-			foreach (Component c in go.m_components.ToArray())
-				if (c is Behaviour b && b.isActiveAndEnabled) Send(b, name, argument);
 		}
 
 		static List<Behaviour> ActiveBehaviours() {
@@ -232,68 +216,27 @@ namespace UnityEngine
 				return null;
 			}
 			Coroutine c = new Coroutine { m_owner = owner, m_root = routine, m_method = method };
-			c.m_stack.Push(routine);
 			s_coroutines.Add(c);
 			Step(c);
 			return c;
 		}
 
-		internal sealed class Delayed : IEnumerator
-		{
-			internal IEnumerator m_inner;
-			public object Current { get { return m_inner.Current; } }
-			public bool MoveNext() { return m_inner.MoveNext(); }
-			public void Reset() {}
-		}
-
-		internal static IEnumerator InvokeLater(MonoBehaviour owner, string method, float time) {
-			return new Delayed { m_inner = InvokeLaterSteps(owner, method, time) };
-		}
-
-		static IEnumerator InvokeLaterSteps(MonoBehaviour owner, string method, float time) {
-			yield return new WaitForSeconds(time);
-			Send(owner, method);
-		}
-
-		static bool Waiting(Coroutine c) {
-			switch (c.m_wait) {
-			case float until: return Time.s_time < until - 1e-4f;
-			case Coroutine other: return !other.m_done;
-			}
-			return false;
-		}
-
-		/// <summary>Runs the coroutine to its next yield.</summary>
+		/// <summary>Runs the coroutine to its next yield: WaitForSeconds wakes it on the simulated clock, anything else next frame.</summary>
 		static void Step(Coroutine c) {
-			c.m_wait = null;
-			while (c.m_stack.Count > 0) {
-				IEnumerator top = c.m_stack.Peek();
-				bool more;
-				try {
-					more = top.MoveNext();
-				} catch (Exception e) {
-					Log(e);
-					more = false;
-					c.m_stack.Clear();
-				}
-				if (!s_coroutines.Contains(c)) { c.m_done = true; return; }
-				if (!more) {
-					if (c.m_stack.Count > 0) c.m_stack.Pop();
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator nested && !(y is Delayed)) { c.m_stack.Push(nested); continue; }
-				if (y is WaitForSeconds w) c.m_wait = Time.s_time + w.m_seconds;
-				else if (y is Coroutine other) c.m_wait = other;
-				return;
+			bool more;
+			try {
+				more = c.m_root.MoveNext();
+			} catch (Exception e) {
+				Log(e);
+				more = false;
 			}
-			c.m_done = true;
-			s_coroutines.Remove(c);
+			if (!more) s_coroutines.Remove(c);
+			else c.m_wake = c.m_root.Current is WaitForSeconds w ? Time.s_time + w.m_seconds : 0;
 		}
 
 		static void RunCoroutines() {
 			foreach (Coroutine c in s_coroutines.ToList())
-				if (s_coroutines.Contains(c) && !Waiting(c)) Step(c);
+				if (s_coroutines.Contains(c) && Time.s_time >= c.m_wake - 1e-4f) Step(c);
 		}
 
 		// ---- the frame ----
@@ -312,8 +255,6 @@ namespace UnityEngine
 			foreach (Behaviour b in snapshot)
 				if (Ticks(b)) Send(b, "Update");
 			RunCoroutines();
-			foreach (Behaviour b in snapshot)
-				if (Ticks(b)) Send(b, "LateUpdate");
 			RunGui();
 			EndFrame();
 		}
@@ -321,11 +262,9 @@ namespace UnityEngine
 		static void RunGui() {
 			List<EventType> passes = new List<EventType>();
 			if (Input.s_pressed) passes.Add(EventType.MouseDown);
-			if (Input.s_held && !Input.s_pressed && Input.s_mouse != Input.s_last_mouse) passes.Add(EventType.MouseDrag);
 			if (Input.s_released) passes.Add(EventType.MouseUp);
 			if (Input.s_keys_down.Count > 0 || Input.s_typed.Length > 0) passes.Add(EventType.KeyDown);
 			if (Input.s_keys_up.Count > 0) passes.Add(EventType.KeyUp);
-			passes.Add(EventType.Layout);
 			passes.Add(EventType.Repaint);
 			GUI.s_modal_this_frame = false;
 			s_recording = new List<Control>();
@@ -463,7 +402,7 @@ namespace UnityEngine
 				?? AllSceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.GetComponent<TextMesh>()?.text == name);
 		}
 
-		/// <summary>Clicks the active object: its pointer and click handlers, Button, OnMouse*, or a touch at its place.</summary>
+		/// <summary>Clicks the active object: its pointer handlers and Button, else a touch at its place.</summary>
 		public static bool Tap(string name) {
 			GameObject go = Find(name);
 			if (go == null) return false;
@@ -505,14 +444,12 @@ namespace UnityEngine
 				if (c.kind != "Image") s.AppendLine(c.ToString());
 			foreach (GameObject go in AllSceneObjects()) {
 				if (!go.activeInHierarchy) continue;
-				if (go.GetComponent<SpriteRenderer>() != null || go.GetComponent<TextMesh>() != null) {
+				if (go.GetComponent<SpriteRenderer>() != null) {
 					Vector2 p = ScreenPoint(go);
-					TextMesh text = go.GetComponent<TextMesh>();
-					if (text == null && go.transform.childCount > 0 && go.transform.GetChild(0).gameObject.activeInHierarchy)
-						text = go.transform.GetChild(0).GetComponent<TextMesh>();
-					if (text == null || go.GetComponent<TextMesh>() == null)
-						s.AppendLine(string.Format(CultureInfo.InvariantCulture, "Sprite {0}{1} at {2:0},{3:0}", go.name,
-							text == null ? "" : " \"" + text.text + "\"", p.x, Screen.height - p.y));
+					Transform child = go.transform.childCount > 0 ? go.transform.GetChild(0) : null;
+					TextMesh text = child != null && child.gameObject.activeInHierarchy ? child.GetComponent<TextMesh>() : null;
+					s.AppendLine(string.Format(CultureInfo.InvariantCulture, "Sprite {0}{1} at {2:0},{3:0}", go.name,
+						text == null ? "" : " \"" + text.text + "\"", p.x, Screen.height - p.y));
 				}
 				foreach (Component c in go.m_components) {
 					if (c is UI.Text t) s.AppendLine("Text " + go.name + " \"" + t.text + "\"");

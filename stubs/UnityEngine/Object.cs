@@ -245,9 +245,7 @@ namespace UnityEngine
 		internal MonoBehaviour m_owner;
 		internal IEnumerator m_root;
 		internal string m_method;
-		internal Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
-		internal object m_wait;
-		internal bool m_done;
+		internal float m_wake;
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction
