@@ -48,8 +48,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T) Cloner.Clone(original); }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			Object clone = Cloner.Clone(original);
 			Transform t = clone is GameObject go ? go.transform : ((Component) clone).transform;
