@@ -42,6 +42,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule001(root));
 		modules.Add(BuildModule002(root));
 		modules.Add(BuildModuleM004(root));
+		modules.Add(BuildModule005(root));
 		core.m_modules = modules.ToArray();
 
 		core.m_options_screen = MakeScreen<AiMOptionsScreen>("OptionsScreen", root).gameObject;
