@@ -41,6 +41,7 @@ public static partial class AiMStart
 		List<GameObject> modules = new List<GameObject>();
 		modules.Add(BuildModule001(root));
 		modules.Add(BuildModule002(root));
+		modules.Add(BuildModule003(root));
 		modules.Add(BuildModuleM004(root));
 		modules.Add(BuildModule005(root));
 		core.m_modules = modules.ToArray();

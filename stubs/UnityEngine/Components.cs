@@ -43,8 +43,10 @@ namespace UnityEngine
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100); }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixels_per_unit) {
-			return new Sprite { m_rect = rect, m_pixels_per_unit = pixels_per_unit, name = texture.name };
+			return new Sprite { m_rect = rect, m_pixels_per_unit = pixels_per_unit, name = texture.name, texture = texture };
 		}
+
+		public Texture2D texture { get; private set; }
 
 		public Vector4 border { get { return Vector4.zero; } }
 		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(m_rect.width / m_pixels_per_unit, m_rect.height / m_pixels_per_unit, 0)); } }

@@ -158,6 +158,7 @@ namespace UnityEngine
 		public static void DrawTexture(Rect rect, Texture image) { Host.Record("Image", Name(image), Absolute(rect), enabled); }
 		public static void DrawTexture(Rect rect, Texture image, ScaleMode mode) { DrawTexture(rect, image); }
 		public static void DrawTexture(Rect rect, Texture image, ScaleMode mode, bool alpha_blend) { DrawTexture(rect, image); }
+		public static void DrawTextureWithTexCoords(Rect rect, Texture image, Rect coords) { DrawTexture(rect, image); }
 
 		public static Rect Window(int id, Rect rect, WindowFunction func, string text) {
 			Rect abs = Absolute(rect);

@@ -173,10 +173,21 @@ namespace UnityEngine
 
 		/// <summary>Calls the message; an exception is logged as Unity logs it and the frame goes on.</summary>
 		internal static object Send(Behaviour b, string name) {
-			MethodInfo m = FindMessage(b.GetType(), name);
+			return Send(b, FindMessage(b.GetType(), name), name, null);
+		}
+
+		/// <summary>Calls the message that takes one argument of that type, such as OnCollisionEnter2D(Collision2D).</summary>
+		internal static object Send(Behaviour b, string name, object argument) {
+			MethodInfo m = null;
+			for (System.Type t = b.GetType(); t != null && m == null; t = t.BaseType)
+				m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { argument.GetType() }, null);
+			return Send(b, m, name, new[] { argument });
+		}
+
+		static object Send(Behaviour b, MethodInfo m, string name, object[] arguments) {
 			if (m == null) return null;
 			try {
-				object result = m.Invoke(b, null);
+				object result = m.Invoke(b, arguments);
 				if (result is IEnumerator routine && name == "Start") StartCoroutine((MonoBehaviour) b, routine, null);
 				return result;
 			} catch (TargetInvocationException e) {
@@ -254,6 +265,7 @@ namespace UnityEngine
 				if (Ticks(b)) Send(b, "FixedUpdate");
 			foreach (Behaviour b in snapshot)
 				if (Ticks(b)) Send(b, "Update");
+			Contacts.Step();
 			RunCoroutines();
 			RunGui();
 			EndFrame();

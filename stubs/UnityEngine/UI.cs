@@ -136,6 +136,11 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 
+	public class Toggle : Selectable
+	{
+		public bool isOn;
+	}
+
 	public class InputField : Selectable
 	{
 		public string text = string.Empty;

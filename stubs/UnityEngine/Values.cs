@@ -220,6 +220,10 @@ namespace UnityEngine
 		public Vector3 size { get { return m_extents * 2; } set { m_extents = value * 0.5f; } }
 		public Vector3 min { get { return center - m_extents; } }
 		public Vector3 max { get { return center + m_extents; } }
+
+		public bool Intersects(Bounds b) {
+			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
+		}
 	}
 
 	public struct Mathf

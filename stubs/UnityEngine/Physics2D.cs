@@ -1,0 +1,62 @@
+// A plain stand-in for the Unity engine: 2D colliders and contacts. A collider's bounds are its sprite's
+// bounds; two colliders touch when their bounds overlap (z ignored), and each new touch sends
+// OnCollisionEnter2D to both objects, as a contact does.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider2D : Behaviour
+	{
+		public Bounds bounds {
+			get {
+				SpriteRenderer sprite = GetComponent<SpriteRenderer>();
+				Bounds b = sprite != null ? sprite.bounds : new Bounds(transform.position, Vector3.zero);
+				b.center = new Vector3(b.center.x, b.center.y, 0);
+				return b;
+			}
+		}
+	}
+
+	public sealed class BoxCollider2D : Collider2D {}
+
+	public struct ContactPoint2D
+	{
+		public Vector2 point { get; internal set; }
+	}
+
+	public class Collision2D
+	{
+		public GameObject gameObject { get; internal set; }
+		public ContactPoint2D[] contacts { get; internal set; }
+	}
+
+	static class Contacts
+	{
+		static HashSet<(Collider2D, Collider2D)> s_touching = new HashSet<(Collider2D, Collider2D)>();
+
+		/// <summary>Sends OnCollisionEnter2D for each pair of active colliders that began to overlap.</summary>
+		internal static void Step() {
+			List<Collider2D> colliders = Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled).ToList();
+			HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+			for (int i = 0; i < colliders.Count; i++)
+				for (int j = i + 1; j < colliders.Count; j++) {
+					Bounds a = colliders[i].bounds, b = colliders[j].bounds;
+					if (!a.Intersects(b)) continue;
+					touching.Add((colliders[i], colliders[j]));
+					if (s_touching.Contains((colliders[i], colliders[j]))) continue;
+					Vector2 point = (Vector2) (a.center + b.center) * 0.5f;
+					Enter(colliders[i], colliders[j], point);
+					Enter(colliders[j], colliders[i], point);
+				}
+			s_touching = touching;
+		}
+
+		static void Enter(Collider2D self, Collider2D other, Vector2 point) {
+			if (self == null || other == null) return;
+			Collision2D collision = new Collision2D { gameObject = other.gameObject, contacts = new[] { new ContactPoint2D { point = point } } };
+			foreach (Component c in self.gameObject.m_components.ToArray())
+				if (c is MonoBehaviour b && b.isActiveAndEnabled) Host.Send(b, "OnCollisionEnter2D", collision);
+		}
+	}
+}
