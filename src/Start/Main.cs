@@ -44,6 +44,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule003(root));
 		modules.Add(BuildModuleM004(root));
 		modules.Add(BuildModule005(root));
+		modules.Add(BuildModule010(root));
 		core.m_modules = modules.ToArray();
 
 		core.m_options_screen = MakeScreen<AiMOptionsScreen>("OptionsScreen", root).gameObject;

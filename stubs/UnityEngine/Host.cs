@@ -260,6 +260,7 @@ namespace UnityEngine
 			Time.s_unscaled += c_frame_time;
 			Input.NewFrame();
 			RunStarts();
+			Contacts.Mouse();
 			List<Behaviour> snapshot = ActiveBehaviours();
 			foreach (Behaviour b in snapshot)
 				if (Ticks(b)) Send(b, "FixedUpdate");
@@ -373,11 +374,12 @@ namespace UnityEngine
 			Release();
 		}
 
-		/// <summary>A quick horizontal swipe across the screen centre: "left" moves the finger to the left.</summary>
+		/// <summary>A quick swipe across the screen centre: "left" moves the finger to the left, "up" upwards.</summary>
 		public static void Swipe(string direction) {
-			float dx = direction == "left" ? -200 : 200;
+			float dx = direction == "left" ? -200 : direction == "right" ? 200 : 0;
+			float dy = direction == "up" ? -200 : direction == "down" ? 200 : 0;
 			Press(0.5f * Screen.width, 0.5f * Screen.height);
-			MoveTo(0.5f * Screen.width + dx, 0.5f * Screen.height, 3);
+			MoveTo(0.5f * Screen.width + dx, 0.5f * Screen.height + dy, 3);
 			Release();
 		}
 

@@ -1,6 +1,7 @@
-// A plain stand-in for the Unity engine: 2D colliders and contacts. A collider's bounds are its sprite's
-// bounds; two colliders touch when their bounds overlap (z ignored), and each new touch sends
-// OnCollisionEnter2D to both objects, as a contact does.
+// A plain stand-in for the Unity engine: 2D colliders, contacts and mouse picking. A collider's bounds are
+// its sprite's bounds; two colliders touch when their bounds overlap (z ignored), and each new touch sends
+// OnCollisionEnter2D to both objects, as a contact does. A press sends OnMouseDown to the topmost collider
+// under the pointer, the release OnMouseUp to the same one.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -33,6 +34,40 @@ namespace UnityEngine
 
 	static class Contacts
 	{
+		static Collider2D s_pressed;
+
+		/// <summary>The point in the world of the collider's camera, z ignored.</summary>
+		static bool Contains(Collider2D c, Vector2 screen) {
+			Camera cam = c.GetComponentInParent<Camera>() ?? Camera.main;
+			Vector3 p = cam == null ? (Vector3) screen : cam.ScreenToWorldPoint(screen);
+			Bounds b = c.bounds;
+			return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y;
+		}
+
+		/// <summary>The active colliders at a screen point, the topmost (highest sorting order) first.</summary>
+		internal static IEnumerable<Collider2D> At(Vector2 screen) {
+			return Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled && Contains(c, screen))
+				.OrderByDescending(c => c.GetComponent<SpriteRenderer>()?.sortingOrder ?? 0);
+		}
+
+		/// <summary>OnMouseDown on a press, OnMouseUp on the release to the collider that was pressed.</summary>
+		internal static void Mouse() {
+			if (Input.s_pressed) {
+				s_pressed = At(Input.s_mouse).FirstOrDefault();
+				Send(s_pressed, "OnMouseDown");
+			}
+			if (Input.s_released) {
+				Send(s_pressed, "OnMouseUp");
+				s_pressed = null;
+			}
+		}
+
+		static void Send(Collider2D target, string message) {
+			if (target == null) return;
+			foreach (Component c in target.gameObject.m_components.ToArray())
+				if (c is MonoBehaviour b && b.isActiveAndEnabled) Host.Send(b, message);
+		}
+
 		static HashSet<(Collider2D, Collider2D)> s_touching = new HashSet<(Collider2D, Collider2D)>();
 
 		/// <summary>Sends OnCollisionEnter2D for each pair of active colliders that began to overlap.</summary>
