@@ -44,6 +44,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule003(root));
 		modules.Add(BuildModuleM004(root));
 		modules.Add(BuildModule005(root));
+		modules.Add(BuildModule006(root));
 		modules.Add(BuildModule010(root));
 		core.m_modules = modules.ToArray();
 
@@ -116,6 +117,30 @@ public static partial class AiMStart
 		button.onClick.AddListener(on_click);
 		MakeUIText("Text", go);
 		return button;
+	}
+
+	/// <summary>
+	/// The graded end screen that 006, 007, 008, 009 and 033 share: a score title, grade stars with their shade, Continue and
+	/// View Leaderboard, and the HitButton sound.
+	/// </summary>
+	static void MakeGradedEndScreen(GameObject end, Action<int> on_grade, UnityAction on_continue, UnityAction on_leaderboard) {
+		MakeUI("background", end);
+		MakeUIText("Score", MakeUIText("TitleLabel", end).gameObject);
+		MakeUIText("GradeText", end);
+		MakeButton("LeaderboardButton", end, on_leaderboard);
+		MakeButton("ContinueButton", end, on_continue);
+		MakeUI("GradeShadeBack", end);
+		for (int grade = 1; grade <= 5; grade++) {
+			int grade_id = grade;
+			MakeButton("Grade" + grade + "Button", end, () => on_grade(grade_id));
+		}
+	}
+
+	/// <summary>An active object with an AudioSource, as the scene's sound objects are.</summary>
+	static GameObject MakeSound(string name, GameObject parent) {
+		GameObject go = Make(name, parent, true);
+		go.AddComponent<AudioSource>();
+		return go;
 	}
 
 	static Texture2D Art(string name) {

@@ -55,10 +55,8 @@ public static partial class AiMStart
 		collision_text.AddComponent<TextMesh>();
 		collision_text.AddComponent<MeshRenderer>();
 		play_screen.m_collision_text_prefab = collision_text;
-		play_screen.m_good_coin_sound = Make("GoodCoinSound", play, true);
-		play_screen.m_good_coin_sound.AddComponent<AudioSource>();
-		play_screen.m_bad_coin_sound = Make("BadCoinSound", play, true);
-		play_screen.m_bad_coin_sound.AddComponent<AudioSource>();
+		play_screen.m_good_coin_sound = MakeSound("GoodCoinSound", play);
+		play_screen.m_bad_coin_sound = MakeSound("BadCoinSound", play);
 		controller.m_play_screen = play;
 
 		GameObject end = Make("EndScreen", module);

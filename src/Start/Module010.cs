@@ -37,8 +37,7 @@ public static partial class AiMStart
 		granny.AddComponent<BoxCollider2D>();
 		granny.AddComponent<AiMModule010GrannyController>().granny = granny;
 		play_screen.granny = granny;
-		play_screen.fanfare_sound = Make("FanfareSound", play, true);
-		play_screen.fanfare_sound.AddComponent<AudioSource>();
+		play_screen.fanfare_sound = MakeSound("FanfareSound", play);
 
 		GameObject help = MakeUI("HelpCanvas", play);
 		GameObject help_background = MakeUI("background", help);

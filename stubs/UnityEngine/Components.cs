@@ -160,11 +160,19 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Blank art: a second of silence.</summary>
+	public sealed class AudioClip : Object
+	{
+		public float length { get { return 1; } }
+	}
+
 	public sealed class AudioSource : Behaviour
 	{
 		public bool mute;
+		public AudioClip clip;
 
 		public void Play() {}
+		public void Stop() {}
 	}
 
 	public sealed class Animator : Behaviour

@@ -143,7 +143,7 @@ namespace UnityEngine
 		/// <summary>Fills the empty serialized fields of every object, prefabs too, as Unity's serializer does: blank art, styles, strings, arrays, lists.</summary>
 		public static void FillDefaults() { foreach (GameObject root in s_roots.ToArray()) Cloner.FillDefaults(root); }
 
-		/// <summary>Blank art with a non-zero size: a 64 x 64 texture, a sprite one world unit square, a font, a material.</summary>
+		/// <summary>Blank art with a non-zero size: a 64 x 64 texture, a sprite one world unit square, a font, a material, a sound.</summary>
 		public static T Placeholder<T>(string name) where T : Object { return (T) Placeholder(typeof(T), name); }
 
 		internal static Object Placeholder(System.Type type, string name) {

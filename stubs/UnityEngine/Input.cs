@@ -49,6 +49,7 @@ namespace UnityEngine
 
 		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_released; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_pressed; }
 
 		public static bool GetKeyUp(KeyCode key) { return s_keys_up.Contains(key); }
 

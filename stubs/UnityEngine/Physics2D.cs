@@ -32,28 +32,46 @@ namespace UnityEngine
 		public ContactPoint2D[] contacts { get; internal set; }
 	}
 
+	public struct RaycastHit2D
+	{
+		public Collider2D collider { get; internal set; }
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+	}
+
+	public static class Physics2D
+	{
+		/// <summary>The topmost collider at a world point (the direction is zero wherever the code casts).</summary>
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) {
+			return new RaycastHit2D { collider = Contacts.At(c => Contacts.Contains(c, origin)).FirstOrDefault() };
+		}
+	}
+
 	static class Contacts
 	{
 		static Collider2D s_pressed;
 
-		/// <summary>The point in the world of the collider's camera, z ignored.</summary>
-		static bool Contains(Collider2D c, Vector2 screen) {
-			Camera cam = c.GetComponentInParent<Camera>() ?? Camera.main;
-			Vector3 p = cam == null ? (Vector3) screen : cam.ScreenToWorldPoint(screen);
+		/// <summary>A world point inside the collider's bounds, z ignored.</summary>
+		internal static bool Contains(Collider2D c, Vector2 p) {
 			Bounds b = c.bounds;
 			return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y;
 		}
 
-		/// <summary>The active colliders at a screen point, the topmost (highest sorting order) first.</summary>
-		internal static IEnumerable<Collider2D> At(Vector2 screen) {
-			return Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled && Contains(c, screen))
+		/// <summary>A screen point inside the collider, seen through its camera.</summary>
+		static bool ContainsScreenPoint(Collider2D c, Vector2 screen) {
+			Camera cam = c.GetComponentInParent<Camera>() ?? Camera.main;
+			return Contains(c, cam == null ? (Vector3) screen : cam.ScreenToWorldPoint(screen));
+		}
+
+		/// <summary>The active colliders that pass the test, the topmost (highest sorting order) first.</summary>
+		internal static IEnumerable<Collider2D> At(System.Func<Collider2D, bool> test) {
+			return Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled && test(c))
 				.OrderByDescending(c => c.GetComponent<SpriteRenderer>()?.sortingOrder ?? 0);
 		}
 
 		/// <summary>OnMouseDown on a press, OnMouseUp on the release to the collider that was pressed.</summary>
 		internal static void Mouse() {
 			if (Input.s_pressed) {
-				s_pressed = At(Input.s_mouse).FirstOrDefault();
+				s_pressed = At(c => ContainsScreenPoint(c, Input.s_mouse)).FirstOrDefault();
 				Send(s_pressed, "OnMouseDown");
 			}
 			if (Input.s_released) {

@@ -106,7 +106,7 @@ namespace UnityEngine
 
 		static bool IsArt(Type type) {
 			return type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Sprite) || type == typeof(Font)
-				|| type == typeof(Material);
+				|| type == typeof(Material) || type == typeof(AudioClip);
 		}
 
 		static object Default(Type type, string name) {
