@@ -429,6 +429,8 @@ public class AiMModule007PlayScreen : MonoBehaviour
 		help_canvas.gameObject.transform.FindChild("are_you_sure").gameObject.SetActive(false);
 		// Clearing the task count makes the next Start reload it from levels_series.
 		m_current_level_serie = 0;
+		games = 3;
+		scores.Clear();
 		m_current_score = 0;
 		current_game_score = 0;
 		AiMModule007Controller.GetSingleton().ShowStartScreen();
@@ -513,8 +515,8 @@ public class AiMModule007PlayScreen : MonoBehaviour
 		{
 			current_level_serie_score += scores[i];
 		}
-		// m_current_score is the mean of every round score since scores was last cleared. Only
-		// Continue clears the list, so Again and back keep old rounds in the mean.
+		// m_current_score is the mean of every round score since scores was last cleared: Continue,
+		// Again and back clear the list.
 		m_current_score = current_level_serie_score / (float)scores.Count;
 
 		// A level is passed when the running mean of its round scores is at least 55.
@@ -611,6 +613,8 @@ public class AiMModule007PlayScreen : MonoBehaviour
 		ClearAccuracyLines();
 
 		m_current_level_serie = levels_series[m_current_level - 1];
+		games = 3;
+		scores.Clear();
 		current_game_score = 0;
 		m_current_score = 0;
 

@@ -45,6 +45,7 @@ public static partial class AiMStart
 		modules.Add(BuildModuleM004(root));
 		modules.Add(BuildModule005(root));
 		modules.Add(BuildModule006(root));
+		modules.Add(BuildModule007(root));
 		modules.Add(BuildModule010(root));
 		core.m_modules = modules.ToArray();
 

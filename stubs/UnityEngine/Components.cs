@@ -115,6 +115,13 @@ namespace UnityEngine
 	{
 		public string text = string.Empty;
 		public Color color = Color.white;
+		public TextAnchor anchor;
+	}
+
+	/// <summary>A legacy screen text: holds its text.</summary>
+	public sealed class GUIText : Behaviour
+	{
+		public string text = string.Empty;
 	}
 
 	/// <summary>Orthographic; the view is the whole screen.</summary>

@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity engine: 2D colliders, contacts and mouse picking. A collider's bounds are
-// its sprite's bounds; two colliders touch when their bounds overlap (z ignored), and each new touch sends
-// OnCollisionEnter2D to both objects, as a contact does. A press sends OnMouseDown to the topmost collider
+// its own sprite's, or its first child's; two colliders touch when their bounds overlap (z ignored), and
+// each new touch sends OnCollisionEnter2D to both objects, as a contact does. A press sends OnMouseDown to the topmost collider
 // under the pointer, the release OnMouseUp to the same one.
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		public Bounds bounds {
 			get {
-				SpriteRenderer sprite = GetComponent<SpriteRenderer>();
+				SpriteRenderer sprite = GetComponentsInChildren<SpriteRenderer>().FirstOrDefault();
 				Bounds b = sprite != null ? sprite.bounds : new Bounds(transform.position, Vector3.zero);
 				b.center = new Vector3(b.center.x, b.center.y, 0);
 				return b;
