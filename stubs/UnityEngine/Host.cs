@@ -95,17 +95,25 @@ namespace UnityEngine
 				b.m_awoken = true;
 				Send(b, "Awake");
 			}
-			if (b.enabled && b.gameObject.activeInHierarchy) {
+			if (b.enabled && b.gameObject.activeInHierarchy && !b.m_on) {
+				b.m_on = true;
 				b.m_enabled_frame = s_frame;
 				Send(b, "OnEnable");
 			}
+		}
+
+		/// <summary>OnDisable, once after each OnEnable.</summary>
+		internal static void Disable(Behaviour b) {
+			if (!b.m_on) return;
+			b.m_on = false;
+			Send(b, "OnDisable");
 		}
 
 		/// <summary>OnDisable for the object that was switched off and its children that were on with it.</summary>
 		internal static void Deactivate(GameObject go) {
 			foreach (Component c in go.m_components.ToArray())
 				if (c is Behaviour b && b.m_awoken && b.enabled && !b.m_destroyed) {
-					Send(b, "OnDisable");
+					Disable(b);
 					s_coroutines.RemoveAll(r => r.m_owner == b);
 				}
 			foreach (Transform child in go.transform.m_children.ToArray())
@@ -129,7 +137,7 @@ namespace UnityEngine
 				else s_roots.Remove(go);
 			} else if (o is Component c) {
 				if (c is Behaviour b) {
-					if (b.m_awoken && b.enabled && b.gameObject.activeInHierarchy) Send(b, "OnDisable");
+					if (b.m_awoken && b.enabled && b.gameObject.activeInHierarchy) Disable(b);
 					s_behaviours.Remove(b);
 					s_coroutines.RemoveAll(r => r.m_owner == b);
 				}
@@ -410,8 +418,11 @@ namespace UnityEngine
 			return EventSystems.EventSystem.ClickButton(text);
 		}
 
-		/// <summary>The active object with that name, else the active one whose TextMesh reads it.</summary>
+		/// <summary>The active object with that name (NAME#N: the Nth of them, in scene order), else the active one whose TextMesh reads it.</summary>
 		public static GameObject Find(string name) {
+			int hash = name.LastIndexOf('#'), nth;
+			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
+				return AllSceneObjects().Where(go => go.name == name.Substring(0, hash) && go.activeInHierarchy).ElementAtOrDefault(nth - 1);
 			return AllSceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy)
 				?? AllSceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.GetComponent<TextMesh>()?.text == name);
 		}

@@ -207,6 +207,8 @@ namespace UnityEngine
 		[NonSerialized] internal bool m_awoken;
 		[NonSerialized] internal bool m_started;
 		[NonSerialized] internal int m_enabled_frame = -1;
+		/// <summary>OnEnable was sent and OnDisable not yet: each runs once however activations nest.</summary>
+		[NonSerialized] internal bool m_on;
 
 		public bool enabled {
 			get { return m_enabled; }
@@ -215,7 +217,7 @@ namespace UnityEngine
 				m_enabled = value;
 				if (m_game_object == null || !m_game_object.activeInHierarchy || !m_awoken) return;
 				if (value) Host.Awaken(this);
-				else Host.Send(this, "OnDisable");
+				else Host.Disable(this);
 			}
 		}
 

@@ -87,6 +87,13 @@ namespace UnityEngine
 				return copy;
 			}
 			case IDictionary dictionary: return Activator.CreateInstance(value.GetType(), dictionary);
+			case Events.UnityEvent e: {
+				Events.UnityEvent copy = (Events.UnityEvent) Activator.CreateInstance(value.GetType());
+				copy.m_listeners.AddRange(e.m_listeners);
+				foreach (KeyValuePair<Object, Action<Object>> p in e.m_persistent)
+					copy.m_persistent.Add(new KeyValuePair<Object, Action<Object>>((Object) Copy(p.Key, map), p.Value));
+				return copy;
+			}
 			}
 			return value;
 		}

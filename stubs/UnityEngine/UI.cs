@@ -17,11 +17,23 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		List<UnityAction> m_listeners = new List<UnityAction>();
+		internal List<UnityAction> m_listeners = new List<UnityAction>();
+		/// <summary>The scene's persistent calls: a target object and its method; Instantiate points a copy's at the copied target.</summary>
+		internal List<KeyValuePair<Object, Action<Object>>> m_persistent = new List<KeyValuePair<Object, Action<Object>>>();
 
 		public void AddListener(UnityAction call) { m_listeners.Add(call); }
+
+		/// <summary>A persistent call, as the scene registers one: the method of target.</summary>
+		public void AddListener<T>(T target, Action<T> call) where T : Object {
+			m_persistent.Add(new KeyValuePair<Object, Action<Object>>(target, o => call((T) o)));
+		}
+
 		public override void RemoveAllListeners() { m_listeners.Clear(); }
-		public void Invoke() { foreach (UnityAction call in m_listeners.ToArray()) call(); }
+
+		public void Invoke() {
+			foreach (KeyValuePair<Object, Action<Object>> p in m_persistent.ToArray()) p.Value(p.Key);
+			foreach (UnityAction call in m_listeners.ToArray()) call();
+		}
 	}
 }
 
