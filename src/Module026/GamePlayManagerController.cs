@@ -372,26 +372,20 @@ namespace Module026
 			//wyjście poza planszę
 			if (y >= numberOfLines || x >= numberOfLines || y < 0 || x < 0)
 			{
-				// An origin at (0,0) never ends the match here, since the arrays start as all
-				// zeros before any pick.
-				if (selectedSymetry[0, 0] != 0 || selectedSymetry[0, 1] != 0)
+				// Three calls with badMove false, or after a wrong pick three calls of 3, give
+				// the other player 15 or 9 points.
+				for (int i = 0; i < 3; i++)
 				{
-					// Three calls with badMove false, or after a wrong pick three calls of 3, give
-					// the other player 15 or 9 points.
-					for (int i = 0; i < 3; i++)
+					if (this.player == Player.FirstPlayer)
 					{
-						if (this.player == Player.FirstPlayer)
-						{
-							AddScore(Player.SecondPlayer);
-						}
-						else
-						{
-							AddScore(Player.FirstPlayer);
-						}
+						AddScore(Player.SecondPlayer);
 					}
-					return true;
+					else
+					{
+						AddScore(Player.FirstPlayer);
+					}
 				}
-				return false;
+				return true;
 			}
 			//wyjście poza symetrię czyli wpadnięcie pomiędzy 1 a 2 punkt lub punkt został ruszony
 			else if (PointsGO[y, x].GetComponent<PointController>().PointState != PointController.States.Point)

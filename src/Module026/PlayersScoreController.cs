@@ -194,11 +194,11 @@ namespace Module026
                 ChangeTextColor(turn, Color.red);
                 isRedText = true;
                 if (turn == Player.Player1) {
-                    DescriptionText1.GetComponent<Text>().text = AiMTranslator.Translate("This point is not symetry. Try it again");
+                    DescriptionText1.GetComponent<Text>().text = AiMTranslator.Translate("This point is not symmetric. Try it again");
                     DescriptionText2.GetComponent<Text>().text = AiMTranslator.Translate("It is not your turn");
                 } else {
                     DescriptionText1.GetComponent<Text>().text = AiMTranslator.Translate("It is not your turn");
-                    DescriptionText2.GetComponent<Text>().text = AiMTranslator.Translate("This point is not symetry. Try it again");
+                    DescriptionText2.GetComponent<Text>().text = AiMTranslator.Translate("This point is not symmetric. Try it again");
                 }
             } else if(state == 4) {
                 DescriptionText1.GetComponent<Text>().text = String.Empty;

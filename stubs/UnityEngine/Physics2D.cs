@@ -1,7 +1,8 @@
 // A plain stand-in for the Unity engine: 2D colliders, contacts and mouse picking. A collider's bounds are
 // its own sprite's, or its first child's; two colliders touch when their bounds overlap (z ignored), and
-// each new touch sends OnCollisionEnter2D to both objects, as a contact does. A press sends OnMouseDown to the topmost collider
-// under the pointer, the release OnMouseUp to the same one.
+// each new touch sends OnCollisionEnter2D to both objects, as a contact does (OnTriggerEnter2D when one is a
+// trigger). A press sends OnMouseDown to the topmost collider under the pointer (highest sorting order, then
+// nearest the camera), the release OnMouseUp to the same one.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,6 +10,8 @@ namespace UnityEngine
 {
 	public class Collider2D : Behaviour
 	{
+		public bool isTrigger;
+
 		public Bounds bounds {
 			get {
 				SpriteRenderer sprite = GetComponentsInChildren<SpriteRenderer>().FirstOrDefault();
@@ -62,10 +65,11 @@ namespace UnityEngine
 			return Contains(c, cam == null ? (Vector3) screen : cam.ScreenToWorldPoint(screen));
 		}
 
-		/// <summary>The active colliders that pass the test, the topmost (highest sorting order) first.</summary>
+		/// <summary>The active colliders that pass the test, the topmost (highest sorting order, then nearest the camera) first.</summary>
 		internal static IEnumerable<Collider2D> At(System.Func<Collider2D, bool> test) {
 			return Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled && test(c))
-				.OrderByDescending(c => c.GetComponent<SpriteRenderer>()?.sortingOrder ?? 0);
+				.OrderByDescending(c => c.GetComponent<SpriteRenderer>()?.sortingOrder ?? 0)
+				.ThenBy(c => c.transform.position.z - ((c.GetComponentInParent<Camera>() ?? Camera.main)?.transform.position.z ?? 0));
 		}
 
 		/// <summary>OnMouseDown on a press, OnMouseUp on the release to the collider that was pressed.</summary>
@@ -107,9 +111,10 @@ namespace UnityEngine
 
 		static void Enter(Collider2D self, Collider2D other, Vector2 point) {
 			if (self == null || other == null) return;
-			Collision2D collision = new Collision2D { gameObject = other.gameObject, contacts = new[] { new ContactPoint2D { point = point } } };
+			bool trigger = self.isTrigger || other.isTrigger;
+			object argument = trigger ? (object) other : new Collision2D { gameObject = other.gameObject, contacts = new[] { new ContactPoint2D { point = point } } };
 			foreach (Component c in self.gameObject.m_components.ToArray())
-				if (c is MonoBehaviour b && b.isActiveAndEnabled) Host.Send(b, "OnCollisionEnter2D", collision);
+				if (c is MonoBehaviour b && b.isActiveAndEnabled) Host.Send(b, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", argument);
 		}
 	}
 }
