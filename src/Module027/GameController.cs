@@ -1,7 +1,5 @@
-using Module020;
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Module027

@@ -1,7 +1,5 @@
-using Module020;
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Module027
@@ -263,7 +261,6 @@ namespace Module027
         /// </summary>
         private void OnGUI()
         {
-            // Unlike the base OnGUI, Components stays hidden when the grid reappears.
             if (AiMCore.GetSingleton().IsOptionsScreenVisible())
             {
                 coorSys.SetActive(false);
@@ -272,7 +269,7 @@ namespace Module027
             else if (coorSys.activeSelf == false)
             {
                 coorSys.SetActive(true);
-                Components.SetActive(false);
+                Components.SetActive(true);
             }
 
             if (AiMCore.GetSingleton().IsOptionsScreenVisible() || AiMCore.GetSingleton().IsLeaderboardScreenVisible() || isEndGame)

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts;
-using Assets.Scripts.Model;
 using System;
 
 namespace Module027

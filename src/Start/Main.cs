@@ -48,6 +48,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule007(root));
 		modules.Add(BuildModule010(root));
 		modules.Add(BuildModule026(root));
+		modules.Add(BuildModule027(root));
 		modules.Add(BuildModule029(root));
 		core.m_modules = modules.ToArray();
 
@@ -144,6 +145,13 @@ public static partial class AiMStart
 		GameObject go = Make(name, parent, true);
 		go.AddComponent<AudioSource>();
 		return go;
+	}
+
+	/// <summary>A data file that ships beside a module's code, as its TextAsset.</summary>
+	static TextAsset Data(string file) {
+		using (System.IO.StreamReader reader = new System.IO.StreamReader(typeof(AiMStart).Assembly.GetManifestResourceStream(file))) {
+			return new TextAsset(reader.ReadToEnd()) { name = System.IO.Path.GetFileNameWithoutExtension(file) };
+		}
 	}
 
 	static Texture2D Art(string name) {

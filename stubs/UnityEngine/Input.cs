@@ -53,6 +53,9 @@ namespace UnityEngine
 
 		public static bool GetKeyUp(KeyCode key) { return s_keys_up.Contains(key); }
 
+		/// <summary>True while the key is held.</summary>
+		public static bool GetKey(string name) { return s_keys_held.Contains(KeyByName(name)); }
+
 		/// <summary>Unity's key names ("escape", "up", "a", "return"...) or KeyCode names.</summary>
 		public static KeyCode KeyByName(string name) {
 			switch (name.ToLowerInvariant()) {
