@@ -26,7 +26,7 @@ namespace Module030
 			GameController = GameObject.Find ("GameController");
 			// In the Learn and Learn2 levels, drag events go to "LearnMode", otherwise to
 			// "PlayMode". Both are found by name, so "GameController" must exist when Start runs.
-			if (GameController.GetComponent<GameController> ().level == Module030.GameController.Level.Learn || GameController.GetComponent<GameController> ().level == Module030.GameController.Level.Learn2) {
+			if (GameController.GetComponent<GameController> ().level == Module030.GameController.Level.Learn1 || GameController.GetComponent<GameController> ().level == Module030.GameController.Level.Learn2) {
 				MainController = GameObject.Find ("LearnMode");
 			} else {
 				MainController = GameObject.Find ("PlayMode");

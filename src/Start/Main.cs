@@ -50,6 +50,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule026(root));
 		modules.Add(BuildModule027(root));
 		modules.Add(BuildModule029(root));
+		modules.Add(BuildModule030(root));
 		core.m_modules = modules.ToArray();
 
 		core.m_options_screen = MakeScreen<AiMOptionsScreen>("OptionsScreen", root).gameObject;

@@ -437,13 +437,19 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Drags the active object (touch 0) to screen point x, y (origin top left) over several frames.</summary>
+		/// <summary>Drags the active object (touch 0, and its uGUI handlers) to screen point x, y (origin top left) over several frames.</summary>
 		public static bool Drag(string name, float x, float y) {
 			GameObject go = Find(name);
 			if (go == null) return false;
-			Vector2 p = ScreenPoint(go);
+			Vector2 p = ScreenPoint(go), to = ToScreen(x, y);
+			EventSystems.EventSystem.Drag(go, "down", p);
 			Press(p.x, Screen.height - p.y);
-			MoveTo(x, y, 8);
+			for (int i = 1; i <= 8; i++) {
+				Input.s_mouse = Vector2.Lerp(p, to, i / 8f);
+				EventSystems.EventSystem.Drag(go, "drag", Input.s_mouse);
+				Frame();
+			}
+			EventSystems.EventSystem.Drag(go, "up", to);
 			Release();
 			return true;
 		}

@@ -59,6 +59,14 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData {}
 
+	/// <summary>Unity's EventTrigger, holding the one entry the scenes use: pointer down.</summary>
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler
+	{
+		public Events.UnityEvent onPointerDown = new Events.UnityEvent();
+
+		public void OnPointerDown(PointerEventData data) { onPointerDown.Invoke(); }
+	}
+
 	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position;
@@ -91,6 +99,21 @@ namespace UnityEngine.EventSystems
 				if (c is UI.Button button) { Call(() => button.onClick.Invoke()); handled = true; }
 			}
 			if (handled) Host.Frame();
+			return handled;
+		}
+
+		/// <summary>A drag's step for the object's handlers: "down" (pointer down, begin drag), "drag", or "up" (end drag, pointer up).</summary>
+		internal static bool Drag(GameObject go, string step, Vector2 position) {
+			PointerEventData data = new PointerEventData { position = position };
+			bool handled = false;
+			foreach (Component c in go.m_components.ToArray()) {
+				if (!(c is Behaviour b) || !b.isActiveAndEnabled || c is UI.Selectable s && !s.interactable) continue;
+				if (step == "down" && c is IPointerDownHandler down) { Call(() => down.OnPointerDown(data)); handled = true; }
+				if (step == "down" && c is IBeginDragHandler begin) { Call(() => begin.OnBeginDrag(data)); handled = true; }
+				if (step == "drag" && c is IDragHandler drag) { Call(() => drag.OnDrag(data)); handled = true; }
+				if (step == "up" && c is IEndDragHandler end) { Call(() => end.OnEndDrag(data)); handled = true; }
+				if (step == "up" && c is IPointerUpHandler up) { Call(() => up.OnPointerUp(data)); handled = true; }
+			}
 			return handled;
 		}
 

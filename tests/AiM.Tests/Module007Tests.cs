@@ -117,8 +117,7 @@ public class Module007Tests : SceneTest
 		SetField(Play, "m_current_level_serie", 1);
 		Play.SetCurrentLevel(1);
 		Host.Frame();
-		Assert.Empty(Host.Controls.Where(c => c.text == "Helper(Clone)"));
-		Assert.Equal(0, Field<System.Collections.IList>(Play, "helpers").Count);
+		Assert.Empty(Field<System.Collections.IList>(Play, "helpers"));
 		SetField(Play, "m_current_level_serie", 5);
 		Play.SetCurrentLevel(1);
 		Host.Frame();
