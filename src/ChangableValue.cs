@@ -1,5 +1,4 @@
 using System;
-using Shared;
 using UnityEngine;
 
 public class ChangableValue {

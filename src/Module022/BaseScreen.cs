@@ -1,6 +1,4 @@
 using UnityEngine;
-using AiMUnity.Core.GUI;
-using AiM.Core.Interfaces;
 using Shared021_025;
 
 namespace Module022
@@ -194,7 +192,7 @@ namespace Module022
 				if (successfuly)
 				{
 					levelDoneTitle.text = AiMTranslator.Translate("LEVEL_DONE_SUCCESSFULY");
-					playNextLevelButton.gameObject.SetActive(true);
+					playNextLevelButton.gameObject.SetActive(!LevelManager.Instance.IsLastLevel(m_level));
 				}
 				else
 				{

@@ -47,6 +47,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule006(root));
 		modules.Add(BuildModule007(root));
 		modules.Add(BuildModule010(root));
+		modules.Add(BuildModule022(root));
 		modules.Add(BuildModule026(root));
 		modules.Add(BuildModule027(root));
 		modules.Add(BuildModule029(root));

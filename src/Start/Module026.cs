@@ -72,7 +72,7 @@ public static partial class AiMStart
 		GameObject point = MakePrefab("PointGO");
 		point.AddComponent<SpriteRenderer>();
 		point.AddComponent<BoxCollider2D>();
-		PointController point_controller = point.AddComponent<PointController>();
+		Module026.PointController point_controller = point.AddComponent<Module026.PointController>();
 		point_controller.BluePointGO = MakeGridMarker("BluePointGO");
 		point_controller.RedPointGO = MakeGridMarker("RedPointGO");
 		point_controller.GreenPointGO = MakeGridMarker("GreenPointGO");

@@ -99,6 +99,20 @@ namespace UnityEngine
 
 	public sealed class MeshRenderer : Renderer {}
 
+	/// <summary>Holds the triangles the code sets; nothing is drawn.</summary>
+	public sealed class Mesh : Object
+	{
+		public Vector3[] vertices = new Vector3[0];
+		public int[] triangles = new int[0];
+
+		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; }
+	}
+
+	public sealed class MeshFilter : Component
+	{
+		public Mesh mesh = new Mesh();
+	}
+
 	public sealed class LineRenderer : Renderer
 	{
 		public Vector3[] positions = new Vector3[2];

@@ -33,6 +33,8 @@ namespace UnityEngine
 		public GUIContent(string text) { this.text = text; }
 	}
 
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
 	public sealed class GUIStyleState
 	{
 		public Color textColor = Color.black;
@@ -45,16 +47,20 @@ namespace UnityEngine
 		public int fontSize;
 		public TextAnchor alignment;
 		public bool wordWrap;
+		public bool richText;
+		public FontStyle fontStyle;
 		public Vector2 contentOffset;
 		public GUIStyleState normal = new GUIStyleState();
+		public GUIStyleState hover = new GUIStyleState();
 
 		public GUIStyle() {}
 
 		public GUIStyle(GUIStyle other) {
 			if (other == null) return;
 			font = other.font; fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap;
-			contentOffset = other.contentOffset;
+			contentOffset = other.contentOffset; richText = other.richText; fontStyle = other.fontStyle;
 			normal = new GUIStyleState { textColor = other.normal.textColor };
+			hover = new GUIStyleState { textColor = other.hover.textColor };
 		}
 
 		/// <summary>Grows with the font size: about half an em a character, 1.2 em a line.</summary>

@@ -321,6 +321,8 @@ namespace UnityEngine
 			Input.s_keys_up.Clear();
 			Input.s_typed = string.Empty;
 			Input.s_last_mouse = Input.s_mouse;
+			Input.s_last_second = Input.s_second;
+			if (!Input.s_held) Input.s_second = null;
 			if (s_load_pending && s_build != null) {
 				Clear();
 				s_build();
@@ -379,6 +381,18 @@ namespace UnityEngine
 		public static void Hold(float x, float y, int frames) {
 			Press(x, y);
 			Frames(frames - 1);
+			Release();
+		}
+
+		/// <summary>Two fingers down at a and b (origin top left), moved to a2 and b2 over several frames, then lifted.</summary>
+		public static void Pinch(Vector2 a, Vector2 b, Vector2 a2, Vector2 b2) {
+			Input.s_second = ToScreen(b.x, b.y);
+			Press(a.x, a.y);
+			for (int i = 1; i <= 8; i++) {
+				Input.s_mouse = Vector2.Lerp(ToScreen(a.x, a.y), ToScreen(a2.x, a2.y), i / 8f);
+				Input.s_second = Vector2.Lerp(ToScreen(b.x, b.y), ToScreen(b2.x, b2.y), i / 8f);
+				Frame();
+			}
 			Release();
 		}
 
@@ -532,6 +546,7 @@ namespace UnityEngine
 					output.WriteLine("no active object: " + rest);
 				break;
 			case "swipe": Swipe(rest); break;
+			case "pinch": Pinch(new Vector2(F(a[0]), F(a[1])), new Vector2(F(a[2]), F(a[3])), new Vector2(F(a[4]), F(a[5])), new Vector2(F(a[6]), F(a[7]))); break;
 			case "key": Key(rest); break;
 			case "type": Type(rest); break;
 			case "show": output.Write(Show()); break;

@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity engine: Input. The host sets the mouse and keys each frame; touch 0
 // mirrors the left mouse button (Began on the press frame, Moved or Stationary while held, Ended on the
-// release frame).
+// release frame), and a second finger, where the host puts one down for a pinch, is touch 1.
 using System;
 using System.Collections.Generic;
 
@@ -27,6 +27,8 @@ namespace UnityEngine
 	{
 		internal static bool s_held, s_pressed, s_released;
 		internal static Vector2 s_mouse, s_last_mouse;
+		/// <summary>The second finger of a pinch, while it is down.</summary>
+		internal static Vector2? s_second, s_last_second;
 		/// <summary>The mouse in GUI coordinates: origin top left.</summary>
 		internal static Vector2 s_gui_mouse;
 		internal static HashSet<KeyCode> s_keys_held = new HashSet<KeyCode>(), s_keys_down = new HashSet<KeyCode>(), s_keys_up = new HashSet<KeyCode>();
@@ -40,6 +42,9 @@ namespace UnityEngine
 				TouchPhase phase = s_pressed ? TouchPhase.Began : s_released ? TouchPhase.Ended
 					: s_mouse != s_last_mouse ? TouchPhase.Moved : TouchPhase.Stationary;
 				touches.Add(new Touch { position = s_mouse, phase = phase });
+				if (s_second.HasValue)
+					touches.Add(new Touch { position = s_second.Value, phase = s_pressed ? TouchPhase.Began : s_released ? TouchPhase.Ended
+						: s_second != s_last_second ? TouchPhase.Moved : TouchPhase.Stationary });
 			}
 			s_touches = touches.ToArray();
 			s_gui_mouse = new Vector2(s_mouse.x, Screen.height - s_mouse.y);

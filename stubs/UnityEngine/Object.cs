@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -155,6 +156,8 @@ namespace UnityEngine
 			return result.ToArray();
 		}
 
+		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
 		public T[] GetComponentsInChildren<T>() {
 			List<T> result = new List<T>();
 			CollectInChildren(result);
@@ -197,6 +200,7 @@ namespace UnityEngine
 		public T GetComponent<T>() { return m_game_object.GetComponent<T>(); }
 
 		public T[] GetComponentsInChildren<T>() { return m_game_object.GetComponentsInChildren<T>(); }
+		public T GetComponentInChildren<T>() { return m_game_object.GetComponentInChildren<T>(); }
 
 		public T GetComponentInParent<T>() { return m_game_object.GetComponentInParent<T>(); }
 	}

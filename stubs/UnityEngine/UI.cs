@@ -72,7 +72,10 @@ namespace UnityEngine.EventSystems
 		public Vector2 position;
 	}
 
-	public abstract class UIBehaviour : MonoBehaviour {}
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+		public bool IsActive() { return isActiveAndEnabled; }
+	}
 
 	/// <summary>Delivers the host's taps to uGUI objects and their handlers.</summary>
 	public class EventSystem : UIBehaviour

@@ -187,6 +187,8 @@ namespace UnityEngine
 		public Rect(Rect r) : this(r.x, r.y, r.width, r.height) {}
 		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) {}
 
+		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
+
 		public float xMin { get { return x; } set { width += x - value; x = value; } }
 		public float yMin { get { return y; } set { height += y - value; y = value; } }
 		public float xMax { get { return x + width; } set { width = value - x; } }

@@ -15,7 +15,7 @@ public class Module026Tests : SceneTest
 		Host.Click(p.x, Screen.height - p.y);
 	}
 
-	static PointController.States State(int y, int x) { return Cell(y, x).GetComponent<PointController>().PointState; }
+	static Module026.PointController.States State(int y, int x) { return Cell(y, x).GetComponent<Module026.PointController>().PointState; }
 
 	static string Text(string name) { return Host.Find(name).GetComponent<Text>().text; }
 
@@ -44,26 +44,26 @@ public class Module026Tests : SceneTest
 		Assert.True(Active("FirstShadowImage"));
 		Tap(4, 4);
 		Tap(4, 7);
-		Assert.Equal(PointController.States.Point, State(4, 7));
+		Assert.Equal(Module026.PointController.States.Point, State(4, 7));
 		Tap(4, 5);
 		Assert.Equal("It is not your turn", Text("DescriptionText1"));
 		Tap(4, 5);
 		Tap(2, 2);
-		Assert.Equal(PointController.States.Red, State(2, 2));
+		Assert.Equal(Module026.PointController.States.Red, State(2, 2));
 		Assert.Equal("This point is not reflection point. Try it again.", Text("DescriptionText2"));
 		Tap(4, 6);
 		Assert.Equal("3", Text("ScorePlayer2GO"));
-		Assert.Equal(PointController.States.Point, State(2, 2));
-		Assert.Equal(PointController.States.Blue, State(4, 4));
+		Assert.Equal(Module026.PointController.States.Point, State(2, 2));
+		Assert.Equal(Module026.PointController.States.Blue, State(4, 4));
 		Tap(4, 7);
 		Tap(4, 7);
 		Tap(1, 1);
 		Tap(1, 2);
-		Assert.Equal(PointController.States.Yellow, State(4, 8));
+		Assert.Equal(Module026.PointController.States.Yellow, State(4, 8));
 		Assert.Equal("0", Text("ScorePlayer1GO"));
 		Tap(5, 8);
 		Tap(5, 8);
-		Assert.Equal(PointController.States.Green, State(5, 8));
+		Assert.Equal(Module026.PointController.States.Green, State(5, 8));
 		Tap(6, 8);
 		Assert.Equal("8", Text("ScorePlayer2GO"));
 	}
@@ -86,7 +86,7 @@ public class Module026Tests : SceneTest
 		Assert.Equal("0", Text("ScorePlayer2GO"));
 		Assert.True(Active("FirstShadowImage"));
 		Tap(4, 4);
-		Assert.Equal(PointController.States.Yellow, State(4, 4));
+		Assert.Equal(Module026.PointController.States.Yellow, State(4, 4));
 	}
 
 	[Fact]
