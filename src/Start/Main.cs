@@ -49,6 +49,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule010(root));
 		modules.Add(BuildModule022(root));
 		modules.Add(BuildModule023(root));
+		modules.Add(BuildModule024(root));
 		modules.Add(BuildModule026(root));
 		modules.Add(BuildModule027(root));
 		modules.Add(BuildModule029(root));

@@ -78,7 +78,7 @@ public static partial class AiMStart
 		GameObject header = MakePrefab("HeaderCell");
 		header.AddComponent<HeaderCell>();
 		SetField(view, "headerCellGameObject", header);
-		if (typeof(T) != typeof(EquationTableView)) SetField(view, "stringCell", string_cell);
+		if (typeof(T) != typeof(Module023.EquationTableView)) SetField(view, "stringCell", string_cell);
 		return table;
 	}
 }
