@@ -220,6 +220,7 @@ public class M050PlayScreen : MonoBehaviour
         m_current_speed = 0;
         m_player_heading = 0;
         m_game_over_counter = 0;
+        m_test_level_angle = -2000;
 
         m_player_object.transform.localPosition = new Vector3(0, 0, 0);
 

@@ -194,6 +194,8 @@ namespace UnityEngine
 
 		public void Play() {}
 		public void Stop() {}
+
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {}
 	}
 
 	public sealed class Animator : Behaviour
@@ -214,7 +216,9 @@ namespace UnityEngine
 	public sealed class Time
 	{
 		internal static float s_time, s_unscaled;
-		public static float deltaTime { get { return Host.c_frame_time; } }
+		/// <summary>0 stops the clock: deltaTime, WaitForSeconds and the physics.</summary>
+		public static float timeScale = 1;
+		public static float deltaTime { get { return Host.c_frame_time * timeScale; } }
 		public static float time { get { return s_time; } }
 		public static float realtimeSinceStartup { get { return s_unscaled; } }
 	}

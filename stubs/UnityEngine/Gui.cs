@@ -45,6 +45,7 @@ namespace UnityEngine
 	{
 		public Font font;
 		public int fontSize;
+		public float fixedWidth, fixedHeight;
 		public TextAnchor alignment;
 		public bool wordWrap;
 		public bool richText;
@@ -75,6 +76,8 @@ namespace UnityEngine
 	{
 		public GUIStyle button = new GUIStyle { alignment = TextAnchor.MiddleCenter };
 		public GUIStyle textField = new GUIStyle();
+		public GUIStyle verticalSlider = new GUIStyle();
+		public GUIStyle verticalSliderThumb = new GUIStyle();
 	}
 
 	public class GUI
@@ -131,6 +134,13 @@ namespace UnityEngine
 		public static bool Button(Rect rect, Texture image, GUIStyle style) { return Clickable("Button", rect, Name(image), false); }
 
 		public static bool RepeatButton(Rect rect, string text, GUIStyle style) { return Clickable("RepeatButton", rect, text, true); }
+
+		/// <summary>While pressed on it, the value follows the pointer: the top value at the top edge.</summary>
+		public static float VerticalSlider(Rect rect, float value, float topValue, float bottomValue) {
+			if (!Clickable("VerticalSlider", rect, string.Empty, true)) return value;
+			Rect abs = Absolute(rect);
+			return topValue + (bottomValue - topValue) * Mathf.Clamp01((Input.s_gui_mouse.y - abs.y) / abs.height);
+		}
 
 		public static bool Toggle(Rect rect, bool value, string text, GUIStyle style) {
 			return Clickable(value ? "Toggle(on)" : "Toggle(off)", rect, text, false) ? !value : value;

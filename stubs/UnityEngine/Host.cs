@@ -49,6 +49,7 @@ namespace UnityEngine
 			s_build = build;
 			Clear();
 			Time.s_time = Time.s_unscaled = 0;
+			Time.timeScale = 1;
 			s_frame = 0;
 			HasQuit = false;
 			Errors.Clear();
@@ -264,7 +265,7 @@ namespace UnityEngine
 		public static void Frame() {
 			if (HasQuit) return;
 			s_frame++;
-			Time.s_time += c_frame_time;
+			Time.s_time += Time.deltaTime;
 			Time.s_unscaled += c_frame_time;
 			Input.NewFrame();
 			RunStarts();

@@ -320,6 +320,8 @@ namespace UnityEngine
 
 		public Vector3 localScale { get { return m_local_scale; } set { m_local_scale = value; } }
 
+		public Quaternion localRotation { get { return m_local_rotation; } set { m_local_rotation = value; } }
+
 		public Vector3 localEulerAngles {
 			get { return m_local_rotation.eulerAngles; }
 			set { m_local_rotation = Quaternion.Euler(value); }

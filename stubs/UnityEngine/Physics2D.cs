@@ -1,7 +1,7 @@
-// A plain stand-in for the Unity engine: 2D colliders, contacts and mouse picking. A collider's bounds are
-// its own sprite's, or its first child's; two colliders touch when their bounds overlap (z ignored), and
-// each new touch sends OnCollisionEnter2D to both objects, as a contact does (OnTriggerEnter2D when one is a
-// trigger). A press sends OnMouseDown to the topmost collider under the pointer (highest sorting order, then
+// A plain stand-in for the Unity engine: 2D bodies, colliders, contacts and mouse picking. A body moves by its
+// velocity, which a force changes. A collider's bounds are its own sprite's, or its first child's; two
+// colliders touch when their bounds overlap (z ignored), and each new touch sends OnCollisionEnter2D to both
+// objects, as a contact does (OnTriggerEnter2D when one is a trigger). A press sends OnMouseDown to the topmost collider under the pointer (highest sorting order, then
 // nearest the camera), the release OnMouseUp to the same one.
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +23,23 @@ namespace UnityEngine
 	}
 
 	public sealed class BoxCollider2D : Collider2D {}
+
+	/// <summary>Moves its object by its velocity each frame; a force changes the velocity over one step (mass 1, no gravity).</summary>
+	public sealed class Rigidbody2D : Component
+	{
+		public Vector2 velocity;
+		public bool isKinematic;
+		Vector2 m_force;
+
+		public void AddForce(Vector2 force) { m_force += force; }
+
+		internal void Step(float dt) {
+			if (isKinematic) return;
+			velocity += m_force * Host.c_frame_time;
+			m_force = Vector2.zero;
+			transform.position += (Vector3) (velocity * dt);
+		}
+	}
 
 	public struct ContactPoint2D
 	{
@@ -92,8 +109,9 @@ namespace UnityEngine
 
 		static HashSet<(Collider2D, Collider2D)> s_touching = new HashSet<(Collider2D, Collider2D)>();
 
-		/// <summary>Sends OnCollisionEnter2D for each pair of active colliders that began to overlap.</summary>
+		/// <summary>Moves the bodies, then sends OnCollisionEnter2D for each pair of active colliders that began to overlap.</summary>
 		internal static void Step() {
+			foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) body.Step(Time.deltaTime);
 			List<Collider2D> colliders = Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled).ToList();
 			HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)

@@ -159,6 +159,12 @@ namespace UnityEngine.UI
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite;
+		public float fillAmount = 1;
+	}
+
+	public class RawImage : MaskableGraphic
+	{
+		public Rect uvRect = new Rect(0, 0, 1, 1);
 	}
 
 	public class Selectable : UIBehaviour
