@@ -242,6 +242,8 @@ namespace UnityEngine
 		public static float Atan(float f) { return (float) Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float) Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float) Math.Sqrt(f); }
+		public static float Pow(float f, float p) { return (float) Math.Pow(f, p); }
+		public static float Log10(float f) { return (float) Math.Log10(f); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
