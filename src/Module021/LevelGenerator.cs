@@ -139,7 +139,7 @@ namespace Module021
                 PolygonPattern polygonPattern = m_possibleLevelPatterns[UnityEngine.Random.Range(0, m_possibleLevelPatterns.Count)];
                 PolygonPattern.Fraction fraction = polygonPattern.PickRandomFraction();
 
-                if (GameController.Instance.fractionType == GameController.FractionType.BIGGER_FRACTION)
+                if (GameController.Instance.fractionType == GameController.FractionType.SMALLER_FRACTION)
                 {
                     level = new LevelData(fraction.enumerator, fraction.PickRandomDenominator(), new PolygonData(polygonPattern.points, m_camera));
                 }
@@ -161,7 +161,7 @@ namespace Module021
         /// </summary>
         public LevelData GenerateLearningLevel(int level)
         {
-            if (GameController.Instance.fractionType == GameController.FractionType.BIGGER_FRACTION)
+            if (GameController.Instance.fractionType == GameController.FractionType.SMALLER_FRACTION)
             {
                 PolygonPattern.Fraction fraction = m_learningLevels[level].PickRandomFraction();
                 return new LevelData(fraction.enumerator, fraction.PickRandomDenominator(), new PolygonData(m_learningLevels[level].points, m_camera));

@@ -256,8 +256,8 @@ namespace Module021
             double area= 0;
             for (n = 0; n < polygon.Count; n++) {
                 p = (n + 1) % polygon.Count;
-                area += polygon[n].x * polygon[p].y;
-                area -= polygon[n].y * polygon[p].x;
+                area += (double)polygon[n].x * polygon[p].y;
+                area -= (double)polygon[n].y * polygon[p].x;
             }
             area /= (double)2;
             return (area < 0 ? -area : area);
