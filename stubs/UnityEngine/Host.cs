@@ -75,6 +75,20 @@ namespace UnityEngine
 					foreach (GameObject go in Walk(root)) yield return go;
 		}
 
+		/// <summary>The active objects of the scene; inactive branches are not entered.</summary>
+		internal static IEnumerable<GameObject> ActiveSceneObjects() {
+			foreach (GameObject root in s_roots.ToArray())
+				if (root.m_in_scene && !root.m_destroyed && root.m_active_self)
+					foreach (GameObject go in WalkActive(root)) yield return go;
+		}
+
+		static IEnumerable<GameObject> WalkActive(GameObject go) {
+			yield return go;
+			foreach (Transform child in go.transform.m_children.ToArray())
+				if (child.gameObject.m_active_self)
+					foreach (GameObject g in WalkActive(child.gameObject)) yield return g;
+		}
+
 		static IEnumerable<GameObject> Walk(GameObject go) {
 			yield return go;
 			foreach (Transform child in go.transform.m_children.ToArray())
@@ -437,9 +451,9 @@ namespace UnityEngine
 		public static GameObject Find(string name) {
 			int hash = name.LastIndexOf('#'), nth;
 			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
-				return AllSceneObjects().Where(go => go.name == name.Substring(0, hash) && go.activeInHierarchy).ElementAtOrDefault(nth - 1);
-			return AllSceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy)
-				?? AllSceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.GetComponent<TextMesh>()?.text == name);
+				return ActiveSceneObjects().Where(go => go.name == name.Substring(0, hash)).ElementAtOrDefault(nth - 1);
+			return ActiveSceneObjects().FirstOrDefault(go => go.name == name)
+				?? ActiveSceneObjects().FirstOrDefault(go => go.GetComponent<TextMesh>()?.text == name);
 		}
 
 		/// <summary>Clicks the active object: its pointer handlers and Button, else a touch at its place.</summary>

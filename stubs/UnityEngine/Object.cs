@@ -59,10 +59,9 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Object {
 			List<T> result = new List<T>();
-			foreach (GameObject go in Host.AllSceneObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.m_components)
-						if (c is T t) result.Add(t);
+			foreach (GameObject go in Host.ActiveSceneObjects())
+				foreach (Component c in go.m_components)
+					if (c is T t) result.Add(t);
 			return result.ToArray();
 		}
 
@@ -179,8 +178,8 @@ namespace UnityEngine
 
 		/// <summary>The first active scene object with that name.</summary>
 		public static GameObject Find(string name) {
-			foreach (GameObject go in Host.AllSceneObjects())
-				if (go.name == name && go.activeInHierarchy) return go;
+			foreach (GameObject go in Host.ActiveSceneObjects())
+				if (go.name == name) return go;
 			return null;
 		}
 	}
