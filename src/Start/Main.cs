@@ -55,6 +55,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule027(root));
 		modules.Add(BuildModule029(root));
 		modules.Add(BuildModule030(root));
+		modules.Add(BuildModule032(root));
 		modules.Add(BuildModule033(root));
 		modules.Add(BuildModule050(root));
 		core.m_modules = modules.ToArray();
