@@ -199,7 +199,9 @@ namespace UnityEngine
 		public T GetComponent<T>() { return m_game_object.GetComponent<T>(); }
 
 		public T[] GetComponentsInChildren<T>() { return m_game_object.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool include_inactive) { return m_game_object.GetComponentsInChildren<T>(); }
 		public T GetComponentInChildren<T>() { return m_game_object.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool include_inactive) { return m_game_object.GetComponentInChildren<T>(); }
 
 		public T GetComponentInParent<T>() { return m_game_object.GetComponentInParent<T>(); }
 	}

@@ -77,7 +77,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>A screen point inside the collider, seen through its camera.</summary>
-		static bool ContainsScreenPoint(Collider2D c, Vector2 screen) {
+		internal static bool ContainsScreenPoint(Collider2D c, Vector2 screen) {
 			Camera cam = c.GetComponentInParent<Camera>() ?? Camera.main;
 			return Contains(c, cam == null ? (Vector3) screen : cam.ScreenToWorldPoint(screen));
 		}

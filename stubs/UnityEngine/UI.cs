@@ -70,6 +70,7 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position;
+		public GameObject pointerDrag;
 	}
 
 	public abstract class UIBehaviour : MonoBehaviour
@@ -105,10 +106,13 @@ namespace UnityEngine.EventSystems
 			return handled;
 		}
 
-		/// <summary>A drag's step for the object's handlers: "down" (pointer down, begin drag), "drag", or "up" (end drag, pointer up).</summary>
+		/// <summary>A drag's step for the object's handlers: "down" (pointer down, begin drag), "drag", or "up" (a drop on the colliders under the pointer, end drag, pointer up).</summary>
 		internal static bool Drag(GameObject go, string step, Vector2 position) {
-			PointerEventData data = new PointerEventData { position = position };
+			PointerEventData data = new PointerEventData { position = position, pointerDrag = go };
 			bool handled = false;
+			IDropHandler drop = step != "up" ? null : Contacts.At(c => c.gameObject != go && Contacts.ContainsScreenPoint(c, position))
+				.SelectMany(c => c.gameObject.m_components).FirstOrDefault(c => c is IDropHandler && ((Behaviour) c).isActiveAndEnabled) as IDropHandler;
+			if (drop != null) Call(() => drop.OnDrop(data));
 			foreach (Component c in go.m_components.ToArray()) {
 				if (!(c is Behaviour b) || !b.isActiveAndEnabled || c is UI.Selectable s && !s.interactable) continue;
 				if (step == "down" && c is IPointerDownHandler down) { Call(() => down.OnPointerDown(data)); handled = true; }

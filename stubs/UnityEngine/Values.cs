@@ -176,6 +176,18 @@ namespace UnityEngine
 		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() << 2 ^ b.GetHashCode() >> 2 ^ a.GetHashCode(); }
 	}
 
+	public static class ColorUtility
+	{
+		/// <summary>"#RRGGBB" or "#RRGGBBAA" in hex.</summary>
+		public static bool TryParseHtmlString(string html, out Color color) {
+			color = new Color();
+			if (html.Length != 7 && html.Length != 9 || html[0] != '#' || !uint.TryParse(html.Substring(1), System.Globalization.NumberStyles.HexNumber, null, out uint v)) return false;
+			if (html.Length == 7) v = v << 8 | 0xFF;
+			color = new Color32((byte) (v >> 24), (byte) (v >> 16), (byte) (v >> 8), (byte) v);
+			return true;
+		}
+	}
+
 	public struct Color32
 	{
 		public byte r, g, b, a;
@@ -246,6 +258,7 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float) Math.Cos(f); }
 		public static float Asin(float f) { return (float) Math.Asin(f); }
 		public static float Atan(float f) { return (float) Math.Atan(f); }
+		public static float Acos(float f) { return (float) Math.Acos(f); }
 		public static float Atan2(float y, float x) { return (float) Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float) Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float) Math.Pow(f, p); }
