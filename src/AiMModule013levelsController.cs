@@ -1,6 +1,5 @@
 using UnityEngine;
 using Module013;
-using AiM;
 
 /// <summary>
 /// Holds canMove, which PinchZoom reads to decide whether dragging pans the field. OnMouseOver

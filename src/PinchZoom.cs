@@ -1,6 +1,5 @@
 using UnityEngine;
 using Module013;
-using AiM;
 
 /// <summary>
 /// Pans the level and axis objects together by dragging with exactly one touch or pointer held

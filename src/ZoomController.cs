@@ -1,6 +1,5 @@
 using UnityEngine;
 using Module013;
-using AiM;
 
 /// <summary>
 /// Zoom buttons scale the level group in steps of 0.075 on x and y, starting from 1.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Module013;
-using AiM;
 
 /// <summary>
 /// Put on interactive objects inside the field, such as buttons, so that pressing or hovering them
