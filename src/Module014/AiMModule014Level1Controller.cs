@@ -63,8 +63,9 @@ namespace Module014{
 		public void spustiPriklad(){
 			transform.Find("ControlPanel").gameObject.SetActive(false);
 			String priklad = transform.parent.GetComponent<AiMModule014EquationPicker>().ReturnEq();
-			// Repeats until an expression not yet used is picked, so it would loop forever once
-			// the picker has nothing new left.
+			// Repeats until an expression not yet used is picked; once every one was used, they
+			// count as new again.
+			if (transform.parent.GetComponent<AiMModule014EquationPicker>().loadedPriklady.TrueForAll(usedPriklady.Contains)) usedPriklady.Clear();
 			while( usedPriklady.Contains(priklad) ){
 				priklad = transform.parent.GetComponent<AiMModule014EquationPicker>().ReturnEq();
 			}

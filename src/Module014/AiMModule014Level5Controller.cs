@@ -166,10 +166,9 @@ namespace Module014
         yield return new WaitForSeconds(4f);
         transform.Find("Wrapper").gameObject.SetActive(false);
         triesCount = 0;
-        // Level 5 stores its best score under index 3, the same index that level 4 uses.
-        if (AiMCore.GetSingleton().GetUserData().GetScore(AiMModule014Controller.GetSingleton().GetModuleId(), 3) < AiMModule014PlayScreen.GetSingleton().getScore())
+        if (AiMCore.GetSingleton().GetUserData().GetScore(AiMModule014Controller.GetSingleton().GetModuleId(), 4) < AiMModule014PlayScreen.GetSingleton().getScore())
         {
-            AiMCore.GetSingleton().GetUserData().SetScore(AiMModule014Controller.GetSingleton().GetModuleId(), 3, AiMModule014PlayScreen.GetSingleton().getScore());
+            AiMCore.GetSingleton().GetUserData().SetScore(AiMModule014Controller.GetSingleton().GetModuleId(), 4, AiMModule014PlayScreen.GetSingleton().getScore());
         }
         transform.parent.GetComponent<AiMModule014PlayScreen>().resetScore();
         transform.parent.transform.Find("Correct").GetComponent<AiMModule014AnswerGraphic>().hide();

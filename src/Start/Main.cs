@@ -49,6 +49,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule010(root));
 		modules.Add(BuildModule011(root));
 		modules.Add(BuildModule013(root));
+		modules.Add(BuildModule014(root));
 		modules.Add(BuildModule021(root));
 		modules.Add(BuildModule022(root));
 		modules.Add(BuildModule023(root));

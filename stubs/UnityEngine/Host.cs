@@ -431,8 +431,9 @@ namespace UnityEngine
 			Frame();
 		}
 
-		/// <summary>Types text into the focused text field.</summary>
+		/// <summary>Types text into the focused text field (IMGUI, or the uGUI InputField last tapped).</summary>
 		public static void Type(string text) {
+			if (UI.InputField.s_focused != null && UI.InputField.s_focused.isActiveAndEnabled) UI.InputField.s_focused.Type(text);
 			Input.s_typed = text;
 			Frame();
 		}

@@ -305,7 +305,7 @@ namespace UnityEngine
 		/// <summary>A child by name, or a path of names separated by '/'.</summary>
 		public Transform Find(string name) {
 			Transform current = this;
-			foreach (string part in name.Split('/')) {
+			foreach (string part in name.Split('/', StringSplitOptions.RemoveEmptyEntries)) {
 				Transform next = null;
 				foreach (Transform child in current.m_children)
 					if (child.name == part) { next = child; break; }

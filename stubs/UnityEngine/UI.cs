@@ -189,8 +189,25 @@ namespace UnityEngine.UI
 		public bool isOn;
 	}
 
-	public class InputField : Selectable
+	/// <summary>A text field: a tap focuses it, the host's typing goes to the focused one, and its child Text shows its text.</summary>
+	public class InputField : Selectable, EventSystems.IPointerDownHandler
 	{
-		public string text = string.Empty;
+		internal static InputField s_focused;
+		string m_text = string.Empty;
+
+		public string text {
+			get { return m_text; }
+			set {
+				m_text = value ?? string.Empty;
+				Text shown = GetComponentInChildren<Text>();
+				if (shown != null) shown.text = m_text;
+			}
+		}
+
+		public void OnPointerDown(EventSystems.PointerEventData data) { s_focused = this; }
+
+		internal void Type(string typed) {
+			foreach (char c in typed) text = c == '\b' ? text.Substring(0, Math.Max(0, text.Length - 1)) : text + c;
+		}
 	}
 }
