@@ -130,6 +130,7 @@ namespace UnityEngine
 		public string text = string.Empty;
 		public Color color = Color.white;
 		public TextAnchor anchor;
+		public FontStyle fontStyle;
 	}
 
 	/// <summary>A legacy screen text: holds its text.</summary>
@@ -292,4 +293,10 @@ namespace UnityEngine
 		public string text { get { return string.Empty; } }
 		public int bytesDownloaded { get { return 0; } }
 	}
+}
+
+// Unity's social platforms: Module012_Level4_Controller imports the namespace and calls nothing of it.
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ISocialPlatform {}
 }

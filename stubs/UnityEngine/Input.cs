@@ -53,6 +53,11 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return s_mouse; } }
 
 		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
+
+		/// <summary>"Mouse X" and "Mouse Y": the mouse's move this frame, a tenth per pixel, as Unity's default axes; other axes rest at 0.</summary>
+		public static float GetAxis(string name) {
+			return name == "Mouse X" ? (s_mouse.x - s_last_mouse.x) * 0.1f : name == "Mouse Y" ? (s_mouse.y - s_last_mouse.y) * 0.1f : 0;
+		}
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_released; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_pressed; }
 

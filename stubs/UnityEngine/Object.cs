@@ -370,6 +370,20 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 euler) { m_local_rotation = m_local_rotation * Quaternion.Euler(euler); }
 
+		/// <summary>Turns by angle degrees about the axis, in the object's own space.</summary>
+		public void Rotate(Vector3 axis, float angle) { m_local_rotation = m_local_rotation * Quaternion.AngleAxis(angle, axis); }
+
+		/// <summary>Turns and moves the object by angle degrees about the axis through point, in world space.</summary>
+		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
+			Quaternion turn = Quaternion.AngleAxis(angle, axis);
+			position = point + turn * (position - point);
+			rotation = turn * rotation;
+		}
+
+		public void LookAt(Transform target) { rotation = Quaternion.LookRotation(target.position - position, Vector3.up); }
+
+		public Vector3 up { get { return rotation * Vector3.up; } }
+
 	}
 
 	public sealed class RectTransform : Transform

@@ -171,9 +171,17 @@ namespace UnityEngine.UI
 		public Rect uvRect = new Rect(0, 0, 1, 1);
 	}
 
-	public class Selectable : UIBehaviour
+	/// <summary>Pressed from a pointer down on it until the pointer is up.</summary>
+	public class Selectable : UIBehaviour, EventSystems.IPointerDownHandler, EventSystems.IPointerUpHandler
 	{
 		public bool interactable = true;
+		bool m_pressed;
+
+		public virtual void OnPointerDown(EventSystems.PointerEventData data) { m_pressed = true; }
+
+		public virtual void OnPointerUp(EventSystems.PointerEventData data) { m_pressed = false; }
+
+		protected bool IsPressed() { return m_pressed && IsActive() && interactable; }
 	}
 
 	public class Button : Selectable
@@ -190,7 +198,7 @@ namespace UnityEngine.UI
 	}
 
 	/// <summary>A text field: a tap focuses it, the host's typing goes to the focused one, and its child Text shows its text.</summary>
-	public class InputField : Selectable, EventSystems.IPointerDownHandler
+	public class InputField : Selectable
 	{
 		internal static InputField s_focused;
 		string m_text = string.Empty;
@@ -204,7 +212,7 @@ namespace UnityEngine.UI
 			}
 		}
 
-		public void OnPointerDown(EventSystems.PointerEventData data) { s_focused = this; }
+		public override void OnPointerDown(EventSystems.PointerEventData data) { s_focused = this; }
 
 		internal void Type(string typed) {
 			foreach (char c in typed) text = c == '\b' ? text.Substring(0, Math.Max(0, text.Length - 1)) : text + c;

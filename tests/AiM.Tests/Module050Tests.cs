@@ -13,8 +13,14 @@ public class Module050Tests : SceneTest
 
 	static float TestAngle { get { return Field<float>(Play, "m_test_level_angle"); } }
 
+	/// <summary>Runs frames until an object of that kind has spawned.</summary>
+	static void AwaitSpawn(string kind) {
+		for (int frame = 0; frame < 5000 && !Play.m_dynamic_objects.GetComponentsInChildren<Transform>().Any(t => t.name.Contains(kind)); frame++) Host.Frame();
+	}
+
 	/// <summary>Moves a spawned object of that kind onto the diver, whose trigger picks it up.</summary>
 	static void PickUp(string kind) {
+		AwaitSpawn(kind);
 		GameObject pickup = Play.m_dynamic_objects.GetComponentsInChildren<Transform>().Select(t => t.gameObject).First(g => g.name.Contains(kind));
 		pickup.transform.position = Play.m_player_object.transform.position;
 		Host.Frames(2);
@@ -60,13 +66,14 @@ public class Module050Tests : SceneTest
 	[Fact]
 	public void FishScoreByKindAndATankAddsOxygenUpToFull() {
 		StartPlay();
-		for (int frame = 0; frame < 400 && !Play.m_dynamic_objects.GetComponentsInChildren<Transform>().Any(t => t.name.Contains("ClownFish")); frame++) Host.Frame();
 		PickUp("ClownFish");
 		Assert.Equal(30, Score);
 		Assert.Contains(Play.m_dynamic_objects.GetComponentsInChildren<Transform>(), t => t.name.Contains("Fish") && t.GetComponent<Rigidbody2D>().velocity != Vector2.zero);
+		AwaitSpawn("ScubaTank");
 		SetField(Play, "m_current_oxygen", 0.5f);
 		PickUp("ScubaTank");
 		Assert.Equal(0.55f, Oxygen, 2);
+		AwaitSpawn("ScubaTank");
 		SetField(Play, "m_current_oxygen", 0.98f);
 		PickUp("ScubaTank");
 		Assert.Equal(1, Oxygen, 3);
