@@ -210,7 +210,8 @@ public class Module011_RoadTile_Button_4 : MonoBehaviour {
 
 		GameObject curr = transform.parent.parent.GetComponent<Module012_Level4_Controller>().current_car;
 		int start_val = transform.parent.parent.GetComponent<Module012_Level4_Controller>().current_tile;
-		int iterat = najdiPohyb(start_val);
+		// The step is held to the finish, 23 + infinite_stretch, so the computer never drives past it.
+		int iterat = Mathf.Min(najdiPohyb(start_val), 23 + level4.GetComponent<Module012_Level4_Controller>().infinite_stretch - start_val);
 
 		StartCoroutine (LerpRoutine(transform.parent.parent.GetComponent<Module012_Level4_Controller>().car, 1f, iterat, curr));
 		transform.parent.parent.GetComponent<Module012_Level4_Controller>().current_tile +=  iterat;

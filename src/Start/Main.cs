@@ -48,6 +48,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule007(root));
 		modules.Add(BuildModule010(root));
 		modules.Add(BuildModule011(root));
+		modules.Add(BuildModule012(root));
 		modules.Add(BuildModule013(root));
 		modules.Add(BuildModule014(root));
 		modules.Add(BuildModule021(root));
