@@ -45,10 +45,8 @@ public static partial class AiMStart
 		select(play_screen.multi_select, "Tréning 2", () => play_screen.SetCurrentLevel(4));
 		select(play_screen.multi_select, "Závod", play_screen.SetZavodMulti);
 		foreach (GameObject board in new[] { play_screen.Level1, play_screen.Level2, play_screen.Level3, play_screen.Level4, play_screen.Level1M, play_screen.Level2M, play_screen.Level3_multi, play_screen.Level4_multi }) {
-			Component tile = board.GetComponentsInChildren<MonoBehaviour>().First(c => c.GetType().Name.Contains("RoadTile"));
 			Component board_controller = board.GetComponents<MonoBehaviour>()[0];
-			GameObject start_tile = (GameObject) board_controller.GetType().GetField("startTile").GetValue(board_controller);
-			Component start = start_tile.GetComponents<MonoBehaviour>().First(c => c.GetType() == tile.GetType());
+			Component start = Field<GameObject>(board_controller, "startTile").GetComponents<MonoBehaviour>()[0];
 			select(Field<GameObject>(board_controller, "retryPanel"), "Skúsiť znova", () => start.GetType().GetMethod("Restart").Invoke(start, null));
 			select(Field<GameObject>(board_controller, "movePanel"), "Pokračovať", controller.ShowEndScreen);
 		}

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Module011;
 using UnityEngine;
@@ -22,10 +21,6 @@ public class Module011Tests : SceneTest
 		Assert.True(Host.Drag("Fed", p.x, Screen.height - p.y));
 		slice.name = name;
 		Host.Frame();
-	}
-
-	static T Field<T>(Type type, object target, string name) {
-		return (T) type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
 	}
 
 	static void OpenLevel(int level) {
@@ -98,7 +93,7 @@ public class Module011Tests : SceneTest
 			Component rules = Host.Find("Level" + level).GetComponents<MonoBehaviour>()[0];
 			for (int round = 0; round < 100; round++) {
 				rules.GetType().GetMethod("ResetLevel").Invoke(rules, new object[] { false });
-				int[] sides = level < 3 ? Field<int[]>(rules.GetType().BaseType, rules, "m_sides") : null, angles = level > 1 ? Field<int[]>(rules.GetType().BaseType, rules, "m_angles") : null;
+				int[] sides = level < 3 ? Field<int[]>(rules, "m_sides") : null, angles = level > 1 ? Field<int[]>(rules, "m_angles") : null;
 				foreach (MonoBehaviour slice in Slices(level)) {
 					bool similar;
 					if (level == 3) {

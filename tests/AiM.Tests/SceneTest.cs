@@ -40,8 +40,12 @@ public abstract class SceneTest : IDisposable
 		Host.Frame();
 	}
 
+	/// <summary>A field of the object's type or, when private there, of a base type.</summary>
 	protected static T Field<T>(object target, string name) {
-		return (T) target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+		FieldInfo field = null;
+		for (Type type = target.GetType(); field == null; type = type.BaseType)
+			field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		return (T) field.GetValue(target);
 	}
 
 	protected static void SetField(object target, string name, object value) {
