@@ -28,6 +28,8 @@ public class AiMModule008Controller_2 : MonoBehaviour, AiMIModule {
 
 	void OnDisable() {
 		main_bg.SetActive (false);
+		arithmetricks_GO.SetActive (false);
+		geometricks_GO.SetActive (false);
 	}
 	
 	public int GetModuleId() {

@@ -341,7 +341,7 @@ public class AiMModule008SecondLevel : MonoBehaviour
         check_level = true;
 
         // 45 is five tasks at up to 9 points each.
-        bool finish_chapter = (current_level_game_2 == 5 || current_level_game_3 == 5);    
+        bool finish_chapter = (current_level == 2 ? current_level_game_2 : current_level_game_3) == 5;    
 
 
         if (finish_chapter && current_score >= 18)

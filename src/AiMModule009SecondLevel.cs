@@ -271,9 +271,9 @@ public class AiMModule009SecondLevel : MonoBehaviour
 	{
 		string text = "";
 		check_level = true;
-		// The finish window opens when either counter reaches 5. Its Continue button is enabled
-		// only with at least 18 of the 45 points (5 tasks × 9).
-		bool is_last_level = current_level_game_2 == 5 || current_level_game_3 == 5;
+		// The finish window opens when the played level's counter reaches 5. Its Continue button is
+		// enabled only with at least 18 of the 45 points (5 tasks × 9).
+		bool is_last_level = (current_level == 2 ? current_level_game_2 : current_level_game_3) == 5;
 		if (is_last_level && current_score >= 18) {
 			handle_finish_canvas.gameObject.transform.FindChild ("background").gameObject.transform.FindChild("Continue")
 				.GetComponent<Button>().interactable = true;

@@ -62,6 +62,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule032(root));
 		modules.Add(BuildModule033(root));
 		modules.Add(BuildModule050(root));
+		modules.Add(BuildModule077(root));
 		core.m_modules = modules.ToArray();
 
 		core.m_options_screen = MakeScreen<AiMOptionsScreen>("OptionsScreen", root).gameObject;
