@@ -137,6 +137,8 @@ namespace Module028
 				ZoomIn ();
 			} else if (Input.GetKey ("down")) {
 				ZoomOut ();
+			} else if (Input.GetKeyUp ("up") || Input.GetKeyUp ("down")) {
+				isZooming = false;
 			}
 
 			SetCamera ();

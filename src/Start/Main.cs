@@ -57,6 +57,7 @@ public static partial class AiMStart
 		modules.Add(BuildModule024(root));
 		modules.Add(BuildModule026(root));
 		modules.Add(BuildModule027(root));
+		modules.Add(BuildModule028(root));
 		modules.Add(BuildModule029(root));
 		modules.Add(BuildModule030(root));
 		modules.Add(BuildModule032(root));

@@ -139,11 +139,14 @@ namespace UnityEngine
 		public string text = string.Empty;
 	}
 
-	/// <summary>Orthographic; the view is the whole screen.</summary>
+	/// <summary>Orthographic (unturned), or perspective, seeing along its forward axis; the view is the whole screen.</summary>
 	public sealed class Camera : Behaviour
 	{
 		public Color backgroundColor = Color.black;
 		public float orthographicSize = 5;
+		public bool orthographic = true;
+		/// <summary>A perspective camera's vertical view angle, in degrees.</summary>
+		public float fieldOfView = 60;
 
 		public static Camera main {
 			get {
@@ -162,13 +165,26 @@ namespace UnityEngine
 		/// <summary>World units per screen pixel.</summary>
 		float UnitsPerPixel() { return 2 * orthographicSize / Screen.height; }
 
+		/// <summary>A perspective camera's screen pixels per world unit, one unit in front of it.</summary>
+		float PixelsPerUnit() { return 0.5f * Screen.height / Mathf.Tan(0.5f * fieldOfView * Mathf.Deg2Rad); }
+
+		/// <summary>A screen z is the distance in front of the camera (added to its z when orthographic).</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 p) {
+			if (!orthographic) {
+				float k = p.z / PixelsPerUnit();
+				return transform.position + transform.rotation * new Vector3((p.x - 0.5f * Screen.width) * k, (p.y - 0.5f * Screen.height) * k, p.z);
+			}
 			Vector3 cam = transform.position;
 			float u = UnitsPerPixel();
 			return new Vector3(cam.x + (p.x - 0.5f * Screen.width) * u, cam.y + (p.y - 0.5f * Screen.height) * u, cam.z + p.z);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 p) {
+			if (!orthographic) {
+				Vector3 v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+				float k = PixelsPerUnit() / v.z;
+				return new Vector3(v.x * k + 0.5f * Screen.width, v.y * k + 0.5f * Screen.height, v.z);
+			}
 			Vector3 cam = transform.position;
 			float u = UnitsPerPixel();
 			return new Vector3((p.x - cam.x) / u + 0.5f * Screen.width, (p.y - cam.y) / u + 0.5f * Screen.height, p.z - cam.z);

@@ -284,6 +284,7 @@ namespace UnityEngine
 			Input.NewFrame();
 			RunStarts();
 			Contacts.Mouse();
+			Pointer3D.MouseOver();
 			List<Behaviour> snapshot = ActiveBehaviours();
 			foreach (Behaviour b in snapshot)
 				if (Ticks(b)) Send(b, "FixedUpdate");
@@ -505,11 +506,11 @@ namespace UnityEngine
 				if (c.kind != "Image") s.AppendLine(c.ToString());
 			foreach (GameObject go in AllSceneObjects()) {
 				if (!go.activeInHierarchy) continue;
-				if (go.GetComponent<SpriteRenderer>() != null) {
+				if (go.GetComponent<SpriteRenderer>() != null || go.GetComponent<Collider>() != null) {
 					Vector2 p = ScreenPoint(go);
 					Transform child = go.transform.childCount > 0 ? go.transform.GetChild(0) : null;
 					TextMesh text = child != null && child.gameObject.activeInHierarchy ? child.GetComponent<TextMesh>() : null;
-					s.AppendLine(string.Format(CultureInfo.InvariantCulture, "Sprite {0}{1} at {2:0},{3:0}", go.name,
+					s.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} {1}{2} at {3:0},{4:0}", go.GetComponent<Collider>() != null ? "Box" : "Sprite", go.name,
 						text == null ? "" : " \"" + text.text + "\"", p.x, Screen.height - p.y));
 				}
 				foreach (Component c in go.m_components) {

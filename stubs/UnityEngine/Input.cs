@@ -63,6 +63,8 @@ namespace UnityEngine
 
 		public static bool GetKeyUp(KeyCode key) { return s_keys_up.Contains(key); }
 
+		public static bool GetKeyUp(string name) { return s_keys_up.Contains(KeyByName(name)); }
+
 		/// <summary>True while the key is held.</summary>
 		public static bool GetKey(string name) { return s_keys_held.Contains(KeyByName(name)); }
 

@@ -269,6 +269,7 @@ namespace UnityEngine
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Sin(float f) { return (float) Math.Sin(f); }
 		public static float Cos(float f) { return (float) Math.Cos(f); }
+		public static float Tan(float f) { return (float) Math.Tan(f); }
 		public static float Asin(float f) { return (float) Math.Asin(f); }
 		public static float Atan(float f) { return (float) Math.Atan(f); }
 		public static float Acos(float f) { return (float) Math.Acos(f); }
