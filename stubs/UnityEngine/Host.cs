@@ -62,6 +62,7 @@ namespace UnityEngine
 			foreach (GameObject go in s_roots.ToArray())
 				if (go.m_in_scene) DestroyNow(go);
 			s_roots.Clear();
+			s_behaviours.Clear();
 			s_coroutines.Clear();
 			s_destroy_queue.Clear();
 			s_load_pending = false;
