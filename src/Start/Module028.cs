@@ -82,6 +82,7 @@ public static partial class AiMStart
 		cube.AddComponent<CubeController>();
 
 		Text time_text = MakeUIText("TimeText", time);
+		// Check and Continue get their listeners in code (GameController.SetButtons clears what is there).
 		Button check = MakeButton("CheckButton", canvas, delegate {}), next = MakeButton("ContinueButton", checked_panel, delegate {});
 		for (int level = 0; level < 3; level++) {
 			GameController game = levels[level];
