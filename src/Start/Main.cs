@@ -154,6 +154,29 @@ public static partial class AiMStart
 		}
 	}
 
+	/// <summary>The help overlay of the play screens that 033 and 077 share: its panel with the text and OK.</summary>
+	static GameObject MakeHelpCanvas(GameObject screen, UnityAction on_ok) {
+		GameObject help = MakeUI("HelpCanvas", screen);
+		GameObject background = MakeUI("background", help);
+		MakeUIText("Text", background);
+		MakeButton("OK", background, on_ok);
+		return help;
+	}
+
+	/// <summary>
+	/// The finish window of the play screens that 006, 007, 010, 033 and 077 share: its background with the
+	/// message, Continue, and Again where the screen has one.
+	/// </summary>
+	static GameObject MakeFinishCanvas(GameObject screen, UnityAction on_continue, UnityAction on_again = null) {
+		GameObject finish = Make("HandleFinishCanvas", screen);
+		GameObject background = MakeUI("background", finish);
+		background.AddComponent<Image>();
+		MakeUIText("Text", background);
+		MakeButton("Continue", background, on_continue);
+		if (on_again != null) MakeButton("Again", background, on_again);
+		return finish;
+	}
+
 	/// <summary>An active object with an AudioSource, as the scene's sound objects are.</summary>
 	static GameObject MakeSound(string name, GameObject parent) {
 		GameObject go = Make(name, parent, true);

@@ -38,12 +38,7 @@ public static partial class AiMStart
 		MakeUIText("AimText", help);
 		play_screen.help_canvas = help;
 
-		GameObject finish = Make("HandleFinishCanvas", play);
-		GameObject finish_background = MakeUI("background", finish);
-		finish_background.AddComponent<UnityEngine.UI.Image>();
-		MakeUIText("Text", finish_background);
-		MakeButton("Continue", finish_background, play_screen.FinishButtonContinue);
-		MakeButton("Again", finish_background, play_screen.FinishButtonAgain);
+		GameObject finish = MakeFinishCanvas(play, play_screen.FinishButtonContinue, play_screen.FinishButtonAgain);
 		play_screen.handle_finish_canvas = finish;
 		play_screen.fanfare_sound = MakeSound("FanfareSound", finish);
 		controller.m_play_screen = play;

@@ -53,12 +53,8 @@ public static partial class AiMStart
 		MakeButton("HelperBasketButton", help, () => play_screen.AddHelper(false));
 		play_screen.help_canvas = help;
 
-		GameObject finish = Make("HandleFinishCanvas", play);
-		GameObject finish_background = MakeUI("background", finish);
-		MakeUIText("Text", finish_background);
-		MakeButton("Continue", finish_background, play_screen.FinishButtonContinue);
-		MakeButton("Again", finish_background, play_screen.FinishButtonAgain);
-		MakeButton("Next", finish_background, play_screen.FinishButtonNext);
+		GameObject finish = MakeFinishCanvas(play, play_screen.FinishButtonContinue, play_screen.FinishButtonAgain);
+		MakeButton("Next", finish.transform.GetChild(0).gameObject, play_screen.FinishButtonNext);
 		play_screen.handle_finish_canvas = finish;
 		play_screen.fanfare_sound = MakeSound("FanfareSound", finish);
 		controller.m_play_screen = play;

@@ -59,12 +59,7 @@ public static partial class AiMStart
 		MakeButton("No", granny_background, play_screen.GrannyNo);
 		play_screen.granny_canvas = granny_canvas;
 
-		GameObject finish = Make("HandleFinishCanvas", play);
-		GameObject finish_background = MakeUI("background", finish);
-		MakeUIText("Text", finish_background);
-		MakeButton("Continue", finish_background, play_screen.FinishButtonContinue);
-		MakeButton("Again", finish_background, play_screen.FinishButtonAgain);
-		play_screen.handle_finish_canvas = finish;
+		play_screen.handle_finish_canvas = MakeFinishCanvas(play, play_screen.FinishButtonContinue, play_screen.FinishButtonAgain);
 		controller.m_play_screen = play;
 		return module;
 	}

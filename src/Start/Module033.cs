@@ -1,6 +1,5 @@
 // The start: Module 033 "Logibum" as its scene held it, with the listeners of its uGUI buttons.
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class AiMStart
 {
@@ -38,11 +37,7 @@ public static partial class AiMStart
 		learn_screen.equal = MakeSpritePrefab("Equal");
 		learn_screen.equivalence = MakeSpritePrefab("Equivalence");
 		learn_screen.help_canvas = MakeHelpCanvas(learn, learn_screen.OKButton);
-		GameObject learn_finish = Make("HandleFinishCanvas", learn);
-		GameObject learn_finish_background = MakeUI("background", learn_finish);
-		MakeUIText("Text", learn_finish_background);
-		MakeButton("Continue", learn_finish_background, learn_screen.FinishButtonContinue);
-		learn_screen.handle_finish_canvas = learn_finish;
+		learn_screen.handle_finish_canvas = MakeFinishCanvas(learn, learn_screen.FinishButtonContinue);
 		controller.m_learn_screen = learn;
 
 		GameObject play = Make("PlayScreen", module);
@@ -75,13 +70,7 @@ public static partial class AiMStart
 		}
 		play_screen.help_canvas = MakeHelpCanvas(play, play_screen.OKButton);
 		MakeUIText("ScoreText", play_screen.help_canvas);
-		GameObject play_finish = Make("HandleFinishCanvas", play);
-		GameObject play_finish_background = MakeUI("background", play_finish);
-		play_finish_background.AddComponent<Image>();
-		MakeUIText("Text", play_finish_background);
-		MakeButton("Continue", play_finish_background, play_screen.FinishButtonContinue);
-		MakeButton("Again", play_finish_background, play_screen.FinishButtonAgain);
-		play_screen.handle_finish_canvas = play_finish;
+		play_screen.handle_finish_canvas = MakeFinishCanvas(play, play_screen.FinishButtonContinue, play_screen.FinishButtonAgain);
 		controller.m_play_screen = play;
 
 		GameObject end = Make("EndScreen", module);
@@ -128,14 +117,5 @@ public static partial class AiMStart
 		GameObject prefab = MakePrefab(name);
 		prefab.AddComponent<SpriteRenderer>();
 		return prefab;
-	}
-
-	/// <summary>The help overlay: its panel with the text and OK.</summary>
-	static GameObject MakeHelpCanvas(GameObject screen, UnityEngine.Events.UnityAction on_ok) {
-		GameObject help = MakeUI("HelpCanvas", screen);
-		GameObject background = MakeUI("background", help);
-		MakeUIText("Text", background);
-		MakeButton("OK", background, on_ok);
-		return help;
 	}
 }

@@ -105,11 +105,7 @@ public static partial class AiMStart
 		GameObject help = MakeHelpCanvas(screen, Listener(play, "OKButton"));
 		foreach (string text in new[] { "ScoreText", "AttemptsText", "FirstElement" }) MakeUIText(text, help);
 		SetField(play, "help_canvas", help);
-		GameObject finish = Make("HandleFinishCanvas", screen);
-		GameObject finish_background = MakeUI("background", finish);
-		MakeUIText("Text", finish_background);
-		MakeButton("Continue", finish_background, Listener(play, "FinishButtonContinue"));
-		MakeButton("Again", finish_background, Listener(play, "FinishButtonAgain"));
+		GameObject finish = MakeFinishCanvas(screen, Listener(play, "FinishButtonContinue"), Listener(play, "FinishButtonAgain"));
 		SetField(play, "handle_finish_canvas", finish);
 		SetField(play, "fanfare_sound", MakeSound("FanfareSound", finish));
 		return play;
