@@ -725,7 +725,7 @@ public class AiMModule006PlayScreen : MonoBehaviour
 		// series.
 		SetLevel(3, 0, 5, 18, 3, 4, 6);
 		SetLevel(3, 1, 5, 8, 3, 4, 6);
-		SetLevel(3, 2, 5, 13, 3, 4, 6);
+		SetLevel(3, 2, 5, 13, 3, 4, 5);
 		
 		// Level 5
 		levels[4] = new Level[3];

@@ -52,6 +52,7 @@ public class AiMModule010PlayScreen : MonoBehaviour
 
     private Touch start_touch;
     private bool running_simulation = false;
+    private Coroutine run_routine; //!< The running Run, stopped before another starts or the level changes.
 
     /// @endcond
 
@@ -386,9 +387,8 @@ public class AiMModule010PlayScreen : MonoBehaviour
                     auto_throw = true;
                     if (selected_granny != -1) // if a granny IS selected
                     {
-                        // Same as SwapModes: the stop call has no effect on a Run already running.
-                        StopCoroutine(Run());
-                        StartCoroutine(Run());
+                        if (run_routine != null) StopCoroutine(run_routine);
+                        run_routine = StartCoroutine(Run());
                     }
                 }
             }
@@ -405,6 +405,7 @@ public class AiMModule010PlayScreen : MonoBehaviour
     public void SetCurrentLevel(int level_id)
     {
         current_level = level_id;
+        if (run_routine != null) StopCoroutine(run_routine); // the last board's throws end with it
         simulate_level = -1; // user chose ANOTHER level, therefore the simulation has been broken
         selected_granny = -1; // user chose ANOTHER level, therefore unselect the previously selected granny
 
@@ -528,10 +529,8 @@ public class AiMModule010PlayScreen : MonoBehaviour
             auto_throw = true;
             if (selected_granny != -1) // if a granny IS selected
             {
-                // Stopping with a new enumerator does not stop an earlier Run; only the auto_throw
-                // check inside Run ends it.
-                StopCoroutine(Run());
-                StartCoroutine(Run());
+                if (run_routine != null) StopCoroutine(run_routine);
+                run_routine = StartCoroutine(Run());
             }
         }
     }
@@ -864,8 +863,8 @@ public class AiMModule010PlayScreen : MonoBehaviour
         // mode the player throws by swiping.
         if (auto_throw)
         {
-            StopCoroutine(Run());
-            StartCoroutine(Run());
+            if (run_routine != null) StopCoroutine(run_routine);
+            run_routine = StartCoroutine(Run());
         }
     }
 

@@ -240,6 +240,8 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine) { Host.s_coroutines.RemoveAll(c => c.m_owner == this && c.m_root == routine); }
 
+		public void StopCoroutine(Coroutine routine) { Host.s_coroutines.Remove(routine); }
+
 		public void StopCoroutine(string method) { Host.s_coroutines.RemoveAll(c => c.m_owner == this && c.m_method == method); }
 	}
 

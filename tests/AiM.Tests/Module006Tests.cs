@@ -85,6 +85,20 @@ public class Module006Tests : SceneTest
 	}
 
 	[Fact]
+	public void Level4ThirdSeriesInFiveMovesIsTheShortestWay() {
+		StartLevel1();
+		SetField(Play, "m_current_level_serie", 2);
+		Play.SetCurrentLevel(4, true);
+		Host.Frame();
+		for (int i = 0; i < 2; i++) {
+			Pour("middle_cup", "cup_2");
+			Release("cup_2", 16);
+		}
+		Pour("middle_cup", "cup_2");
+		Assert.EndsWith("You have found the shortest way! Perfect!", Message);
+	}
+
+	[Fact]
 	public void EndScreenShowsTheTotalAgainstTheBestAndStoresTheGrade() {
 		Start(6);
 		UserData.SetScore(6, 1, 18);

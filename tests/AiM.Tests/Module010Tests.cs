@@ -66,6 +66,17 @@ public class Module010Tests : SceneTest
 	}
 
 	[Fact]
+	public void AgainRightAtTheFinishLeavesTheNewBoardStill() {
+		StartLevel(1);
+		Choose(3);
+		Assert.True(Host.Tap("Yes"));
+		for (int frame = 0; frame < 3000 && !Active("HandleFinishCanvas"); frame++) Host.Frame();
+		Assert.True(Host.Tap("Again"));
+		Host.Frames(100);
+		Assert.Equal(0, Steps.Sum());
+	}
+
+	[Fact]
 	public void ContinueStoresOnlyAHigherScoreAndOpensTheNextLevel() {
 		StartLevel(2);
 		UserData.SetScore(10, 2, 12);
