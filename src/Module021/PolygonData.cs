@@ -15,11 +15,11 @@ namespace Module021
         public Vector2 centroid;
 
         /// <summary>
-        /// The array is kept as given and later changed in place by centring and scaling; a
-        /// separate copy keeps the starting coordinates for reset and cutting.
+        /// Works on a copy of the given array, which centring and scaling change in place; a
+        /// second copy keeps the starting coordinates for reset and cutting.
         /// </summary>
         public PolygonData(Vector2[] _points, Camera camera){
-            points = _points;
+            points = (Vector2[])_points.Clone();
             m_camera = camera;
             m_originalPoints = new Vector2[points.Length];
             Array.Copy(points, m_originalPoints, points.Length);
@@ -123,15 +123,17 @@ namespace Module021
 
                 // In the bigger mode the ratio is piece area over whole area, e.g. 75 of 100 gives
                 // 0.75; here the chain that matches is returned as the cut-off part and the other
-                // one as the good part.
-                if (value == Math.Round(polygonAreaStartToEnd / totalArea, 2))
+                // one as the good part. The shares are compared unrounded, to within half a
+                // hundredth, as float corners put an exact 3/8 on either side of 0.375.
+                double share = level.enumerator / level.denominator;
+                if (Math.Abs(share - polygonAreaStartToEnd / totalArea) < 0.005)
                 {
                     goodSizePolygon = pointsFromEndToStart.ToArray();
                     cutOffPolygon = pointsFromStartToEnd.ToArray();
                     return true;
                 }
 
-                if (value == Math.Round(polygonAreaEndToStart / totalArea, 2))
+                if (Math.Abs(share - polygonAreaEndToStart / totalArea) < 0.005)
                 {
                     goodSizePolygon = pointsFromStartToEnd.ToArray();
                     cutOffPolygon = pointsFromEndToStart.ToArray();

@@ -79,6 +79,27 @@ public class Module021Tests : SceneTest
 	}
 
 	[Fact]
+	public void AShapeOpenedAThirdTimeKeepsItsMarkersOnItsOutline() {
+		Open("SmallerFractionButton", "LearnButton");
+		Vector3 first = Shape("LearningScreen").points[3].transform.position;
+		for (int i = 0; i < 2; i++) {
+			Button("[backIcon]");
+			Assert.True(Host.Tap("LearnButton"));
+			Host.Frames(2);
+		}
+		Assert.Equal(first, Shape("LearningScreen").points[3].transform.position);
+	}
+
+	[Fact]
+	public void TheBiggerModeTakesAnExactCutOfThreeEighths() {
+		Open("BiggerFractionButton", "LearnButton");
+		PolygonPattern pattern = new PolygonPattern.Builder(Cam).AddPoints(0, 0, 1, 1, 2, 0, 3, 1, 4, 2, 2, 2, 1, 3, 0, 2, -2, 2, -1, 1).AddFraction(8, 3).BuildAndRestart();
+		LevelData level = new LevelData(3, 8, new PolygonData(pattern.points, Cam));
+		Vector2[] good, cut_off;
+		Assert.True(level.polygon.TryCut(level, 5, 9, out good, out cut_off));
+	}
+
+	[Fact]
 	public void FiveLevelsAGameRightPiecesScoreFiveAndTwoFailedCutsShowTheSolutionForNothing() {
 		Open("SmallerFractionButton", "PlayButton");
 		for (int level = 1; level <= 5; level++) {
