@@ -277,11 +277,8 @@ namespace Module022
 			// true and the info panel opens.
 			LevelManager.Instance.Reset();
 
-			if (infoPanel.activeSelf)
-			{
-				var textController = infoPanel.GetComponentInChildren<TextController>();
-				textController.TranslateID = "PLAY_MODE_INFO";
-			}
+			// Set whether or not the panel is open, as the level opens it later.
+			infoPanel.GetComponentInChildren<TextController>(true).TranslateID = "PLAY_MODE_INFO";
 
 			NextLevel();
 		}

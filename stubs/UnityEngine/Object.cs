@@ -157,6 +157,8 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
+		public T GetComponentInChildren<T>(bool include_inactive) { return GetComponentInChildren<T>(); }
+
 		public T[] GetComponentsInChildren<T>() {
 			List<T> result = new List<T>();
 			CollectInChildren(result);

@@ -127,6 +127,15 @@ public class Module022Tests : SceneTest
 	}
 
 	[Fact]
+	public void ALevelOpenedAfterLearnTellsItsOwnTask() {
+		Open("LearnButton");
+		Assert.True(Host.Tap("BackButton"));
+		Assert.True(Host.Tap("Level1Button"));
+		Host.Frame();
+		Assert.Equal("Edit graph of the function to match prescribed function.", Text("InfoText"));
+	}
+
+	[Fact]
 	public void AnOverlayHidesTheWavesAndCanvasAndPausesTheScreenUntilItCloses() {
 		Open("LearnButton");
 		Assert.True(Host.Tap("SettingsButton"));
