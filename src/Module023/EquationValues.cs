@@ -54,10 +54,13 @@ namespace Module023
         }
 
         /// <summary>
-        /// Counts solutions of the first row only, and throws if no row has been added.
+        /// Counts solutions of the first row only, and throws if no row has been added. Each fixed
+        /// column's variable first takes its 0 or 1.
         /// </summary>
         public int GetAllSolutions()
         {
+            for (int i = 0; i < m_variables.Length; i++)
+                if (m_valueAssignment[0][i] != ValueType.VARIABLE) m_variables[i].value = m_valueAssignment[0][i] == ValueType.CONSTANT_ONE;
             return GetAllSolutions(0);
         }
 

@@ -104,6 +104,13 @@ public class Module023Tests : SceneTest
 	}
 
 	[Fact]
+	public void AFixedColumnCountsWithItsOwnValue() {
+		Variable a = new Variable("A"), b = new Variable("B"), c = new Variable("C");
+		EquationValues eq = new EquationValues(new Implication(new Not(new Or(a, b)), c), a, b, c).AddValueAssignments("1", "V", "V", "0");
+		Assert.Equal(0, eq.GetAllSolutions());
+	}
+
+	[Fact]
 	public void SolutionsJoinTheirTableWrongTriesCostAndTheRoundScoresWhatWasFound() {
 		OpenLevel(4);
 		Assert.True(Active("CountdownPanel"));
