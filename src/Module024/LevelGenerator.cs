@@ -104,6 +104,12 @@ namespace Module024
 				{
 					continue;
 				}
+				if (m == -1 && secondRoot == 0)
+				{
+					// Rendered "-(x+3) -x" misreads; with the zero root first it reads " -x(x+3)".
+					secondRoot = firstRoot;
+					firstRoot = 0;
+				}
 				string text = m + " " + Parentheses(firstX, firstRoot) + " " + Parentheses(secondX, secondRoot);
 				Formula formula = new Formula(x => m * (firstX * x + firstRoot) * (secondX * x + secondRoot), text);
 				bool taken = false;

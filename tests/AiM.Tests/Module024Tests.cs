@@ -98,7 +98,7 @@ public class Module024Tests : SceneTest
 	[Fact]
 	public void GeneratedFormulasReadAsTheirFunctionAndAvoidTheExcludedOnes() {
 		Start(24);
-		for (int i = 0; i < 50; i++) {
+		for (int i = 0; i < 200; i++) {
 			Formula first = FormulaGenerator.Instance.GetRandomFormula();
 			Formula second = FormulaGenerator.Instance.GetRandomFormula(first);
 			Assert.NotEqual(first.GetRepresentation(), second.GetRepresentation());
@@ -106,6 +106,7 @@ public class Module024Tests : SceneTest
 			int m = Field<int>(square, "m_multiplier"), x1 = Field<int>(square, "m_firstParenthesesX"), r = Field<int>(square, "m_firstParenthesesRoot");
 			int x2 = Field<int>(square, "m_secondParenthesesX"), s = Field<int>(square, "m_secondParenthesesRoot");
 			Assert.True(m * m == 1 && r >= -5 && r <= 5 && s >= -5 && s <= 5 && (r != 0 || s != 0));
+			Assert.False(m == -1 && r != 0 && s == 0, first.GetRepresentation()); // "-(x+3) -x" misreads; the zero root goes first
 			for (int x = -3; x <= 3; x++) Assert.Equal(m * (x1 * x + r) * (x2 * x + s), first.Evaluate(x), 3);
 			Assert.Equal(0, first.Evaluate(-r * x1), 3);
 		}
