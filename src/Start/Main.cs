@@ -172,7 +172,7 @@ public static partial class AiMStart
 		GameObject background = MakeUI("background", finish);
 		background.AddComponent<Image>();
 		MakeUIText("Text", background);
-		MakeButton("Continue", background, on_continue);
+		MakeButton("Continue", background, on_continue).interactable = false; // a pass turns it on
 		if (on_again != null) MakeButton("Again", background, on_again);
 		return finish;
 	}

@@ -64,6 +64,19 @@ public class Module033Tests : SceneTest
 	}
 
 	[Fact]
+	public void AFailedLevelLeavesContinueOff() {
+		OpenLevel(2);
+		for (int round = 1; round <= 5; round++) {
+			object smallest = Elements.OrderBy(e => Field<float>(e, "value")).First();
+			DragOnto(Field<GameObject>(smallest, "prefab"), Play.time_bomb.transform.FindChild("log_res_border").gameObject);
+			TapClock();
+			TapToContinue();
+		}
+		Assert.True(Active("HandleFinishCanvas"));
+		Assert.False(Host.Find("Continue").GetComponent<Button>().interactable);
+	}
+
+	[Fact]
 	public void LevelTwoWantsTheCardsAscendingInTheCables() {
 		OpenLevel(3);
 		object[] sorted = Elements.OrderByDescending(e => Field<float>(e, "value")).ToArray();

@@ -111,6 +111,14 @@ public class Module077Tests : SceneTest
 	}
 
 	[Fact]
+	public void AFailedLearnLeavesContinueOff() {
+		Open("Arithmetricks", "LearnButton");
+		for (int miss = 0; miss < 15; miss++) AnswerWrong();
+		Assert.True(Active("HandleFinishCanvas"));
+		Assert.False(Host.Find("Continue").GetComponent<Button>().interactable);
+	}
+
+	[Fact]
 	public void LearnScoresNineSixThreeByTriesPassesAtEighteenAndKeepsAHigherBest() {
 		Open("Arithmetricks", "LearnButton");
 		UserData.SetScore(8, 1, 40);
