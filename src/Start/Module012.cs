@@ -78,7 +78,7 @@ public static partial class AiMStart
 			SetField(tile, "value", label.GetComponent<TextMesh>());
 			TrySetField(tile, "level3", board);
 			TrySetField(tile, "level4", board);
-			if (typeof(TTile).GetField("trophy") != null) SetField(tile, "trophy", MakeSprite("Trophy", tiles[i]));
+			if (typeof(TTile).GetField("trophy") != null) SetField(tile, "trophy", Make("Trophy", tiles[i]).AddComponent<SpriteRenderer>().gameObject); // off until its board shows it
 		}
 		for (int i = 0; i + 1 < values.Length; i++) SetField(tiles[i].GetComponent<TTile>(), "next", tiles[i + 1]);
 		GameObject car = MakeSprite("Car", board);

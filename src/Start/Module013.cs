@@ -18,7 +18,7 @@ public static partial class AiMStart
 
 		GameObject play = MakeUI("PlayScreen", module);
 		play.SetActive(false);
-		play.AddComponent<Camera>();
+		play.AddComponent<Camera>().orthographicSize = 360; // a world unit a pixel, the scale at which a pan follows the finger
 		AiMModule013PlayScreen play_screen = play.AddComponent<AiMModule013PlayScreen>();
 		play_screen.Tutorial = Make("Tutorial", play);
 		play_screen.Tutorial.AddComponent<AiMModule013TutorialBackground>();
@@ -78,7 +78,7 @@ public static partial class AiMStart
 	}
 
 	/// <summary>
-	/// A level: grid points (an Image with a "Text" TextMesh; none on a wall) placed at their coordinates,
+	/// A level: grid points (an Image with a "Text" TextMesh; none on a wall) placed 60 units apart at their coordinates,
 	/// in the order the level's getIndex reads them, the walls, the markers off the grid within the x/y
 	/// range, the knight, start, treasure and the panel shown at the end.
 	/// </summary>
@@ -88,7 +88,7 @@ public static partial class AiMStart
 		T controller = level.AddComponent<T>();
 		Func<string, int, int, GameObject> point = (point_name, px, py) => {
 			GameObject go = Make(point_name, level, true);
-			go.transform.position = new Vector3(px * 0.6f, py * 0.6f, 0);
+			go.transform.position = new Vector3(px * 60, py * 60, 0);
 			go.AddComponent<Image>();
 			MakeTextMesh(go).GetComponent<TextMesh>().text = px + "," + py;
 			return go;

@@ -14,7 +14,7 @@ public class Module013Tests : SceneTest
 
 	static Vector3 Knight { get { return Level.transform.Find("Knight").position; } }
 
-	static Vector3 At(int x, int y) { return new Vector3(x * 0.6f, y * 0.6f, 0); }
+	static Vector3 At(int x, int y) { return new Vector3(x * 60, y * 60, 0); }
 
 	/// <summary>Sets the target with the x/y buttons and taps Go; false when the knight did not move there.</summary>
 	static bool Walk(int x, int y) {
@@ -107,10 +107,12 @@ public class Module013Tests : SceneTest
 		Assert.Equal(1.075f, wrapper.localScale.x, 3);
 		for (int i = 0; i < 5; i++) Host.Tap("ZoomOut");
 		Assert.Equal(0.85f, wrapper.localScale.x, 3);
+		Vector2 knight = Host.ScreenPoint(Level.transform.Find("Knight").gameObject);
 		Host.Press(300, 600);
-		Host.MoveTo(400, 600);
+		Host.MoveTo(310, 600);
 		Host.Release();
 		Assert.True(wrapper.position.x > 0);
+		Assert.InRange(Host.ScreenPoint(Level.transform.Find("Knight").gameObject).x - knight.x, 1, 10); // follows the finger, on screen
 	}
 
 	[Fact]
