@@ -113,6 +113,19 @@ public class Module014Tests : SceneTest
 		Assert.True(Active("Flammingo"));
 	}
 
+	[Theory]
+	[InlineData("Level 3", 2)]
+	[InlineData("Level 4", 3)]
+	public void InfoPanelHidesTheTypedAnswerUntilClosed(string level, int slot) {
+		Open(level, slot, 14);
+		Assert.True(Active("InputField"));
+		Button("[infoImage]");
+		Assert.True(Active("InstructionsPanel"));
+		Assert.False(Active("InputField"));
+		Assert.True(Host.Tap("CloseButton"));
+		Assert.True(Active("InputField"));
+	}
+
 	[Fact]
 	public void ProblemsInTheirListFormsCalculate() {
 		Start(14);
