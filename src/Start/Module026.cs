@@ -20,7 +20,8 @@ public static partial class AiMStart
 		buttons.TeachButton = MakeButton("TeachButton", start_screen.StartScreenCanvas, start_screen.SetManualActive);
 		buttons.TeachText = buttons.TeachButton.transform.GetChild(0).GetComponent<Text>();
 		start_screen.ManualScreenCanvas = MakeUI("ManualScreenCanvas", start);
-		foreach (string key in new[] { "multiplayerQuestion", "multiplayerDescription", "winnerQuestion", "winnerDescription" })
+		foreach (string key in new[] { "multiplayerQuestion", "multiplayerDescription", "winnerQuestion", "winnerDescription",
+			"earnPointsQuestion", "earnPointsDescription", "gameOverQuestion", "gameOverDescription" })
 			MakeTranslatedText(key, start_screen.ManualScreenCanvas, key);
 		start_screen.ManualScreenCanvas.SetActive(false);
 		controller.m_start_screen = start;
@@ -55,7 +56,7 @@ public static partial class AiMStart
 		winner.Score = MakeUIText("Score", manager.EndPanel);
 		winner.WinnerImage = MakeUI("WinnerImage", manager.EndPanel);
 		winner.WinnerImage.AddComponent<Image>();
-		winner.Menu = MakeButton("Menu", manager.EndPanel, winner.MenuEvent);
+		winner.Menu = MakeTranslatedButton("Menu", manager.EndPanel, "Menu", winner.MenuEvent);
 		winner.Retry = MakeButton("Retry", manager.EndPanel, winner.RetryEvent);
 		winner.RetryText = winner.Retry.transform.GetChild(0).GetComponent<Text>();
 		manager.EndPanel.SetActive(false);
