@@ -27,6 +27,7 @@ public static partial class AiMStart
 		Text resource_text = MakeUIText("ResourceText", result_panel);
 		GameObject learn_panel = MakeUI("LearnPanel", canvas);
 		MakeTranslatedText("LearnText", learn_panel, "coorSysLearnText");
+		learn_panel.SetActive(false); // Learn turns it on
 		GameObject components = Make("Components", play, true);
 		Make("PointsGO", components, true);
 		Make("LinesGO", components, true);

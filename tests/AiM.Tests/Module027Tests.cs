@@ -58,6 +58,7 @@ public class Module027Tests : SceneTest
 	public void TrainingMovesToAnotherPictureAtAnyTime() {
 		GameController training = Open("TrainingButton", "GameTrainingGO");
 		Assert.False(Active("ScorePanel"));
+		Assert.False(Active("LearnPanel"));
 		for (int skip = 0; skip < 6; skip++) {
 			Assert.True(Interactable);
 			TapPrompt(training);
