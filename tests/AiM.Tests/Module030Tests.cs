@@ -108,6 +108,7 @@ public class Module030Tests : SceneTest
 	public void OneBarLocksTheOthersAndAWrongCheckResetsTheBars() {
 		Start(30);
 		Assert.True(Host.Tap("Level1Button"));
+		Assert.Null(Host.Find("LearnNextButton"));
 		int[] bars = Columns.Select(c => c.GetValue()).ToArray();
 		SetBar(1, bars[0] == 8 ? 1 : 8);
 		Assert.Null(Host.Find("DragButton#2"));
