@@ -13,7 +13,10 @@ public static partial class AiMStart
 		GameObject play = Make("PlayScreen", module);
 		PlayScreenController play_screen = play.AddComponent<PlayScreenController>();
 		play_screen.Camera = Make("Camera", play, true);
-		play_screen.Camera.AddComponent<Camera>();
+		play_screen.Camera.AddComponent<Camera>().orthographic = false;
+		// Above the towers, looking down: each tower's boxes show around its cell, rows going up the screen.
+		play_screen.Camera.transform.position = new Vector3(0, 100, 0);
+		play_screen.Camera.transform.eulerAngles = new Vector3(90, 0, 0);
 		play_screen.TowersObject = Make("TowersObjects", play, true);
 		Make("Ground", play_screen.TowersObject, true);
 		Make("Cubes", play_screen.TowersObject, true);
@@ -22,6 +25,7 @@ public static partial class AiMStart
 		towers.GroundPlanePrefab = MakePrefab("GroundPlane");
 		towers.CubePrefab = MakePrefab("Cube");
 		towers.CubePrefab.transform.localScale = new Vector3(10, 5, 10);
+		towers.CubePrefab.AddComponent<BoxCollider>();
 		play_screen.Canvas = MakeUI("Canvas", play);
 		play_screen.Canvas.AddComponent<Canvas>();
 

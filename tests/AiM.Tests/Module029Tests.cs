@@ -8,7 +8,17 @@ public class Module029Tests : SceneTest
 {
 	static GameObject Game { get { return Host.Find("Game"); } }
 
-	static int[,] Heights { get { return Host.Find("Towers").GetComponent<TowersController>().GetResultTable(); } }
+	/// <summary>Each tower's height as the screen shows it: its boxes, seen from above, lie around its cell, 64 px apart, rows going up.</summary>
+	static int[,] Heights {
+		get {
+			int[,] h = new int[4, 4];
+			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>()) {
+				Vector2 p = Host.ScreenPoint(box.gameObject);
+				h[Mathf.RoundToInt((p.y - 360) / 64 + 1.5f), Mathf.RoundToInt((p.x - 640) / 64 + 1.5f)]++;
+			}
+			return h;
+		}
+	}
 
 	static string Text(string name) { return Host.Find(name).GetComponent<Text>().text; }
 
