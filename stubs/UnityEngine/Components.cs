@@ -63,7 +63,10 @@ namespace UnityEngine
 
 		public Material(Shader shader) { this.shader = shader; }
 
-		public void SetColor(string property, Color value) { if (property == "_Color") color = value; }
+		public Material(Material source) { shader = source.shader; color = source.color; }
+
+		/// <summary>The main colour, or the tint that the particle shaders use instead.</summary>
+		public void SetColor(string property, Color value) { if (property == "_Color" || property == "_TintColor") color = value; }
 	}
 
 	public class TextAsset : Object
@@ -79,8 +82,17 @@ namespace UnityEngine
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
 		Material m_material;
+		[NonSerialized] bool m_own_material;
 
-		public Material material { get { return m_material ?? (m_material = new Material((Shader) null)); } set { m_material = value; } }
+		/// <summary>This renderer's own material, as Unity copies the shared one the first time it is read (a clone shares its original's until then).</summary>
+		public Material material {
+			get {
+				if (!m_own_material) m_material = m_material == null ? new Material((Shader) null) : new Material(m_material);
+				m_own_material = true;
+				return m_material;
+			}
+			set { m_material = value; m_own_material = true; }
+		}
 	}
 
 	public sealed class SpriteRenderer : Renderer
@@ -110,7 +122,10 @@ namespace UnityEngine
 
 	public sealed class MeshFilter : Component
 	{
-		public Mesh mesh = new Mesh();
+		[NonSerialized] Mesh m_mesh;
+
+		/// <summary>This filter's own mesh, as Unity gives each filter a copy: a clone starts with an empty one of its own.</summary>
+		public Mesh mesh { get { return m_mesh ?? (m_mesh = new Mesh()); } set { m_mesh = value; } }
 	}
 
 	public sealed class LineRenderer : Renderer

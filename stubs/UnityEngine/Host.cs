@@ -473,17 +473,29 @@ namespace UnityEngine
 		public static bool Drag(string name, float x, float y) {
 			GameObject go = Find(name);
 			if (go == null) return false;
-			Vector2 p = ScreenPoint(go), to = ToScreen(x, y);
-			EventSystems.EventSystem.Drag(go, "down", p);
+			Move(go, ScreenPoint(go), ToScreen(x, y));
+			return true;
+		}
+
+		/// <summary>Presses touch 0 at x1, y1 (origin top left), moves it to x2, y2 over several frames and lifts it, with the uGUI handlers of the topmost collider under the press that has any.</summary>
+		public static void Move(float x1, float y1, float x2, float y2) {
+			Vector2 from = ToScreen(x1, y1);
+			GameObject go = Contacts.At(c => Contacts.ContainsScreenPoint(c, from)).Select(c => c.gameObject)
+				.FirstOrDefault(g => g.GetComponents<EventSystems.IEventSystemHandler>().Length > 0);
+			Move(go, from, ToScreen(x2, y2));
+		}
+
+		/// <summary>A press-move-lift from p to to (origin bottom left) that eases out, as a finger slows before it lifts: the last of its eight steps is 1/64 of the way.</summary>
+		static void Move(GameObject go, Vector2 p, Vector2 to) {
+			if (go != null) EventSystems.EventSystem.Drag(go, "down", p);
 			Press(p.x, Screen.height - p.y);
 			for (int i = 1; i <= 8; i++) {
-				Input.s_mouse = Vector2.Lerp(p, to, i / 8f);
-				EventSystems.EventSystem.Drag(go, "drag", Input.s_mouse);
+				Input.s_mouse = Vector2.Lerp(p, to, 1 - (1 - i / 8f) * (1 - i / 8f));
+				if (go != null) EventSystems.EventSystem.Drag(go, "drag", Input.s_mouse);
 				Frame();
 			}
-			EventSystems.EventSystem.Drag(go, "up", to);
+			if (go != null) EventSystems.EventSystem.Drag(go, "up", to);
 			Release();
-			return true;
 		}
 
 		/// <summary>Where an object shows on screen (origin bottom left): through its camera, or its UI position.</summary>
@@ -495,7 +507,7 @@ namespace UnityEngine
 
 		// ---- what is shown ----
 
-		/// <summary>The active screens, the last frame's IMGUI controls and the active uGUI texts and buttons.</summary>
+		/// <summary>The active screens, the last frame's IMGUI controls, the active sprites, boxes, text meshes, meshes and lines with their places, and the active uGUI texts, buttons and filled images.</summary>
 		public static string Show() {
 			StringBuilder s = new StringBuilder();
 			s.Append("screens:");
@@ -515,12 +527,29 @@ namespace UnityEngine
 						text == null ? "" : " \"" + text.text + "\"", p.x, Screen.height - p.y));
 				}
 				foreach (Component c in go.m_components) {
-					if (c is UI.Text t) s.AppendLine("Text " + go.name + " \"" + t.text + "\"");
-					else if (c is UI.Selectable sel) s.AppendLine(sel.GetType().Name + " " + go.name + (sel.interactable ? "" : " (disabled)"));
+					if (c is UI.Text t && t.enabled) s.AppendLine("Text " + go.name + " \"" + t.text + "\"");
+					else if (c is UI.Selectable sel && sel.enabled) s.AppendLine(sel.GetType().Name + " " + go.name + (sel.interactable ? "" : " (disabled)"));
+					else if (c is UI.Image image && image.enabled && image.type == UI.Image.Type.Filled) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "Image {0} fill {1:0.##}", go.name, image.fillAmount));
+					else if (c is TextMesh mesh_text) s.AppendLine("TextMesh " + go.name + " \"" + mesh_text.text + "\" at " + Place(go, go.transform.position));
+					else if (c is MeshFilter filter && filter.mesh.vertices.Length > 0 && go.GetComponent<Renderer>()?.enabled != false)
+						s.AppendLine("Mesh " + go.name + " at " + Place(go, go.transform.TransformPoint(filter.mesh.vertices.Aggregate((x, y) => x + y) / filter.mesh.vertices.Length))
+							+ " colour " + Colour(go.GetComponent<Renderer>()?.material.color ?? Color.white));
+					else if (c is LineRenderer line && line.enabled && line.positions.Length > 0)
+						s.AppendLine("Line " + go.name + " colour " + Colour(line.material.color) + " points "
+							+ string.Join(" ", new[] { 0, line.positions.Length / 2, line.positions.Length - 1 }.Distinct().Select(i => Place(go, line.positions[i]))));
 				}
 			}
 			return s.ToString();
 		}
+
+		/// <summary>A world point of the object's scene on screen, origin top left, as "X,Y".</summary>
+		static string Place(GameObject go, Vector3 world) {
+			Camera cam = go.GetComponentInParent<Camera>() ?? Camera.main;
+			Vector2 p = go.transform is RectTransform || cam == null ? (Vector2) world : (Vector2) cam.WorldToScreenPoint(world);
+			return string.Format(CultureInfo.InvariantCulture, "{0:0},{1:0}", p.x, Screen.height - p.y);
+		}
+
+		static string Colour(Color c) { return string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##},{3:0.##}", c.r, c.g, c.b, c.a); }
 
 		static int Depth(GameObject go) {
 			int d = 0;
@@ -563,6 +592,7 @@ namespace UnityEngine
 				if (!Drag(rest.Substring(0, before), F(rest.Substring(before + 1, last - before - 1)), F(rest.Substring(last + 1))))
 					output.WriteLine("no active object: " + rest);
 				break;
+			case "move": Move(F(a[0]), F(a[1]), F(a[2]), F(a[3])); break;
 			case "swipe": Swipe(rest); break;
 			case "pinch": Pinch(new Vector2(F(a[0]), F(a[1])), new Vector2(F(a[2]), F(a[3])), new Vector2(F(a[4]), F(a[5])), new Vector2(F(a[6]), F(a[7]))); break;
 			case "key": Key(rest); break;

@@ -162,7 +162,10 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
+		public enum Type { Simple, Filled }
+
 		public Sprite sprite;
+		public Type type;
 		public float fillAmount = 1;
 	}
 

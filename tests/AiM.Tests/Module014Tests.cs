@@ -79,6 +79,19 @@ public class Module014Tests : SceneTest
 	}
 
 	[Fact]
+	public void AFlamingoDroppedFarAwayAnswersTheTickItWasDroppedOn() {
+		Open("Level 1", 5000, 5);
+		AiMModule014GridDrawer grid = Host.Find("Level1").GetComponent<AiMModule014GridDrawer>();
+		int start = Host.Find("Flammingo").GetComponent<AiMModule014CharacterDrag>().over(), low = grid.startAxisP, high = low + grid.numAxisP;
+		int tick = start - low > high - start ? (Result == low ? low + 1 : low) : (Result == high ? high - 1 : high);
+		Vector2 p = Host.ScreenPoint(Host.Find("Level1").transform.Find("Lines Wrapper/" + tick).gameObject);
+		Assert.True(Host.Drag("Flammingo", p.x, Screen.height - p.y));
+		Assert.True(Host.Tap("Skontroluj"));
+		AwaitWalk("Level1");
+		Assert.Contains(Host.Find("Flammingo").GetComponentsInChildren<TextMesh>(), t => t.text == "The result is " + Result + ", not " + tick);
+	}
+
+	[Fact]
 	public void LevelThreeTakesTypedAnswersThenKeepsTheBestInItsSlot() {
 		Open("Level 3", 2, 14);
 		for (int round = 0; round < 5; round++) Type(Result);
