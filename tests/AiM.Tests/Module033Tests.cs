@@ -46,17 +46,22 @@ public class Module033Tests : SceneTest
 		Host.Frames(15);
 	}
 
-	[Fact]
-	public void FiveRoundsOfTheLargestLogPassLevelOneAndContinueStoresTheScore() {
+	/// <summary>Plays level 1's five rounds with the largest log (right) or the smallest (wrong) and returns the score.</summary>
+	static int PlayLevelOne(bool right) {
 		OpenLevel(2);
 		for (int round = 1; round <= 5; round++) {
-			object largest = Elements.OrderByDescending(e => Field<float>(e, "value")).First();
-			DragOnto(Field<GameObject>(largest, "prefab"), Play.time_bomb.transform.FindChild("log_res_border").gameObject);
+			object card = right ? Elements.OrderByDescending(e => Field<float>(e, "value")).First() : Elements.OrderBy(e => Field<float>(e, "value")).First();
+			DragOnto(Field<GameObject>(card, "prefab"), Play.time_bomb.transform.FindChild("log_res_border").gameObject);
 			TapClock();
-			Assert.Equal(round, Field<int>(Play, "score"));
 			TapToContinue();
 		}
 		Assert.True(Active("HandleFinishCanvas"));
+		return Field<int>(Play, "score");
+	}
+
+	[Fact]
+	public void FiveRoundsOfTheLargestLogPassLevelOneAndContinueStoresTheScore() {
+		Assert.Equal(5, PlayLevelOne(true));
 		Assert.True(Host.Find("Continue").GetComponent<Button>().interactable);
 		Assert.True(Host.Tap("Continue"));
 		Assert.Equal(5, UserData.GetScore(33, 2));
@@ -65,14 +70,7 @@ public class Module033Tests : SceneTest
 
 	[Fact]
 	public void AFailedLevelLeavesContinueOff() {
-		OpenLevel(2);
-		for (int round = 1; round <= 5; round++) {
-			object smallest = Elements.OrderBy(e => Field<float>(e, "value")).First();
-			DragOnto(Field<GameObject>(smallest, "prefab"), Play.time_bomb.transform.FindChild("log_res_border").gameObject);
-			TapClock();
-			TapToContinue();
-		}
-		Assert.True(Active("HandleFinishCanvas"));
+		Assert.Equal(0, PlayLevelOne(false));
 		Assert.False(Host.Find("Continue").GetComponent<Button>().interactable);
 	}
 
