@@ -52,7 +52,7 @@ public static partial class AiMStart
 		learn.GameController = game_object;
 		learn.CheckButton = MakeButton("LearnCheckButton", learn.gameObject, () => {}).gameObject;
 		learn.NextButton = MakeButton("LearnNextButton", learn.gameObject, game.NextLevel).gameObject;
-		learn.CheckButton.SetActive(false); // learn mode turns Next on after its drags
+		learn.CheckButton.SetActive(false); // both off until learn mode turns Next on after its drags
 		learn.NextButton.SetActive(false);
 		learn.AverageDescriptionPanel = MakeUI("AverageDescriptionPanel", learn.gameObject);
 		learn.AverageDescriptionUpText = MakeTranslatedText("AverageDescriptionUpText", learn.AverageDescriptionPanel, "");
