@@ -670,8 +670,9 @@ public class AiMModule006PlayScreen : MonoBehaviour
 	public void FinishButtonAgain()
 	{
 		handle_finish_canvas.SetActive(false);
-		// Update score only if new one is higher then old one
-		if(AiMCore.GetSingleton().GetUserData().GetScore(AiMModule006Controller.GetSingleton().GetModuleId(), m_current_level)  < m_current_score)
+		// Update score only if the level was passed and the new one is higher then old one
+		bool passed = !no_water && m_current_moves <= levels[m_current_level - 1][m_current_level_serie].best_way * 1.5f;
+		if(passed && AiMCore.GetSingleton().GetUserData().GetScore(AiMModule006Controller.GetSingleton().GetModuleId(), m_current_level)  < m_current_score)
 		{
 			AiMCore.GetSingleton().GetUserData().SetScore(AiMModule006Controller.GetSingleton().GetModuleId(), m_current_level, m_current_score);
 		}

@@ -103,6 +103,12 @@ namespace Module014
             if(transform.Find("Wrapper/InputField/Text").GetComponent<Text>().text.Length < 1) return;
             int riesenie = int.Parse(transform.Find("Wrapper/InputField/Text").GetComponent<Text>().text);
             transform.Find("Wrapper").gameObject.SetActive(false);
+            if (Mathf.Abs(priklad) == Mathf.Abs(riesenie))
+            {
+                // A right or half-right answer ends the round, so the next one begins at its first try.
+                opakovane = false;
+                transform.Find("Wrapper/ZleText").gameObject.SetActive(false);
+            }
             if (priklad == riesenie)
             {
                 transform.parent.GetComponent<AiMModule014PlayScreen>().increaseScore();

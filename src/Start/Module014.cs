@@ -69,7 +69,7 @@ public static partial class AiMStart
 		MakeControlPanel(level3.gameObject, level3.restartujPriklad, level3.dalsiPriklad);
 		AiMModule014InfoPanelLevel3Controller level3_info = level3.gameObject.AddComponent<AiMModule014InfoPanelLevel3Controller>();
 		MakeInfoPanel(level3_info, level3_info.hidePanel, "m14_panel3", text, MakeTranslatedButton("Skontroluj", level3.gameObject, "Skontroluj", level3.skontrolujVysledok).gameObject);
-		level3_info.others = new[] { MakeAnswerWrapper(level3.gameObject) };
+		MakeAnswerWrapper(level3.gameObject);
 		play_screen.Level4 = level3.gameObject;
 
 		GameObject level4_object = Make("Level4", play);
@@ -81,7 +81,9 @@ public static partial class AiMStart
 		MakeButton("CloseButton", info.instructionsPanel, info.hidePanel);
 		GameObject wrapper = MakeAnswerWrapper(level4_object);
 		info.others = new[] { wrapper };
-		MakeTextMesh(wrapper).name = "ZleText";
+		GameObject wrong_text = MakeTextMesh(wrapper);
+		wrong_text.name = "ZleText";
+		wrong_text.SetActive(false);
 		MakeTranslatedButton("Skontroluj", wrapper, "Skontroluj", level4.skontrolujVysledok);
 		play_screen.Level5 = level4_object;
 		controller.m_play_screen = play;

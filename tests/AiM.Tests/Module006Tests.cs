@@ -68,7 +68,7 @@ public class Module006Tests : SceneTest
 	}
 
 	[Fact]
-	public void ReleasingLowerEmptiesAndTooManyMovesFailWithContinueOff() {
+	public void ReleasingLowerEmptiesAndTooManyMovesFailWithContinueOffAndNoScore() {
 		StartLevel1();
 		Fill("cup_1");
 		Release("cup_1", 16);
@@ -81,7 +81,7 @@ public class Module006Tests : SceneTest
 		Assert.StartsWith("You have done too many moves.", Message);
 		Assert.True(Host.Tap("Again"));
 		Assert.Equal(0, Field<int>(Play, "m_current_moves"));
-		Assert.Equal(16, UserData.GetScore(6, 1));
+		Assert.Equal(0, UserData.GetScore(6, 1));
 	}
 
 	[Fact]

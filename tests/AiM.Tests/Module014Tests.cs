@@ -101,13 +101,30 @@ public class Module014Tests : SceneTest
 	}
 
 	[Fact]
-	public void LevelFourGivesASecondAttemptAndKeepsItsBestInSlotFour() {
-		Open("Level 4", 3, 14);
+	public void LevelThreeInfoPanelLeavesAMissedAnswerHidden() {
+		Open("Level 3", 2, 14);
 		Type(Result + 1);
-		Host.Frames(5);
-		Assert.Equal("Wrong! You have 1 more attempt", Host.Find("ZleText").GetComponent<TextMesh>().text);
-		Type(Result);
-		for (int round = 1; round < 5; round++) {
+		AwaitWalk("Level3");
+		Button("[infoImage]");
+		Assert.True(Host.Tap("CloseButton"));
+		Assert.False(Active("InputField"));
+		Assert.True(Active("ControlPanel"));
+	}
+
+	[Fact]
+	public void LevelFourGivesEachRoundASecondAttemptAndKeepsItsBestInSlotFour() {
+		Open("Level 4", 3, 14);
+		Assert.False(Active("ZleText"));
+		for (int round = 0; round < 2; round++) {
+			string problem = Problem;
+			Type(Result + 1);
+			Host.Frames(5);
+			Assert.Equal("Wrong! You have 1 more attempt", Host.Find("ZleText").GetComponent<TextMesh>().text);
+			Assert.Equal(problem, Problem);
+			Type(Result);
+			Assert.False(Active("ZleText"));
+		}
+		for (int round = 2; round < 5; round++) {
 			Host.Frames(5);
 			Type(Result);
 		}
@@ -126,11 +143,9 @@ public class Module014Tests : SceneTest
 		Assert.True(Active("Flammingo"));
 	}
 
-	[Theory]
-	[InlineData("Level 3", 2)]
-	[InlineData("Level 4", 3)]
-	public void InfoPanelHidesTheTypedAnswerUntilClosed(string level, int slot) {
-		Open(level, slot, 14);
+	[Fact]
+	public void LevelFourInfoPanelHidesTheTypedAnswerUntilClosed() {
+		Open("Level 4", 3, 14);
 		Assert.True(Active("InputField"));
 		Button("[infoImage]");
 		Assert.True(Active("InstructionsPanel"));
