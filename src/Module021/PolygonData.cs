@@ -96,22 +96,22 @@ namespace Module021
 
             double totalArea = polygonAreaStartToEnd + polygonAreaEndToStart;
 
-            // The two level fields are divided before the double cast, so their declared type
-            // decides whether this is integer division.
-            double value = Math.Round((double)(level.enumerator / level.denominator), 2);
+            // The ratios are compared unrounded, to within half a hundredth, as float corners put
+            // an exact 3/8 or 9/8 on either side of its rounding.
+            double share = level.enumerator / level.denominator;
 
             // In the smaller mode the ratio is whole area over piece area, e.g. a piece of 25 in a
             // shape of 100 gives 4.00.
             if (GameController.Instance.fractionType == GameController.FractionType.SMALLER_FRACTION)
             {
-                if (value == Math.Round(totalArea / polygonAreaStartToEnd, 2))
+                if (Math.Abs(share - totalArea / polygonAreaStartToEnd) < 0.005)
                 {
                     goodSizePolygon = pointsFromStartToEnd.ToArray();
                     cutOffPolygon = pointsFromEndToStart.ToArray();
                     return true;
                 }
 
-                if (value == Math.Round(totalArea / polygonAreaEndToStart, 2))
+                if (Math.Abs(share - totalArea / polygonAreaEndToStart) < 0.005)
                 {
                     goodSizePolygon = pointsFromEndToStart.ToArray();
                     cutOffPolygon = pointsFromStartToEnd.ToArray();
@@ -123,9 +123,7 @@ namespace Module021
 
                 // In the bigger mode the ratio is piece area over whole area, e.g. 75 of 100 gives
                 // 0.75; here the chain that matches is returned as the cut-off part and the other
-                // one as the good part. The shares are compared unrounded, to within half a
-                // hundredth, as float corners put an exact 3/8 on either side of 0.375.
-                double share = level.enumerator / level.denominator;
+                // one as the good part.
                 if (Math.Abs(share - polygonAreaStartToEnd / totalArea) < 0.005)
                 {
                     goodSizePolygon = pointsFromEndToStart.ToArray();

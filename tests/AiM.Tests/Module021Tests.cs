@@ -100,6 +100,15 @@ public class Module021Tests : SceneTest
 	}
 
 	[Fact]
+	public void TheSmallerModeTakesAnExactCutOfNineEighths() {
+		Open("SmallerFractionButton", "LearnButton");
+		PolygonPattern pattern = new PolygonPattern.Builder(Cam).AddPoints(0, 0, 0, 2, 2, 2, 2, 0, 4, 0, 3, 1, 3, 3, 1, 3, -1, 3, -1, 1, -2, 0).AddFraction(9, 8).BuildAndRestart();
+		LevelData level = new LevelData(9, 8, new PolygonData(pattern.points, Cam));
+		Vector2[] good, cut_off;
+		Assert.True(level.polygon.TryCut(level, 3, 5, out good, out cut_off));
+	}
+
+	[Fact]
 	public void FiveLevelsAGameRightPiecesScoreFiveAndTwoFailedCutsShowTheSolutionForNothing() {
 		Open("SmallerFractionButton", "PlayButton");
 		for (int level = 1; level <= 5; level++) {
