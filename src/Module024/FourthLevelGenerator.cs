@@ -25,9 +25,7 @@ namespace Module024 {
             secondFormula.ShowAsFalseFormula();
 
             var thirdFormula = FormulaGenerator.Instance.GetRandomFormula(firstFormula, secondFormula);
-            // The returned copy is discarded, so thirdFormula stays a true formula that is only
-            // shown as false.
-            thirdFormula.CopyAsFalseWithNumberDistractorsWithSameFormat();
+            thirdFormula = thirdFormula.CopyAsFalseWithNumberDistractorsWithSameFormat();
             thirdFormula.ShowAsFalseFormula();
 
             var fourthFormula = FormulaGenerator.Instance.GetRandomFormula(firstFormula, secondFormula, thirdFormula);

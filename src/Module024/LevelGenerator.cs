@@ -104,9 +104,9 @@ namespace Module024
 				{
 					continue;
 				}
-				if (m == -1 && secondRoot == 0)
+				if (secondRoot == 0)
 				{
-					// Rendered "-(x+3) -x" misreads; with the zero root first it reads " -x(x+3)".
+					// Rendered "(x+3)-x" or "-(x+3) -x" misreads; with the zero root first it reads "x(x+3)" or " -x(x+3)".
 					secondRoot = firstRoot;
 					firstRoot = 0;
 				}

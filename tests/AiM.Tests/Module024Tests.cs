@@ -38,6 +38,13 @@ public class Module024Tests : SceneTest
 
 	static ITouchSelectable[] TruePair { get { return Elements.Where(e => e.GetFormula().IsSameFormula(e.GetFormula())).Take(2).ToArray(); } }
 
+	/// <summary>What a card's text reads as at x.</summary>
+	static int Reads(Formula card, int x) {
+		object text = Field<object>(card, "m_quadraticRepresentation");
+		if (text is QuadraticFormula) return Field<int>(text, "m_multiplyX2") * x * x + Field<int>(text, "m_multiplyX1") * x + Field<int>(text, "m_addition");
+		return Field<int>(text, "m_multiplier") * (Field<int>(text, "m_firstParenthesesX") * x + Field<int>(text, "m_firstParenthesesRoot")) * (Field<int>(text, "m_secondParenthesesX") * x + Field<int>(text, "m_secondParenthesesRoot"));
+	}
+
 	static void Open(string button) {
 		Start(24);
 		Assert.True(Host.Tap(button));
@@ -106,9 +113,20 @@ public class Module024Tests : SceneTest
 			int m = Field<int>(square, "m_multiplier"), x1 = Field<int>(square, "m_firstParenthesesX"), r = Field<int>(square, "m_firstParenthesesRoot");
 			int x2 = Field<int>(square, "m_secondParenthesesX"), s = Field<int>(square, "m_secondParenthesesRoot");
 			Assert.True(m * m == 1 && r >= -5 && r <= 5 && s >= -5 && s <= 5 && (r != 0 || s != 0));
-			Assert.False(m == -1 && r != 0 && s == 0, first.GetRepresentation()); // "-(x+3) -x" misreads; the zero root goes first
+			Assert.False(r != 0 && s == 0, first.GetRepresentation()); // "(x+3)-x" misreads; the zero root goes first
 			for (int x = -3; x <= 3; x++) Assert.Equal(m * (x1 * x + r) * (x2 * x + s), first.Evaluate(x), 3);
 			Assert.Equal(0, first.Evaluate(-r * x1), 3);
 		}
+	}
+
+	[Fact]
+	public void LevelTwoMarksNoTrueFormulaFalse() {
+		Start(24);
+		// A sign-flipped false copy reads as its curve now and then (about one level in seven); a true formula marked false did in every level.
+		int levels = Enumerable.Range(0, 40).Count(i => {
+			Level level = new FourthLevelGenerator().GetRandomLevel();
+			return level.formulasFirstListView.Concat(level.formulasSecondListView).Any(card => !card.IsFalseFormula() && Enumerable.Range(-3, 7).All(x => Reads(card, x) == card.Evaluate(x)));
+		});
+		Assert.True(levels < 20, levels + " of 40 levels");
 	}
 }
