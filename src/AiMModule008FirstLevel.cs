@@ -306,6 +306,7 @@ public class AiMModule008FirstLevel : MonoBehaviour
         this.current_level_game = 1;
         this.time = 300;
         this.current_score = 0;
+        handle_finish_canvas.gameObject.transform.FindChild("background").gameObject.transform.FindChild("Continue").GetComponent<Button>().interactable = false;
         handle_finish_canvas.SetActive(false);
         SetCurrentLevel();
     }

@@ -226,6 +226,7 @@ public class AiMModule008LearnScreen : MonoBehaviour
 		current_level_game = 0;
 		time = 180;
 		current_score = 0;
+		handle_finish_canvas.gameObject.transform.FindChild("background").gameObject.transform.FindChild("Continue").GetComponent<Button>().interactable = false;
 		handle_finish_canvas.SetActive(false);
 		help_canvas.gameObject.transform.FindChild("QuotientController").gameObject.SetActive(true);
 		SetCurrentLevel();

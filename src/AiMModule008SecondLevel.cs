@@ -433,6 +433,7 @@ public class AiMModule008SecondLevel : MonoBehaviour
 		time = 300;
         current_score = 0;
 
+        handle_finish_canvas.gameObject.transform.FindChild("background").gameObject.transform.FindChild("Continue").GetComponent<Button>().interactable = false;
         handle_finish_canvas.SetActive(false);
         SetCurrentLevel();
     }

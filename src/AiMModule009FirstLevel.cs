@@ -363,6 +363,7 @@ public class AiMModule009FirstLevel: MonoBehaviour {
         this.current_level_game = 1;
         this.time = 300;
         this.current_score = 0;
+        this.handle_finish_canvas.gameObject.transform.FindChild("background").gameObject.transform.FindChild("Continue").GetComponent<Button>().interactable = false;
         this.handle_finish_canvas.SetActive(false);
         
         SetCurrentLevel();

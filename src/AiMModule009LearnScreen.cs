@@ -259,6 +259,9 @@ public class AiMModule009LearnScreen : MonoBehaviour {
         /* reset your score */
         current_score = 0;
 
+        /* disable Continue of the FinishCanvas */
+        handle_finish_canvas.gameObject.transform.FindChild("background").gameObject.transform.FindChild("Continue").GetComponent<Button>().interactable = false;
+
         /* hide the FinishCanvas */
         handle_finish_canvas.SetActive(false);
 

@@ -344,6 +344,8 @@ public class AiMModule009SecondLevel : MonoBehaviour
 		current_level_game_3 = 1;
 		time = 300;
 		current_score = 0;
+		handle_finish_canvas.gameObject.transform.FindChild ("background").gameObject.transform.FindChild ("Continue")
+			.GetComponent<Button>().interactable = false;
 		handle_finish_canvas.SetActive (false);
 		SetCurrentLevel();
 	}

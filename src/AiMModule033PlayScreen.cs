@@ -648,6 +648,7 @@ public class AiMModule033PlayScreen : MonoBehaviour
 	
 	public void FinishButtonAgain()
 	{
+		handle_finish_canvas.gameObject.transform.FindChild("background").gameObject.transform.FindChild("Continue").GetComponent<Button>().interactable = false;
 		handle_finish_canvas.SetActive(false);
 		current_level_game = 1;
 		score = 0;

@@ -46,9 +46,8 @@ public class Module033Tests : SceneTest
 		Host.Frames(15);
 	}
 
-	/// <summary>Plays level 1's five rounds with the largest log (right) or the smallest (wrong) and returns the score.</summary>
+	/// <summary>Plays the open level 1's five rounds with the largest log (right) or the smallest (wrong) and returns the score.</summary>
 	static int PlayLevelOne(bool right) {
-		OpenLevel(2);
 		for (int round = 1; round <= 5; round++) {
 			object card = right ? Elements.OrderByDescending(e => Field<float>(e, "value")).First() : Elements.OrderBy(e => Field<float>(e, "value")).First();
 			DragOnto(Field<GameObject>(card, "prefab"), Play.time_bomb.transform.FindChild("log_res_border").gameObject);
@@ -61,6 +60,7 @@ public class Module033Tests : SceneTest
 
 	[Fact]
 	public void FiveRoundsOfTheLargestLogPassLevelOneAndContinueStoresTheScore() {
+		OpenLevel(2);
 		Assert.Equal(5, PlayLevelOne(true));
 		Assert.True(Host.Find("Continue").GetComponent<Button>().interactable);
 		Assert.True(Host.Tap("Continue"));
@@ -69,7 +69,10 @@ public class Module033Tests : SceneTest
 	}
 
 	[Fact]
-	public void AFailedLevelLeavesContinueOff() {
+	public void AFailedLevelLeavesContinueOffEvenAfterAPassAndAgain() {
+		OpenLevel(2);
+		Assert.Equal(5, PlayLevelOne(true));
+		Assert.True(Host.Tap("Again"));
 		Assert.Equal(0, PlayLevelOne(false));
 		Assert.False(Host.Find("Continue").GetComponent<Button>().interactable);
 	}

@@ -111,8 +111,10 @@ public class Module077Tests : SceneTest
 	}
 
 	[Fact]
-	public void AFailedLearnLeavesContinueOff() {
+	public void AFailedLearnLeavesContinueOffEvenAfterAPassAndAgain() {
 		Open("Arithmetricks", "LearnButton");
+		for (int task = 1; task <= 5; task++) AnswerRight();
+		Assert.True(Host.Tap("Again"));
 		for (int miss = 0; miss < 15; miss++) AnswerWrong();
 		Assert.True(Active("HandleFinishCanvas"));
 		Assert.False(Host.Find("Continue").GetComponent<Button>().interactable);
