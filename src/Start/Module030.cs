@@ -49,11 +49,13 @@ public static partial class AiMStart
 		MakeButton("InfoClose", game.Info, game.HideInfo);
 		game.Info.SetActive(false);
 
+		// One Check and one Next for both modes, each hiding the one the other shows; both off until a mode turns one on.
+		GameObject check = MakeButton("CheckButton", canvas, play_mode.CheckIt).gameObject, next = MakeButton("NextButton", canvas, game.NextLevel).gameObject;
+		check.SetActive(false);
+		next.SetActive(false);
 		learn.GameController = game_object;
-		learn.CheckButton = MakeButton("LearnCheckButton", learn.gameObject, () => {}).gameObject;
-		learn.NextButton = MakeButton("LearnNextButton", learn.gameObject, game.NextLevel).gameObject;
-		learn.CheckButton.SetActive(false); // both off until learn mode turns Next on after its drags
-		learn.NextButton.SetActive(false);
+		learn.CheckButton = check;
+		learn.NextButton = next;
 		learn.AverageDescriptionPanel = MakeUI("AverageDescriptionPanel", learn.gameObject);
 		learn.AverageDescriptionUpText = MakeTranslatedText("AverageDescriptionUpText", learn.AverageDescriptionPanel, "");
 		learn.AverageDescriptionDownText = MakeTranslatedText("AverageDescriptionDownText", learn.AverageDescriptionPanel, "");
@@ -68,10 +70,8 @@ public static partial class AiMStart
 		foreach (GameObject panel in new[] { learn.AverageDescriptionPanel, learn.MedianDescriptionPanel, learn.ModusDescriptionPanel }) panel.SetActive(false);
 
 		play_mode.GameController = game_object;
-		play_mode.NextButton = MakeButton("PlayNextButton", play_mode.gameObject, () => {}).gameObject;
-		play_mode.CheckButton = MakeButton("CheckButton", play_mode.gameObject, play_mode.CheckIt).gameObject;
-		play_mode.NextButton.SetActive(false);
-		play_mode.CheckButton.SetActive(false);
+		play_mode.NextButton = next;
+		play_mode.CheckButton = check;
 		LevelSelectorController levels = play_mode.gameObject.AddComponent<LevelSelectorController>();
 		levels.Level1 = Data("Module030/Level1.txt");
 		levels.Level2 = Data("Module030/Level2.txt");

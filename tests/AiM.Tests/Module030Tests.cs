@@ -62,16 +62,17 @@ public class Module030Tests : SceneTest
 		Assert.StartsWith("If the size of dataset is odd", Text("MedianDescriptionText"));
 		Assert.True(Host.Tap("MedianClose"));
 		Assert.Equal(8, Columns[0].GetValue());
-		Assert.True(Host.Tap("LearnNextButton"));
+		Assert.True(Host.Tap("NextButton"));
 		Assert.Equal(10, Columns.Length);
 		Assert.Equal("Median = 4", Text("MedianText"));
 		for (int bar = 7; bar <= 10; bar++) SetBar(bar, 5);
 		Assert.Equal("Median = 4", Text("MedianText"));
 		SetBar(6, 5);
 		Assert.Equal("Median = 4.5", Text("MedianText"));
-		Assert.True(Host.Tap("LearnNextButton"));
+		Assert.True(Host.Tap("NextButton"));
 		Assert.Equal(GameController.Level.Level1, Field<GameController.Level>(Game, "level"));
 		Assert.True(Active("CheckButton"));
+		Assert.False(Active("NextButton"));
 	}
 
 	[Fact]
@@ -108,7 +109,7 @@ public class Module030Tests : SceneTest
 	public void OneBarLocksTheOthersAndAWrongCheckResetsTheBars() {
 		Start(30);
 		Assert.True(Host.Tap("Level1Button"));
-		Assert.Null(Host.Find("LearnNextButton"));
+		Assert.Null(Host.Find("NextButton"));
 		int[] bars = Columns.Select(c => c.GetValue()).ToArray();
 		SetBar(1, bars[0] == 8 ? 1 : 8);
 		Assert.Null(Host.Find("DragButton#2"));
@@ -121,13 +122,17 @@ public class Module030Tests : SceneTest
 	}
 
 	[Fact]
-	public void InfoOpensAndClosesAndBackLeavesForChance() {
+	public void InfoOpensAndClosesAndBackLeavesForChanceAndLearnAfterALevelHasNoCheck() {
 		Start(30);
 		Assert.True(Host.Tap("Level3Button"));
 		Assert.True(Host.Tap("InfoButton"));
 		Assert.StartsWith("In the the playing mode", Text("InfoText"));
 		Assert.True(Host.Tap("InfoClose"));
 		Assert.False(Active("Info"));
+		Host.Key("Escape");
+		Host.Frame();
+		Assert.True(Host.Tap("Learn2Button"));
+		Assert.False(Active("CheckButton"));
 		Host.Key("Escape");
 		Host.Frame();
 		Assert.True(Active("StartScreen"));
