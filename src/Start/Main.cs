@@ -159,7 +159,7 @@ public static partial class AiMStart
 		GameObject help = MakeUI("HelpCanvas", screen);
 		GameObject background = MakeUI("background", help);
 		MakeUIText("Text", background);
-		MakeButton("OK", background, on_ok);
+		MakeTranslatedButton("OK", background, "OK_BUTTON", on_ok);
 		return help;
 	}
 
@@ -172,8 +172,8 @@ public static partial class AiMStart
 		GameObject background = MakeUI("background", finish);
 		background.AddComponent<Image>();
 		MakeUIText("Text", background);
-		MakeButton("Continue", background, on_continue).interactable = false; // a pass turns it on
-		if (on_again != null) MakeButton("Again", background, on_again);
+		MakeTranslatedButton("Continue", background, "Continue", on_continue).interactable = false; // a pass turns it on
+		if (on_again != null) MakeTranslatedButton("Again", background, "Again", on_again);
 		return finish;
 	}
 

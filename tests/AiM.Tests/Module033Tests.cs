@@ -24,6 +24,8 @@ public class Module033Tests : SceneTest
 		Host.Release();
 	}
 
+	static string Label(string button) { return Host.Find(button).GetComponentInChildren<Text>().text; }
+
 	static void TapClock() {
 		Vector2 p = OnScreen(Play.time_bomb.transform.FindChild("clock").position);
 		Host.Click(p.x, p.y);
@@ -62,10 +64,22 @@ public class Module033Tests : SceneTest
 	public void FiveRoundsOfTheLargestLogPassLevelOneAndContinueStoresTheScore() {
 		OpenLevel(2);
 		Assert.Equal(5, PlayLevelOne(true));
+		Assert.Equal("Continue", Label("Continue"));
+		Assert.Equal("Again", Label("Again"));
 		Assert.True(Host.Find("Continue").GetComponent<Button>().interactable);
 		Assert.True(Host.Tap("Continue"));
 		Assert.Equal(5, UserData.GetScore(33, 2));
 		Assert.Equal(3, Play.current_level);
+	}
+
+	[Fact]
+	public void TheHelpWindowLabelsItsOK() {
+		Start(33);
+		AiMModule033Controller.GetSingleton().ShowStartScreen();
+		Host.Frame();
+		Assert.True(Host.Tap("LearnButton"));
+		Host.Frame();
+		Assert.Equal("OK", Label("OK"));
 	}
 
 	[Fact]
