@@ -90,22 +90,15 @@ public class Module021Tests : SceneTest
 		Assert.Equal(first, Shape("LearningScreen").points[3].transform.position);
 	}
 
-	[Fact]
-	public void TheBiggerModeTakesAnExactCutOfThreeEighths() {
-		Open("BiggerFractionButton", "LearnButton");
-		PolygonPattern pattern = new PolygonPattern.Builder(Cam).AddPoints(0, 0, 1, 1, 2, 0, 3, 1, 4, 2, 2, 2, 1, 3, 0, 2, -2, 2, -1, 1).AddFraction(8, 3).BuildAndRestart();
-		LevelData level = new LevelData(3, 8, new PolygonData(pattern.points, Cam));
+	[Theory]
+	[InlineData("BiggerFractionButton", 3, 8, 5, 9, new float[] { 0, 0, 1, 1, 2, 0, 3, 1, 4, 2, 2, 2, 1, 3, 0, 2, -2, 2, -1, 1 })]
+	[InlineData("SmallerFractionButton", 9, 8, 3, 5, new float[] { 0, 0, 0, 2, 2, 2, 2, 0, 4, 0, 3, 1, 3, 3, 1, 3, -1, 3, -1, 1, -2, 0 })]
+	public void EachModeTakesAnExactCutOfItsEighths(string type, int enumerator, int denominator, int start, int end, float[] points) {
+		Open(type, "LearnButton");
+		PolygonPattern pattern = new PolygonPattern.Builder(Cam).AddPoints(points).AddFraction(enumerator, denominator).BuildAndRestart();
+		LevelData level = new LevelData(enumerator, denominator, new PolygonData(pattern.points, Cam));
 		Vector2[] good, cut_off;
-		Assert.True(level.polygon.TryCut(level, 5, 9, out good, out cut_off));
-	}
-
-	[Fact]
-	public void TheSmallerModeTakesAnExactCutOfNineEighths() {
-		Open("SmallerFractionButton", "LearnButton");
-		PolygonPattern pattern = new PolygonPattern.Builder(Cam).AddPoints(0, 0, 0, 2, 2, 2, 2, 0, 4, 0, 3, 1, 3, 3, 1, 3, -1, 3, -1, 1, -2, 0).AddFraction(9, 8).BuildAndRestart();
-		LevelData level = new LevelData(9, 8, new PolygonData(pattern.points, Cam));
-		Vector2[] good, cut_off;
-		Assert.True(level.polygon.TryCut(level, 3, 5, out good, out cut_off));
+		Assert.True(level.polygon.TryCut(level, start, end, out good, out cut_off));
 	}
 
 	[Fact]
