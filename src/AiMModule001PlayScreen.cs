@@ -368,7 +368,7 @@ public class AiMModule001PlayScreen : MonoBehaviour
 
 		GUI.Label(new Rect(0, 0, m_bin_window_rect.width, m_bin_window_rect.height), string.Empty, AiMCore.GetSingleton().m_item_text_style);
 
-		m_bin_text_style.fontSize = (int)AiMHelpers.ConvertDpToPx(h / 2.5f);
+		m_bin_text_style.fontSize = (int)(h / 2.5f);
 		int row = 0;
 		foreach (KeyValuePair<int, int> kvp in card_values)
 		{  
