@@ -51,37 +51,37 @@ public class AiMModule003LearnScreen : MonoBehaviour
             {
                 if(m_current_level == 0)
                 {
-                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV10") + "\n" + AiMTranslator.Translate("Lets have few numbers:");
+                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV10") + "\n" + AiMTranslator.Translate("Lets have some numbers:");
                 }
 
                 if(m_current_level == 1)
                 {
-                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV5") + "\n" + AiMTranslator.Translate("Lets have few numbers:");
+                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV5") + "\n" + AiMTranslator.Translate("Lets have some numbers:");
                 }
 
                 if(m_current_level == 2)
                 {
-                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("NSTRM003_DIV2") + "\n" + AiMTranslator.Translate("Lets have few numbers:");
+                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV2") + "\n" + AiMTranslator.Translate("Lets have some numbers:");
                 }
 
                 if(m_current_level == 3)
                 {
-                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV4") + "\n" + AiMTranslator.Translate("Lets have few numbers:");
+                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV4") + "\n" + AiMTranslator.Translate("Lets have some numbers:");
                 }
 
                 if(m_current_level == 4)
                 {
-                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV3") + "\n" + AiMTranslator.Translate("Lets have few numbers:");
+                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV3") + "\n" + AiMTranslator.Translate("Lets have some numbers:");
                 }
 
                 if(m_current_level == 5)
                 {
-                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV9") + "\n" + AiMTranslator.Translate("Lets have few numbers:");
+                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV9") + "\n" + AiMTranslator.Translate("Lets have some numbers:");
                 }
 
                 if(m_current_level == 6)
                 {
-                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV6") + "\n" + AiMTranslator.Translate("Lets have few numbers:");
+                    t.gameObject.GetComponent<Text>().text = AiMTranslator.Translate("STRM003_DIV6") + "\n" + AiMTranslator.Translate("Lets have some numbers:");
                 }
             }
 
