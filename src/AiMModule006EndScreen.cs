@@ -42,7 +42,7 @@ public class AiMModule006EndScreen : MonoBehaviour {
             child.GetComponent<RectTransform>().localScale = new Vector3(new_scale, new_scale, 1.0f);
         }
         
-        // The final score is read once in Start; later openings of the screen reuse this value.
+        // The final score is read in Start and again each time the screen is enabled.
         final_score = AiMCore.GetSingleton().GetUserData().GetScore(AiMModule006Controller.GetSingleton().GetModuleId(), 0);
 
         hit_button_sound.GetComponent<AudioSource>().Stop();
@@ -82,6 +82,7 @@ public class AiMModule006EndScreen : MonoBehaviour {
         // Each opening starts with no grade selected, so the shade stays hidden until a star is
         // clicked.
         m_current_grade = 0;
+        final_score = AiMCore.GetSingleton().GetUserData().GetScore(AiMModule006Controller.GetSingleton().GetModuleId(), 0);
         hit_button_sound.GetComponent<AudioSource>().Stop();
         StopCoroutine(SetScoreValue());
         StartCoroutine(SetScoreValue());
