@@ -223,7 +223,8 @@ public class AiMModule008LearnScreen : MonoBehaviour
 	
 	public void FinishButtonAgain()
 	{
-		current_level_game = 0;
+		current_level_game = 1;
+		is_level_finished = false;
 		time = 180;
 		current_score = 0;
 		handle_finish_canvas.gameObject.transform.FindChild("background").gameObject.transform.FindChild("Continue").GetComponent<Button>().interactable = false;

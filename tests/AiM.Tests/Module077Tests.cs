@@ -120,6 +120,19 @@ public class Module077Tests : SceneTest
 		Assert.False(Host.Find("Continue").GetComponent<Button>().interactable);
 	}
 
+	[Theory]
+	[InlineData("Arithmetricks")]
+	[InlineData("Geometricks")]
+	public void AgainAfterTheTimeRunsOutStartsLearnAtTheFirstTask(string game) {
+		Open(game, "LearnButton");
+		Component learn = game == "Arithmetricks" ? (Component) Learn : AiMModule009Controller.GetSingleton().m_learn_screen.GetComponent<AiMModule009LearnScreen>();
+		SetField(learn, "time", 1);
+		Host.Frames(100);
+		Assert.True(Host.Tap("Again"));
+		Host.Frames(2);
+		Assert.Equal(1, Field<int>(learn, "current_level_game"));
+	}
+
 	[Fact]
 	public void LearnScoresNineSixThreeByTriesPassesAtEighteenAndKeepsAHigherBest() {
 		Open("Arithmetricks", "LearnButton");
