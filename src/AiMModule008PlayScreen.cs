@@ -135,7 +135,7 @@ public class AiMModule008PlayScreen : MonoBehaviour {
 	    m_cards_in_sequence[i].sprite.SetActive(true);
 	}
 	
-	if (IsLevelFinished() == false) {
+	if (IsLevelFinished() == false && attempts > 0 && time > 0) {
 	    if (selected_card == -1) {
 		SetRedCardSlot();
 		m_red_card_slot.sprite.SetActive(true);
@@ -289,6 +289,9 @@ public class AiMModule008PlayScreen : MonoBehaviour {
 	    }
 	    else if (m_cards_in_sequence.Count < 5) {
 		for (int i = 1; i <= 13; i++) {
+		    if (i > 9 && m_cards_in_sequence.Count >= 3) {
+			break;
+		    }
 		    Card card = CreateCard();
 		    CardSlot card_slot = CreateCardSlot();
 		    
