@@ -25,7 +25,7 @@ public class AiMModule009EndScreen : MonoBehaviour
 				t.GetComponent<RectTransform>().localScale = new Vector3(newValue, newValue, 1);
 			}
 		}
-		// Best total score is read from score slot 0 of this module once, in Start.
+		// Best total score is read from score slot 0 of this module in Start and on each OnEnable.
 		final_score = AiMCore.GetSingleton ().GetUserData ().GetScore (AiMModule009Controller.GetSingleton ().GetModuleId (), 0);
 		hit_button_sound.GetComponent<AudioSource>().Stop();
 		StopCoroutine(SetScoreValue());
@@ -36,6 +36,7 @@ public class AiMModule009EndScreen : MonoBehaviour
 	{
 		// Clears the rating each time the screen opens.
 		m_current_grade = 0;
+		final_score = AiMCore.GetSingleton ().GetUserData ().GetScore (AiMModule009Controller.GetSingleton ().GetModuleId (), 0);
 		hit_button_sound.GetComponent<AudioSource>().Stop();
 		// StopCoroutine with a fresh enumerator does not stop an earlier run, so Start and
 		// OnEnable can both leave a count-up running.
