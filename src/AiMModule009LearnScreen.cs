@@ -252,6 +252,7 @@ public class AiMModule009LearnScreen : MonoBehaviour {
     public void FinishButtonAgain () {
         /* all the level was passed*/
         current_level_game = 0;
+        is_level_finished = true;
 
         /* set the level's settings */
         time = 180;
