@@ -325,6 +325,10 @@ public class AiMModule009PlayScreen : MonoBehaviour
 				// terms.
 				for(int i = 1; i <=13 ; i++)
 				{
+					if (i > 9 && m_cards_in_sequence.Count >= 3)
+					{
+						break;
+					}
 					var new_card = CreateCard();
 					var new_slot = CreateCardSlot();
 					if( i <= 9)
