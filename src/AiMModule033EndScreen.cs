@@ -46,6 +46,8 @@ public class AiMModule033EndScreen : MonoBehaviour {
         // The grade chosen last time is cleared each time the screen opens.
         m_current_grade = 0;
 
+        final_score = AiMCore.GetSingleton().GetUserData().GetScore(AiMModule033Controller.GetSingleton().GetModuleId(), 0);
+
         hit_button_sound.GetComponent<AudioSource>().Stop();
         StopCoroutine(SetScoreValue());
         StartCoroutine(SetScoreValue());
