@@ -471,6 +471,8 @@ public class AiMModule033LearnScreen : MonoBehaviour
 		float distance_y = Mathf.Abs (new_pos.y - go.transform.position.y);
 		Vector2 position = (Vector2)go.transform.position;
 		for (int i = 0; i < 20; ++i) {
+			if ((Vector2)go.transform.position != position)
+				yield break;
 			if (new_pos.x > position.x) {
 				position.x += 0.05f * distance_x;
 			} else {
