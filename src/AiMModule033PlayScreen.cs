@@ -410,7 +410,7 @@ public class AiMModule033PlayScreen : MonoBehaviour
 
 	/// <summary>
 	/// This evaluates v1 o1 v2 o2 v3 o3 v4 with * and / binding tighter than + and -. For example,
-	/// 1 + 2 * 3 - 4 gives 1 + (6 - 4) = 3.
+	/// 1 + 2 * 3 - 4 gives (1 + 6) - 4 = 3.
 	/// </summary>
 	private float ComputeLevel4Log(float v1, float v2, float v3, float v4, string o1, string o2, string o3)
 	{
@@ -426,14 +426,25 @@ public class AiMModule033PlayScreen : MonoBehaviour
 			}
 			else
 			{
-				// When o1 is + or -, the right-hand side (v2 o2 v3) o3 v4 is built first and then
-				// joined to v1.
-				return ComputeLog(v1, ComputeLog(aux, v4, o3), o1);
+				// When o1 is + or -, (v2 o2 v3) o3 v4 is built first and joined to v1 if o3 is *
+				// or /; otherwise the terms are joined left to right.
+				if(o3 == "*" || o3 == "/")
+				{
+					return ComputeLog(v1, ComputeLog(aux, v4, o3), o1);
+				}
+
+				return ComputeLog(ComputeLog(v1, aux, o1), v4, o3);
 			}
 		}
 		else
 		{
-			// When o2 is + or -, it is the weakest operator, so both sides are evaluated first.
+			// When o2 is + or -, it is the weakest operator, so both sides are evaluated first,
+			// unless o3 is + or - too; then the terms are joined left to right.
+			if(o3 == "+" || o3 == "-")
+			{
+				return ComputeLog(ComputeLog(ComputeLog(v1, v2, o1), v3, o2), v4, o3);
+			}
+
 			return ComputeLog(ComputeLog(v1, v2, o1), ComputeLog(v3, v4, o3), o2);
 		}
 	}

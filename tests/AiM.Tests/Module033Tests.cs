@@ -179,4 +179,12 @@ public class Module033Tests : SceneTest
 			}
 		}
 	}
+
+	[Fact]
+	public void PlusAndMinusAroundOtherTermsJoinLeftToRight() {
+		Start(33);
+		MethodInfo compute = typeof(AiMModule033PlayScreen).GetMethod("ComputeLevel4Log", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.Equal(9f, compute.Invoke(Play, new object[] { 10f, 4f, 3f, 2f, "+", "-", "-" }));
+		Assert.Equal(0f, compute.Invoke(Play, new object[] { 10f, 2f, 3f, 4f, "-", "*", "-" }));
+	}
 }
