@@ -43,6 +43,7 @@ public class AiMMoudel007EndScreen : MonoBehaviour
 	{
 		// The grade resets on every enable, so a grade left unsaved is discarded.
 		m_current_grade = 0;
+		final_score = AiMCore.GetSingleton().GetUserData().GetScore(AiMModule007Controller.GetSingleton().GetModuleId(), 0);
 		hit_button_sound.GetComponent<AudioSource>().Stop();
 		StopCoroutine(SetScoreValue());
 		StartCoroutine(SetScoreValue());
