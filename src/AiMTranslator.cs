@@ -119,12 +119,11 @@ public class AiMTranslator {
 		AddString("STRM003_DIV5","The number is divisible by 5 if its last digit is 0 or 5.","Číslo je deliteľné 5 ak jeho posledná číslica je 0 alebo 5.","Tallet er delelig med 5 om det siste sifferet er 0 eller 5.");
 		AddString("STRM003_DIV2","The number is divisible by 2 if its last digit is divisible by 2.","Číslo je deliteľné 2 ak jeho posledná číslica je deliteľná 2.","Tallet er delelig med 2 om det siste sifferet er delelig med 2.");
 		AddString("STRM003_DIV4","The number is divisible by 4 if last 2 digits form a number divisible by 4.","Číslo je deliteľné 4 ak posledné dvojčíslie je deliteľné 4.","Tallet er delelig med 4 om tallet bestående av de to siste sifrene er delelig med 4.");
-		// The Norwegian text has extra English words glued on. That is what the player sees in
-		// Norwegian.
-		AddString("STRM003_DIV3","The number is divisible by 3 if sum of digits is divisible by 3.","Číslo je deliteľné 3 ak jeho ciferný súčet je deliteľný 3.","Tallet er delelig med 3Number is divisible by 3 if sum of digits is divisible by 3.");
+		// The Norwegian text uses the same wording as the rule for 9.
+		AddString("STRM003_DIV3","The number is divisible by 3 if sum of digits is divisible by 3.","Číslo je deliteľné 3 ak jeho ciferný súčet je deliteľný 3.","Tallet er delelig med 3 om tverrsummen er delelig med 3.");
 		AddString("STRM003_DIV9","The number is divisible by 9 if sum of digits is divisible by 9.","Číslo je deliteľné 9 ak jeho ciferný súčet je deliteľný 9.","Tallet er delelig med 9 om tverrsummen er delelig med 9.");
-		// The Norwegian text says "or" where the English and Slovak texts say "and".
-		AddString("STRM003_DIV6","The number is divisible by 6 if it is divisible by 2 and by 3.","Číslo je deliteľné 6 ak je zároveň deliteľné 2 a 3.","Tallet er delelig med 6 om tallet er delelig med 2 eller 3.");
+		// The Norwegian text says "and", as the English and Slovak texts do.
+		AddString("STRM003_DIV6","The number is divisible by 6 if it is divisible by 2 and by 3.","Číslo je deliteľné 6 ak je zároveň deliteľné 2 a 3.","Tallet er delelig med 6 om tallet er delelig med 2 og 3.");
 		AddString("Set last digit of each number:","Set last digit of each number:","Nastav poslednú číslicu pre každe číslo:","Sett siste siffer i hvert tall:");
 		AddString("Set number from last 2 digits:","Set number from last 2 digits:","Nastav číslo zložené z posledných dvoch číslic:","Sett tallet fra to siste siffer:");
 		AddString("Set sum of all digits:","Set sum of all digits:","Nastav ciferný súčet:","Sett tverrsum:");
