@@ -285,6 +285,7 @@ namespace Module012
                     }
                     else if (transform.parent.transform.parent.GetComponent<Module012_Level3_Controller>().comp_av && transform.parent.transform.parent.GetComponent<Module012_Level3_Controller>().playing)
                     {
+                        transform.parent.transform.parent.GetComponent<Module012_Level3_Controller>().comps_move = true;
                         StartCoroutine(waitForPlayer(value.text));
                     }
                 }
