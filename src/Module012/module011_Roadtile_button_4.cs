@@ -272,6 +272,7 @@ public class Module011_RoadTile_Button_4 : MonoBehaviour {
 					StartCoroutine (waitForComputer ());
 				}	
 				else if (transform.parent.parent.GetComponent<Module012_Level4_Controller>().comp_av && transform.parent.parent.GetComponent<Module012_Level4_Controller>().playing){
+					transform.parent.parent.GetComponent<Module012_Level4_Controller>().comps_move = true;
 					StartCoroutine (waitForPlayer (value.text));
 				}
 	
