@@ -41,6 +41,8 @@ namespace Module013
 
         private Vector3 startPos;
 
+        private bool startPosSaved = false;
+
         private int curr_x = -3;
 
         private int curr_y = 3;
@@ -74,7 +76,11 @@ namespace Module013
             xvalue.GetComponent<TextMesh>().text = "-3";
             yvalue.GetComponent<TextMesh>().text = "3";
 
-            startPos = transform.parent.transform.position;
+            if (!startPosSaved)
+            {
+                startPos = transform.parent.transform.position;
+                startPosSaved = true;
+            }
         }
 
         #region Timer
@@ -170,6 +176,11 @@ namespace Module013
             transform.Find("BGImage/Treasure/ParticleEmitter").gameObject.SetActive(false);
             // The parent's position and scale are restored because the drag and zoom handlers move
             // it.
+            if (!startPosSaved)
+            {
+                startPos = transform.parent.transform.position;
+                startPosSaved = true;
+            }
             transform.parent.transform.position = startPos;
             transform.parent.transform.localScale = new Vector3(1, 1, 1);
             time_left = 135;
