@@ -159,9 +159,9 @@ namespace Module013
                 var a = Mathf.Min(x1, x2);
                 var b = Mathf.Max(x1, x2);
 
-                // Scans from the smaller x up to, but not including, the larger x, so the cell at
-                // the upper end is never checked.
-                for (int i = a; i < b; i++)
+                // Scans from the smaller x up to and including the larger x, short of the goal
+                // column 10, so the cells at both ends are checked.
+                for (int i = a; i <= Mathf.Min(b, 9); i++)
                 {
                     if (!body[getIndex(i, y1)])
                     {
@@ -195,7 +195,7 @@ namespace Module013
                 var a = Mathf.Min(y1, y2);
                 var b = Mathf.Max(y1, y2);
 
-                for (int i = a; i < b; i++)
+                for (int i = a; i <= b; i++)
                 {
                     if (!body[getIndex(x1, i)])
                     {
