@@ -146,6 +146,11 @@ namespace Module013
                 return false;
             }
 
+            if (x1 == -3)
+            {
+                return false;
+            }
+
             if (y1 == y2)
             {
                 // Column -3 has no body cell, so the horizontal scan starts at -2.
