@@ -37,6 +37,7 @@ namespace Module013
 		public GameObject panned;
 		public GameObject knight, finish, start, tryAgainPanel;
 		GameObject wrong;
+		Sprite finishSprite;
 		public Sprite wrong_dot;
 		public GameObject reasonText;
 		bool end;
@@ -56,6 +57,7 @@ namespace Module013
 			transform.Find("BGImage/Treasure/ParticleEmitter").gameObject.SetActive(false);
 			tryAgainPanel.SetActive (false);
 			wrong = start;
+			finishSprite = finish.GetComponent<Image> ().sprite;
 			xvalue.GetComponent<TextMesh> ().text = "-2";
 			yvalue.GetComponent<TextMesh> ().text = "0";
 			startPos = transform.parent.transform.position;
@@ -139,6 +141,7 @@ namespace Module013
 			transform.parent.transform.localScale = new Vector3(1,1,1);
 			time_left = 75;
 			tryAgainPanel.SetActive (false);
+			if (wrong == finish) finish.GetComponent<Image> ().sprite = finishSprite;
             // Hides every grid point. Null entries are cells that are not on a line and are
             // skipped.
             for (int i = 0; i < body.Length; i++)
@@ -164,7 +167,14 @@ namespace Module013
 		public bool canWalk(int x1,int y1,int x2,int y2)
         {
             // Clears the mark from the previous rejected move before any new check.
-            wrong.SetActive(false);
+            if (wrong == finish)
+            {
+                finish.GetComponent<Image>().sprite = finishSprite;
+            }
+            else
+            {
+                wrong.SetActive(false);
+            }
             // Targeting the start cell is always refused, without a mark or vibration.
             if (x1 == -2 && y1 == 0)
             {
@@ -212,7 +222,7 @@ namespace Module013
             // Diagonal moves are refused. The target is marked only if it is a grid point.
             if (x1 != x2 && y1 != y2)
             {
-                if (body[getIndex(x1, y1)])
+                if (getIndex(x1, y1) < body.Length && body[getIndex(x1, y1)])
                 {
 					wrong = body[getIndex(x1,y1)];
 					wrong.transform.Find("Text").GetComponent<TextMesh>().text = string.Empty;
@@ -232,11 +242,11 @@ namespace Module013
                 }
                 int min = Mathf.Min(x1, x2);
                 int max = Mathf.Max(x1, x2);
-                // Every point from the lower x up to, but not including, the higher one must exist
-                // on this row. A missing point means the line is broken.
-                for (int i = min; i < max; i++)
+                // Every point from the lower x up to and including the higher one, short of the
+                // treasure column, must exist on this row. A missing point means the line is broken.
+                for (int i = min; i <= max; i++)
                 {
-                    if (!body[getIndex(i, y1)])
+                    if (i < 2 && !body[getIndex(i, y1)])
                     {
                         if (body[getIndex(x1, y1)])
                         {
