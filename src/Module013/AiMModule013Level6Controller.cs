@@ -227,7 +227,7 @@ namespace Module013
                 int max = Mathf.Max(x1, x2);
                 // Every point from the lower x up to, but not including, the higher one must exist
                 // on this row.
-                for (int i = min; i < max; i++)
+                for (int i = min; i <= Mathf.Min(max, 1); i++)
                 {
                     if (!body[getIndex(i, y1)])
                     {
@@ -256,7 +256,7 @@ namespace Module013
                 int min = Mathf.Min(y1, y2);
                 int max = Mathf.Max(y1, y2);
                 // Same continuity rule along the column.
-                for (int i = min; i < max; i++)
+                for (int i = min; i <= Mathf.Min(max, 1); i++)
                 {
                     if (!body[getIndex(x1, i)])
                     {
