@@ -220,9 +220,9 @@ namespace Module013
                 }
                 int min = Mathf.Min(x1, x2);
                 int max = Mathf.Max(x1, x2);
-                // Every point from the lower x up to, but not including, the higher one must exist
-                // on this row.
-                for (int i = min; i < max; i++)
+                // Every point from the lower x up to and including the higher one, short of the
+                // treasure column 4, must exist on this row.
+                for (int i = min; i <= Mathf.Min(max, 3); i++)
                 {
                     if (!body[getIndex(i, y1)])
                     {
@@ -251,7 +251,7 @@ namespace Module013
                 int min = Mathf.Min(y1, y2);
                 int max = Mathf.Max(y1, y2);
                 // Same continuity rule along the column.
-                for (int i = min; i < max; i++)
+                for (int i = min; i <= max; i++)
                 {
                     if (!body[getIndex(x1, i)])
                     {
