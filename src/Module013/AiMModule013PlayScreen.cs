@@ -225,8 +225,7 @@ namespace Module013
                     Level6.SetActive(false);
                     Level7.SetActive(false);
                 }
-                // Levels 1, 2 and 3 all activate the Level1 object. Only levels 4 to 7 show their
-                // own object.
+                // Each level id from 1 to 7 shows its own level object.
                 if (m_current_level == 1)
                 {
                     Tutorial.SetActive(false);
@@ -241,8 +240,8 @@ namespace Module013
                 else if (m_current_level == 2)
                 {
                     Tutorial.SetActive(false);
-                    Level1.SetActive(true);
-                    Level2.SetActive(false);
+                    Level1.SetActive(false);
+                    Level2.SetActive(true);
                     Level3.SetActive(false);
                     Level4.SetActive(false);
                     Level5.SetActive(false);
@@ -252,9 +251,9 @@ namespace Module013
                 else if (m_current_level == 3)
                 {
                     Tutorial.SetActive(false);
-                    Level1.SetActive(true);
+                    Level1.SetActive(false);
                     Level2.SetActive(false);
-                    Level3.SetActive(false);
+                    Level3.SetActive(true);
                     Level4.SetActive(false);
                     Level5.SetActive(false);
                     Level6.SetActive(false);
