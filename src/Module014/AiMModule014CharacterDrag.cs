@@ -38,7 +38,7 @@ namespace Module014
             int currValue = over();
             transform.parent.GetComponent<AiMModule014CharacterController>().whichInput = currValue;
             // Keeps the character's own z, so dragging never changes its depth.
-            transform.position = transform.parent.transform.parent.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, transform.position.z));
+            transform.position = transform.parent.transform.parent.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, transform.parent.transform.parent.GetComponent<Camera>().WorldToScreenPoint(transform.position).z));
             if (last != transform.parent.Find("Lines Wrapper/" + currValue + "/SubLineText(Clone)").GetComponent<TextMesh>())
             {
                 last.color = transform.parent.transform.parent.GetComponent<AiMModule014GridController>().color;
