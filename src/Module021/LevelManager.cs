@@ -35,9 +35,9 @@ namespace Module021
 
         protected override LevelData[] PrepareLevelData()
         {
-            // Every line becomes a level, including a trailing empty line, which then fails the
-            // length check and throws.
-            string[] lines = GameController.Instance.levelFile.text.Split('\n');
+            // Every line becomes a level; trailing line breaks are dropped first so the file's
+            // final newline does not produce an empty line.
+            string[] lines = GameController.Instance.levelFile.text.TrimEnd('\r', '\n').Split('\n');
             LevelData[] array = new LevelData[lines.Length];
             for (int i = 0; i < lines.Length; i++)
             {
