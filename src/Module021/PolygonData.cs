@@ -47,18 +47,20 @@ namespace Module021
         public bool IsLineOutsideOfPolygon(int start, int end)
         {
          
-            // Only edges i to i+1 are checked, so the closing edge from the last point back to the
-            // first is never tested.
-            for (int i = 0; i < points.Length - 1; i++){
+            // Edges i to i+1 are checked, wrapping so the closing edge from the last point back to
+            // the first is tested too.
+            for (int i = 0; i < points.Length; i++){
 
-                if (i == start && i + 1 == end || i == end && i + 1 == start){
+                int next = (i + 1) % points.Length;
+
+                if (i == start && next == end || i == end && next == start){
                     return true;
                 }
 
                 Vector2 point_first = points[i];
-                Vector2 point_second = points[i + 1];
+                Vector2 point_second = points[next];
                 
-                if(points[start].Equals(points[i + 1]) || points[start].Equals(points[i]) || points[end].Equals(points[i]) || points[end].Equals(points[i + 1])){
+                if(points[start].Equals(points[next]) || points[start].Equals(points[i]) || points[end].Equals(points[i]) || points[end].Equals(points[next])){
                     continue;
                 }
 
