@@ -103,8 +103,8 @@ namespace Module022
             var distanceFirst = Vector2.Distance(firstTouch, m_firstInitialTouch);
             var distanceSecond = Vector2.Distance(secondTouch, m_secondInitialTouch);
 
-            // Direction is decided once per gesture; after the first step sets
-            // m_lastReactionDistance, the check is skipped and the direction stays fixed.
+            // Direction is decided once per gesture; it also sets m_lastReactionDistance to the
+            // starting spread, so the check is skipped and the direction stays fixed.
             if (Mathf.Max(distanceFirst, distanceSecond) >= INITIAL_DISTANCE && m_lastReactionDistance == 0)
             {
                 var firstTouchMovementX = Mathf.Abs(firstTouch.x - m_firstInitialTouch.x);
@@ -121,10 +121,12 @@ namespace Module022
                 if (maxMovementX > maxMovementY)
                 {
                     m_movement = Movement.HORIZONTAL;
+                    m_lastReactionDistance = Vector2.Distance(firstTouch, secondTouch) * m_sinusViewController.currentScale;
                 }
                 else
                 {
                     m_movement = Movement.VERTICAL;
+                    m_lastReactionDistance = Vector2.Distance(firstTouch, secondTouch) * (m_sinusViewController.currentScale * 3.33f);
                 }
             }
 

@@ -91,6 +91,10 @@ public class Module022Tests : SceneTest
 		float a = Player.a.value;
 		Host.Pinch(new Vector2(640, 380), new Vector2(640, 420), new Vector2(640, 300), new Vector2(640, 500));
 		Assert.NotEqual(a, Player.a.value);
+		float b = Player.b.value;
+		Host.Frame();
+		Host.Pinch(new Vector2(500, 400), new Vector2(780, 400), new Vector2(560, 400), new Vector2(840, 400));
+		Assert.Equal(b, Player.b.value);
 	}
 
 	[Fact]
