@@ -45,6 +45,10 @@ namespace Module022
 
 		GUIStyle m_numbersStyle;
 
+		bool m_resultWaveVisible;
+
+		Texture2D m_screenLineTexture;
+
 		/// <summary>
 		/// Reapplies the last rectangle passed to SetPosition, so SetPosition must have run first.
 		/// </summary>
@@ -93,13 +97,13 @@ namespace Module022
 
 		public void SetResultWaveVisible()
 		{
-			resultSinusWave.SetActive(true);
+			resultSinusWave.SetActive(m_resultWaveVisible = true);
 		}
 
 
 		public void SetResultWaveInvisible()
 		{
-			resultSinusWave.SetActive(false);
+			resultSinusWave.SetActive(m_resultWaveVisible = false);
 		}
 
 		public void SetResultWaveColor(Color color)
@@ -137,7 +141,7 @@ namespace Module022
 
 		public void ShowResult()
 		{
-			resultSinusWave.SetActive(true);
+			resultSinusWave.SetActive(m_resultWaveVisible = true);
 
 			playSinusWave.GetComponent<SinusWaveController>().SetColor(Color.green);
 			playSinusWave.GetComponent<SinusWaveController>().SetLock(true);
@@ -145,7 +149,7 @@ namespace Module022
 
 		public void Reset()
 		{
-			resultSinusWave.SetActive(false);
+			resultSinusWave.SetActive(m_resultWaveVisible = false);
 
 			SingletonBase<SinusGenerator>.Instance.baseEquation.ResetToDefault();
 			playSinusWave.GetComponent<SinusWaveController>().sinusEquation = SingletonBase<SinusGenerator>.Instance.baseEquation;
@@ -177,7 +181,7 @@ namespace Module022
 			SingletonBase<SinusGenerator>.Instance.baseEquation.ResetToDefault();
 
 			resultSinusWave.GetComponent<SinusWaveController>().sinusEquation = SingletonBase<SinusGenerator>.Instance.baseEquation;
-			resultSinusWave.SetActive(false);
+			resultSinusWave.SetActive(m_resultWaveVisible = false);
 			// The target wave is locked so it cannot be changed, and it stays hidden until
 			// ShowResult or SetResultWaveVisible.
 			resultSinusWave.GetComponent<SinusWaveController>().SetLock(true);
@@ -188,6 +192,14 @@ namespace Module022
 			m_numbersStyle.hover.textColor = Color.black;
 			m_numbersStyle.alignment = TextAnchor.MiddleCenter;
 			m_numbersStyle.richText = true;
+		}
+
+		void OnDestroy()
+		{
+			if (m_screenLineTexture != null)
+			{
+				Destroy(m_screenLineTexture);
+			}
 		}
 
 		protected void Update()
@@ -203,7 +215,7 @@ namespace Module022
 			playSinusWaveController.currentScale = currentScale;
 
 			var canShowObjects = CoreHelper.CanPerformUpdateAction();
-			resultSinusWaveController.gameObject.SetActive(resultSinusWaveController.isActiveAndEnabled && canShowObjects);
+			resultSinusWaveController.gameObject.SetActive(m_resultWaveVisible && canShowObjects);
 			playSinusWaveController.gameObject.SetActive(canShowObjects);
 
 			verticalMainLine.SetActive(canShowObjects);
@@ -232,7 +244,10 @@ namespace Module022
 
 			float screenY = m_screenPos.centerY;
 
-			var screenLineTexture = new Texture2D(1, 1);
+			if (m_screenLineTexture == null)
+			{
+				m_screenLineTexture = new Texture2D(1, 1);
+			}
 
 			var quartersCount = 0;
 			var actualX = 0f;
@@ -305,7 +320,7 @@ namespace Module022
 					GUI.color = Color.black;
 
 					var verticalLineRect = new Rect(px, screenY - nextOy / 2f, 2, nextOy);
-					GUI.DrawTexture(verticalLineRect, screenLineTexture);
+					GUI.DrawTexture(verticalLineRect, m_screenLineTexture);
 				}
 
 				var numberRect = new Rect(actualX + number, nextWorldY + 10, 2 * number, 2 * number);

@@ -104,6 +104,11 @@ public class Module022Tests : SceneTest
 		PlayRound(true);
 		Assert.True(View.resultSinusWaveController.gameObject.activeSelf);
 		Assert.True(Player.a.isLocked);
+		Assert.True(Host.Tap("SettingsButton"));
+		Host.Frames(2);
+		Button("[m_image_close]");
+		Host.Frames(2);
+		Assert.True(View.resultSinusWaveController.gameObject.activeSelf);
 		Assert.True(Host.Tap("NextButton"));
 		Assert.False(View.resultSinusWaveController.gameObject.activeSelf);
 		Open("Level1Button");
