@@ -270,6 +270,7 @@ namespace Module023 {
 					Countdown(count - 1);
 				} else {
 					if (LevelManager.Instance.ConstainsTableWithSolustions()) {
+						OnCofirmResult();
 						ShowSummary ();
 					} else {
 						OnCofirmResult();

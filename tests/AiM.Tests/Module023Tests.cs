@@ -104,6 +104,16 @@ public class Module023Tests : SceneTest
 	}
 
 	[Fact]
+	public void ASolutionLevelScoresItsRoundWhenTimeRunsOut() {
+		OpenLevel(4);
+		int seconds = int.Parse(Host.Find("CountdownText").GetComponent<Text>().text);
+		Host.Frames((seconds + 1) * 52);
+		Assert.Equal(1, Score(3).attempts);
+		Assert.True(Active("NextLevelButton"));
+		Assert.False(Active("ConfirmResultButton"));
+	}
+
+	[Fact]
 	public void AFixedColumnCountsWithItsOwnValue() {
 		Variable a = new Variable("A"), b = new Variable("B"), c = new Variable("C");
 		EquationValues eq = new EquationValues(new Implication(new Not(new Or(a, b)), c), a, b, c).AddValueAssignments("1", "V", "V", "0");
