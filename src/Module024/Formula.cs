@@ -109,7 +109,7 @@ namespace Module024
 
 		public bool IsFalseFormula()
 		{
-			return m_showAsTrueFormula;
+			return !m_showAsTrueFormula;
 		}
 
 		public void ShowAsTrueFormula()

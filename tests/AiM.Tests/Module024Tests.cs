@@ -125,7 +125,7 @@ public class Module024Tests : SceneTest
 		// A sign-flipped false copy reads as its curve now and then (about one level in seven); a true formula marked false did in every level.
 		int levels = Enumerable.Range(0, 40).Count(i => {
 			Level level = new FourthLevelGenerator().GetRandomLevel();
-			return level.formulasFirstListView.Concat(level.formulasSecondListView).Any(card => !card.IsFalseFormula() && Enumerable.Range(-3, 7).All(x => Reads(card, x) == card.Evaluate(x)));
+			return level.formulasFirstListView.Concat(level.formulasSecondListView).Any(card => card.IsFalseFormula() && Enumerable.Range(-3, 7).All(x => Reads(card, x) == card.Evaluate(x)));
 		});
 		Assert.True(levels < 20, levels + " of 40 levels");
 	}
