@@ -76,10 +76,10 @@ namespace Module024
 
 		public override int GetVertexPosition()
 		{
-			// Integer division truncates the vertex y value, for example 1 - 9 / 4 = 1 - 2 = -1. A
+			// A vertex y value that is not whole, for example 1 - 9 / 4, gives 0. A
 			// squared coefficient of 0 throws.
 			int result = this.m_addition - this.m_multiplyX1 * this.m_multiplyX1 / (4 * this.m_multiplyX2);
-			return result == Mathf.Round(result) ? result : 0;
+			return this.m_multiplyX1 * this.m_multiplyX1 % (4 * this.m_multiplyX2) == 0 ? result : 0;
 		}
 
 		private bool Equals(QuadraticFormula other)
