@@ -108,10 +108,10 @@ namespace Module024 {
 			float a = m_multiplier * m_firstParenthesesX * m_secondParenthesesX;
 			float b = m_multiplier * m_firstParenthesesRoot * m_firstParenthesesX + 
 				m_multiplier * m_secondParenthesesRoot * m_secondParenthesesX;
-			float c = m_multiplier;
+			float c = m_multiplier * m_firstParenthesesRoot * m_secondParenthesesRoot;
 			// Returns 0 whenever d is not a whole number, so a result of 0 cannot be told apart
 			// from a non-integer one.
-			float d = a - ((b * b) / (4 * c));
+			float d = c - ((b * b) / (4 * a));
 			return d == Mathf.Round (d) ? (int) d : 0;
 		}
 
