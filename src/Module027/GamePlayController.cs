@@ -57,7 +57,7 @@ namespace Module027
             // run start at most three levels in total.
             if (Levels.SetLevel())
             {
-                if (levelNumber <= 1)
+                if (levelNumber <= 2)
                 {
                     ListOfPoints = new GameObject[Levels.CountOfPointsInLevel];
                     ListOfLines = new GameObject[Levels.CountOfLinesInLevel];

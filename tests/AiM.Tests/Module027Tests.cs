@@ -33,12 +33,12 @@ public class Module027Tests : SceneTest
 	}
 
 	[Fact]
-	public void PlayScoresTheTapsOverTwoPicturesAndEndsOnTheResult() {
+	public void PlayScoresTheTapsOverThreePicturesAndEndsOnTheResult() {
 		GameController play = Open("PlayButton", "GamePlayGO");
 		TapCrossing(play, 5, 5);
 		Assert.Equal("0%", Text("ScoreText"));
 		Assert.NotNull(Field<GameObject>(play, "badMove"));
-		for (int picture = 1; picture <= 2; picture++) {
+		for (int picture = 1; picture <= 3; picture++) {
 			while (Text("CurrentCoordinateText") != "- ; -") {
 				Assert.False(Interactable);
 				TapPrompt(play);
