@@ -46,8 +46,9 @@ namespace Module027
                     point.transform.position = new Vector3(X, Y, 0);
                     break;
                 case State.Red:
-                    // The red point keeps the prefab's own position, unlike blue.
+                    // The red point is placed at the grid position, like blue.
                     point = Instantiate(RedPointGO);
+                    point.transform.position = new Vector3(X, Y, 0);
                     break;
                 default: break;
             }
