@@ -13,8 +13,8 @@ namespace Module028
         // Update is called once per frame
         void Update()
         {
-            // The level is looked up once and then cached.
-            if (game == null)
+            // The level is cached and looked up again when it is missing or inactive.
+            if (game == null || !game.activeInHierarchy)
             {
                 game = GameObject.Find("GamePlayLevel1");
                 if (game == null)
