@@ -14,9 +14,9 @@ namespace Module028
         // Update is called once per frame
         void Update()
         {
-            // The level is found only while nothing is cached, so it is set by whichever level is
-            // active first.
-            if (game == null)
+            // The level is found again whenever no active level is cached, so it follows whichever
+            // level is currently active.
+            if (game == null || !game.activeInHierarchy)
             {
                 game = GameObject.Find("GamePlayLevel1");
                 if (game == null)
