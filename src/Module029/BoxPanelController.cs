@@ -90,6 +90,11 @@ namespace Module029
                 // step.
                 if (isColorChanging == 1)
                     ObjectTransform.sizeDelta = new Vector2(MaxSize.x, MaxSize.y);
+                else if (isColorChanging == -1)
+                {
+                    currentSize = 0;
+                    ObjectTransform.sizeDelta = new Vector2(0, 0);
+                }
                 isColorChanging = 0;
             }
         }
