@@ -73,6 +73,7 @@ namespace Module029
 				{
 					PrepareResult ();
 					ShowResult();
+					return;
 				}
 				gameObject.GetComponent<GameController> ().PlayGame ();
 			}

@@ -22,7 +22,7 @@ public class Module029Tests : SceneTest
 
 	static string Text(string name) { return Host.Find(name).GetComponent<Text>().text; }
 
-	/// <summary>The boxes the game reads: the set TableController.Start lays over the first.</summary>
+	/// <summary>The boxes the game reads.</summary>
 	static GameObject[,] Boxes(string table) { return Field<GameObject>(Game.GetComponent<GameController>(), table).GetComponent<TableController>().GetBoxes(); }
 
 	static void Tick(GameObject box) {
@@ -59,6 +59,8 @@ public class Module029Tests : SceneTest
 		Assert.True(Host.Tap("Check"));
 		Assert.True(Host.Tap("Next"));
 		Assert.Equal("10 / 18", Text("ScoreText"));
+		Host.Frame();
+		Assert.Empty(Object.FindObjectsOfType<BoxCollider>());
 	}
 
 	[Fact]
