@@ -19,7 +19,8 @@ namespace Module029
 			// Use this for initialization
 			void Start ()
 			{
-				CreateBoexes ();
+				if (Boxes == null)
+					CreateBoexes ();
 			}
 
 			public void SetSizeAndPosition(Vector2 position, Vector2 size, string title)
