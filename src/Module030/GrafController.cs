@@ -28,12 +28,14 @@ namespace Module030
 
         private Dictionary<int, int> columnsValues = new Dictionary<int, int>();
 
+        private bool isMedianSorted = false;
+
         public void CreateGraph(int numberOfColumns)
         {
-            this.ResetOriginalColumnsValues();
             SetCanvas();
             CreateLines();
             CreateColumns(numberOfColumns);
+            this.ResetOriginalColumnsValues();
         }
 
         /// <summary>
@@ -42,8 +44,8 @@ namespace Module030
         /// </summary>
         private void ResetOriginalColumnsValues()
         {
-            // Runs before CreateColumns updates numberOfActiveColumns, so it always fills the
-            // default 9 keys; a 10th key is never added here.
+            // Runs after CreateColumns updates numberOfActiveColumns, so it fills one key per
+            // active column.
             for(int i = 0; i < numberOfActiveColumns; i++)
             {
                 this.originalColumnsValues.Add(i, 4);
@@ -145,7 +147,11 @@ namespace Module030
         /// </summary>
         public void MedianSort()
         {
-            this.SetOriginalColumnsValues();
+            if (!this.isMedianSorted)
+            {
+                this.SetOriginalColumnsValues();
+            }
+            this.isMedianSorted = true;
 
             int column = 0;
 
@@ -181,6 +187,7 @@ namespace Module030
         /// </summary>
         public void ResetMedianSort()
         {
+            this.isMedianSorted = false;
             int column = 0;
             foreach(KeyValuePair<int, int> pair in originalColumnsValues.OrderBy(key => key.Key))
             {
