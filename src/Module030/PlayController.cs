@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Module030
@@ -83,9 +84,9 @@ namespace Module030
 
             // The results after '/' are the average, then the median, then one or more modes.
             var results = levels[levelStatus, 0].Split('/')[1].Split(',');
-            average = float.Parse(results[0]);
+            average = float.Parse(results[0], CultureInfo.InvariantCulture);
             ChangeAverage();
-            median = float.Parse(results[1]);
+            median = float.Parse(results[1], CultureInfo.InvariantCulture);
             ChangeMedian();
             for (var i = 2; i < results.Length; i++)
             {
@@ -100,6 +101,13 @@ namespace Module030
         {
             // Values are taken in column order and each one is parsed as a row-line index.
             var values = levels[levelStatus, 0].Split('/')[0].Split(',');
+
+            // The tenth column is shown only when the level gives at least ten values. This runs
+            // before the loop so the loop fills it only when it is shown.
+            if (values.Length < 10)
+                Graph.GetComponent<GrafController>().GetColumns()[9].SetActive(false);
+            else
+                Graph.GetComponent<GrafController>().GetColumns()[9].SetActive(true);
 
             var i = 0;
             foreach (var column in Graph.GetComponent<GrafController>().GetColumns())
@@ -117,14 +125,6 @@ namespace Module030
                     graphRows[graphValue].GetComponent<RectTransform>().anchoredPosition.y - graphRows[0].GetComponent<RectTransform>().anchoredPosition.y);
                 i++;
             }
-
-            // The tenth column is shown only when the level gives at least ten values. Because
-            // this runs after the loop, a column hidden here is still filled if it was active
-            // before.
-            if (values.Length < 10)
-                Graph.GetComponent<GrafController>().GetColumns()[9].SetActive(false);
-            else
-                Graph.GetComponent<GrafController>().GetColumns()[9].SetActive(true);
 
         }
 
