@@ -22,9 +22,9 @@ public class SawController : MonoBehaviour
         Vector2 left,
                 right;
 
-        // The start point is the upper-left one when 'from' is above and left of 'to'; otherwise
-        // the ends are swapped.
-        if (from.y >= to.y && from.x <= to.x)
+        // The start point is 'from' when it is above 'to', or left of it on a horizontal line;
+        // otherwise the ends are swapped.
+        if (from.y > to.y || (from.y == to.y && from.x <= to.x))
         {
             left = from;
             right = to;
