@@ -319,6 +319,7 @@ namespace Module012
                     }
                     else if (transform.parent.parent.GetComponent<Module012_Level1_Controller>().comp_av && transform.parent.parent.GetComponent<Module012_Level1_Controller>().playing)
                     {
+                        transform.parent.parent.GetComponent<Module012_Level1_Controller>().comps_move = true;
                         StartCoroutine(waitForPlayer(value.text));
                     }
                 }

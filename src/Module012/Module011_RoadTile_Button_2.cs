@@ -300,6 +300,7 @@ namespace Module012
                     }
                     else if(transform.parent.transform.parent.GetComponent<Module012_Level2_Controller>().comp_av && transform.parent.transform.parent.GetComponent<Module012_Level2_Controller>().playing)
                     {
+                        transform.parent.transform.parent.GetComponent<Module012_Level2_Controller>().comps_move = true;
                         StartCoroutine(waitForPlayer(value.text));
                     }
                 }
