@@ -30,6 +30,7 @@ namespace Module013
         public GameObject tryAgainPanel;
 
         private GameObject wrong;
+        private Sprite finishSprite;
         public Sprite wrong_dot;
 
         public GameObject reasonText;
@@ -73,6 +74,7 @@ namespace Module013
             tryAgainPanel.SetActive(false);
 
             wrong = start;
+            finishSprite = finish.GetComponent<Image>().sprite;
             xvalue.GetComponent<TextMesh>().text = "-3";
             yvalue.GetComponent<TextMesh>().text = "3";
 
@@ -186,6 +188,7 @@ namespace Module013
             time_left = 135;
 
             tryAgainPanel.SetActive(false);
+            if (wrong == finish) finish.GetComponent<Image>().sprite = finishSprite;
 
             // The null check is needed because body has gaps where no point exists.
             for (int i = 0; i < body.Length; i++)
@@ -214,7 +217,14 @@ namespace Module013
         {
             // This clears the highlight left by the previous refusal before checking the new
             // target.
-            wrong.SetActive(false);
+            if (wrong == finish)
+            {
+                finish.GetComponent<Image>().sprite = finishSprite;
+            }
+            else
+            {
+                wrong.SetActive(false);
+            }
 
             // The start square (-3, 3) can never be a target.
             if (x1 == -3 && y1 == 3) return false;

@@ -148,6 +148,11 @@ namespace Module013
                 return false;
             }
 
+            if (x1 == -3)
+            {
+                return false;
+            }
+
             if (y1 == y2)
             {
                 // Column -3 seems to have no body cell. The range therefore starts at -2, so the

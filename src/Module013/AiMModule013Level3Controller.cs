@@ -161,8 +161,8 @@ namespace Module013
                 var a = Mathf.Min(x1, x2);
                 var b = Mathf.Max(x1, x2);
 
-                // The larger end of the range is excluded from the scan.
-                for (int i = a; i < b; i++)
+                // Scans up to and including the larger x, short of the goal column 10.
+                for (int i = a; i <= Mathf.Min(b, 9); i++)
                 {
                     if (!body[getIndex(i, y1)])
                     {
@@ -194,7 +194,7 @@ namespace Module013
                 var a = Mathf.Min(y1, y2);
                 var b = Mathf.Max(y1, y2);
 
-                for (int i = a; i < b; i++)
+                for (int i = a; i <= b; i++)
                 {
                     if (!body[getIndex(x1, i)])
                     {

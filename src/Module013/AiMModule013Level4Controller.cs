@@ -34,7 +34,9 @@ namespace Module013
         public GameObject tryAgainPanel;
 
         GameObject wrong;
+        Sprite finishSprite;
         private Vector3 startPos;
+        private bool startPosSaved = false;
         public Sprite wrong_dot;
 
         public GameObject reasonText;
@@ -57,12 +59,17 @@ namespace Module013
             tryAgainPanel.SetActive(false);
 
             wrong = start;
+            finishSprite = finish.GetComponent<UnityEngine.UI.Image>().sprite;
             xvalue.GetComponent<TextMesh>().text = "-2";
             yvalue.GetComponent<TextMesh>().text = "-1";
 
             // The parent position is remembered so ResetLevel can undo any moving or scaling of
             // the parent.
-            startPos = transform.parent.transform.position;
+            if (!startPosSaved)
+            {
+                startPos = transform.parent.transform.position;
+                startPosSaved = true;
+            }
         }
 
         void FixedUpdate()
@@ -133,10 +140,16 @@ namespace Module013
             transform.parent.transform.parent.GetComponent<AiMModule013PlayScreen>().m_current_level = UnityEngine.Random.Range(4, 7);
             end = false;
             transform.Find("BGImage/Treasure/ParticleEmitter").gameObject.SetActive(false);
+            if (!startPosSaved)
+            {
+                startPos = transform.parent.transform.position;
+                startPosSaved = true;
+            }
             transform.parent.transform.position = startPos;
             transform.parent.transform.localScale = new Vector3(1, 1, 1);
             time_left = 75;
             tryAgainPanel.SetActive(false);
+            if (wrong == finish) finish.GetComponent<UnityEngine.UI.Image>().sprite = finishSprite;
 
             for (int i = 0; i < body.Length; i++)
             {
@@ -155,7 +168,14 @@ namespace Module013
 
         public bool canWalk(int x1, int y1, int x2, int y2)
         {
-            wrong.SetActive(false);
+            if (wrong == finish)
+            {
+                finish.GetComponent<UnityEngine.UI.Image>().sprite = finishSprite;
+            }
+            else
+            {
+                wrong.SetActive(false);
+            }
             // Choosing the start cell itself as the target is always refused.
             if (x1 == -2 && y1 == -1)
             {

@@ -42,6 +42,7 @@ namespace Module013
 		public GameObject reasonText;
 		bool end;
 		Vector3 startPos;
+		bool startPosSaved;
 
 		void showRestart()
 		{
@@ -60,7 +61,11 @@ namespace Module013
 			finishSprite = finish.GetComponent<Image> ().sprite;
 			xvalue.GetComponent<TextMesh> ().text = "-2";
 			yvalue.GetComponent<TextMesh> ().text = "0";
-			startPos = transform.parent.transform.position;
+			if (!startPosSaved)
+			{
+				startPos = transform.parent.transform.position;
+				startPosSaved = true;
+			}
 		}
 
 	    void FixedUpdate()
@@ -137,6 +142,11 @@ namespace Module013
             transform.parent.parent.GetComponent<AiMModule013PlayScreen>().m_current_level = UnityEngine.Random.Range(4, 7);
 			end = false;
 			transform.Find("BGImage/Treasure/ParticleEmitter").gameObject.SetActive(false);
+			if (!startPosSaved)
+			{
+				startPos = transform.parent.transform.position;
+				startPosSaved = true;
+			}
 			transform.parent.transform.position = startPos;
 			transform.parent.transform.localScale = new Vector3(1,1,1);
 			time_left = 75;
@@ -274,9 +284,9 @@ namespace Module013
             {
                 int min = Mathf.Min(y1, y2);
                 int max = Mathf.Max(y1, y2);
-                // Same continuity rule along the column, from the lower y up to, but not
-                // including, the higher one.
-                for (int i = min; i < max; i++)
+                // Same continuity rule along the column, from the lower y up to and including the
+                // higher one.
+                for (int i = min; i <= max; i++)
                 {
                     if (!body[getIndex(x1, i)])
                     {

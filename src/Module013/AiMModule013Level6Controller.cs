@@ -32,10 +32,12 @@ namespace Module013
 		public GameObject panned;
 		public GameObject knight, finish, start, tryAgainPanel;
 		GameObject wrong;
+		Sprite finishSprite;
 		public Sprite wrong_dot;
 		public GameObject reasonText;
 		bool end;
 		Vector3 startPos;
+		bool startPosSaved;
 
 		void showRestart()
 		{
@@ -51,9 +53,14 @@ namespace Module013
 			transform.Find("BGImage/Treasure/ParticleEmitter").gameObject.SetActive(false);
 			tryAgainPanel.SetActive (false);
 			wrong = start;
+			finishSprite = finish.GetComponent<Image>().sprite;
 			xvalue.GetComponent<TextMesh> ().text = "-2";
 			yvalue.GetComponent<TextMesh> ().text = "0";
-			startPos = transform.parent.transform.position;
+			if (!startPosSaved)
+			{
+				startPos = transform.parent.transform.position;
+				startPosSaved = true;
+			}
 		}
 
 	    void FixedUpdate()
@@ -129,10 +136,16 @@ namespace Module013
             transform.parent.parent.GetComponent<AiMModule013PlayScreen>().m_current_level = UnityEngine.Random.Range(4, 7);
 			transform.Find("BGImage/Treasure/ParticleEmitter").gameObject.SetActive(false);
 			end = false;
+			if (!startPosSaved)
+			{
+				startPos = transform.parent.transform.position;
+				startPosSaved = true;
+			}
 			transform.parent.transform.position = startPos;
 			transform.parent.transform.localScale = new Vector3(1,1,1);
 			time_left = 75;
 			tryAgainPanel.SetActive (false);
+			if (wrong == finish) finish.GetComponent<Image>().sprite = finishSprite;
             // Hides every grid point. Null entries are cells that are not on a line and are
             // skipped.
             for (int i = 0; i < body.Length; i++)
@@ -162,7 +175,14 @@ namespace Module013
             {
                 return false;
             }
-            wrong.SetActive(false);
+            if (wrong == finish)
+            {
+                finish.GetComponent<Image>().sprite = finishSprite;
+            }
+            else
+            {
+                wrong.SetActive(false);
+            }
             foreach (Bod a in outerSteny)
             {
                 if (a.xSuradnica == x1 && a.ySuradnica == y1)

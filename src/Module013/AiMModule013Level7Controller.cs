@@ -32,10 +32,12 @@ namespace Module013
 		public GameObject panned;
 		public GameObject knight, finish, start, tryAgainPanel;
 		GameObject wrong;
+		Sprite finishSprite;
 		public Sprite wrong_dot;
 		public GameObject reasonText;
 		bool end;
 		Vector3 startPos;
+		bool startPosSaved;
 
 		void showRestart()
 		{
@@ -51,9 +53,14 @@ namespace Module013
 			transform.Find("BGImage/Treasure/ParticleEmitter").gameObject.SetActive(false);
 			tryAgainPanel.SetActive (false);
 			wrong = start;
+			finishSprite = finish.GetComponent<Image>().sprite;
 			xvalue.GetComponent<TextMesh> ().text = "-3";
 			yvalue.GetComponent<TextMesh> ().text = "2";
-			startPos = transform.parent.transform.position;
+			if (!startPosSaved)
+			{
+				startPos = transform.parent.transform.position;
+				startPosSaved = true;
+			}
 		}
 
 	    void FixedUpdate()
@@ -125,10 +132,16 @@ namespace Module013
         {
 			end = false;
 			transform.Find("BGImage/Treasure/ParticleEmitter").gameObject.SetActive(false);
+			if (!startPosSaved)
+			{
+				startPos = transform.parent.transform.position;
+				startPosSaved = true;
+			}
 			transform.parent.transform.position = startPos;
 			transform.parent.transform.localScale = new Vector3(1,1,1);
 			time_left = 135;
 			tryAgainPanel.SetActive (false);
+			if (wrong == finish) finish.GetComponent<Image>().sprite = finishSprite;
             // Hides every grid point. Null entries are cells that are not on a line and are
             // skipped.
             for (int i = 0; i < body.Length; i++)
@@ -152,7 +165,14 @@ namespace Module013
 		/// </summary>
 		public bool canWalk(int x1,int y1,int x2,int y2)
         {
-            wrong.SetActive(false);
+            if (wrong == finish)
+            {
+                finish.GetComponent<Image>().sprite = finishSprite;
+            }
+            else
+            {
+                wrong.SetActive(false);
+            }
             // Targeting the start cell is always refused, without a mark or vibration.
             if (x1 == -3 && y1 == 2)
             {

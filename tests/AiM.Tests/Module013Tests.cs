@@ -73,6 +73,7 @@ public class Module013Tests : SceneTest
 		Assert.False(Walk(4, 1));
 		Assert.Equal(At(-2, 2), Knight);
 		Assert.True(Walk(-2, 1));
+		Assert.True(Level.transform.Find("Finish").gameObject.activeSelf);
 		Assert.True(Walk(3, 1));
 		Walk(4, 1);
 		Assert.Equal("You won!", Reason);
