@@ -612,17 +612,17 @@ public class AiMModule007PlayScreen : MonoBehaviour
 	{
 		ClearAccuracyLines();
 
+		// set high-score of a passed level (Again is offered after a failed one too)
+		if (m_current_score >= 55.0f && AiMCore.GetSingleton().GetUserData().GetScore(AiMModule007Controller.GetSingleton().GetModuleId(), m_current_level) < m_current_score)
+		{
+			AiMCore.GetSingleton().GetUserData().SetScore(AiMModule007Controller.GetSingleton().GetModuleId(), m_current_level, (int)m_current_score);
+		}
+
 		m_current_level_serie = levels_series[m_current_level - 1];
 		games = 3;
 		scores.Clear();
 		current_game_score = 0;
 		m_current_score = 0;
-
-		// set high-score
-		if (AiMCore.GetSingleton().GetUserData().GetScore(AiMModule007Controller.GetSingleton().GetModuleId(), m_current_level) < m_current_score)
-		{
-			AiMCore.GetSingleton().GetUserData().SetScore(AiMModule007Controller.GetSingleton().GetModuleId(), m_current_level, (int)m_current_score);
-		}
 
 		// start level again
 		handle_finish_canvas.SetActive(false);

@@ -83,6 +83,7 @@ public class Module007Tests : SceneTest
 		Assert.Contains("You failed to finish\nLevel 2", Message);
 		Assert.False(Host.Find("Continue").GetComponent<Button>().interactable);
 		Assert.True(Host.Tap("Again"));
+		Assert.Equal(0, UserData.GetScore(7, 2));
 		Assert.Equal("Task 1 / 3        Score: 0 %", Text("ScoreText"));
 		PlaceAndCheck();
 		Assert.True(Host.Tap("Next"));
@@ -91,6 +92,20 @@ public class Module007Tests : SceneTest
 		Assert.True(Host.Tap("Next"));
 		PlaceAndCheck();
 		Assert.Contains("You have finished all excersises of task 1", Message);
+	}
+
+	[Fact]
+	public void AgainAfterAPassedLevelKeepsItsScore() {
+		StartLevel(1);
+		SetField(Play, "m_current_level_serie", 1);
+		Play.SetCurrentLevel(1);
+		for (int round = 1; round <= 3; round++) {
+			PlaceAndCheck();
+			if (round < 3) Assert.True(Host.Tap("Next"));
+		}
+		Assert.Contains("You finished Level 1", Message);
+		Assert.True(Host.Tap("Again"));
+		Assert.InRange(UserData.GetScore(7, 1), 99, 100);
 	}
 
 	[Fact]
