@@ -141,7 +141,7 @@ public class M050PlayScreen : MonoBehaviour
             m_angle_image_object.transform.localScale = new Vector3(2f, 2f, 2f);
             m_angle_image_object.transform.localRotation = Quaternion.Euler(0, 0, 90);
             m_angle_image_object.GetComponent<Image>().fillAmount = m_player_heading / 360.0f;
-            m_arrow1_object.transform.localRotation = Quaternion.Euler(0, 0, -90 - m_player_heading);
+            m_arrow1_object.transform.localRotation = Quaternion.Euler(0, 0, -90 + m_player_heading);
             m_arrow2_object.transform.localRotation = Quaternion.Euler(0, 0, -90);
 
             // Levels cycle in fours: levels 1-2 use 0-360, levels 3-4 use (-180)-180, then repeat.
@@ -320,7 +320,7 @@ public class M050PlayScreen : MonoBehaviour
             if (m_game_over_counter >= 2)
             {
                 // "Game Over" text
-                GUIStyle    old_text_style = AiMCore.GetSingleton().m_basic_text_style;
+                GUIStyle    old_text_style = new GUIStyle(AiMCore.GetSingleton().m_basic_text_style);
 
                 Rect    text_rect = new Rect(0, 0.5f * Screen.height - AiMHelpers.ConvertDpToPx(130f), Screen.width, AiMHelpers.ConvertDpToPx(100f));
                 AiMCore.GetSingleton().m_basic_text_style.normal.textColor = Color.blue;

@@ -52,6 +52,7 @@ public class Module050Tests : SceneTest
 		Host.Click(slider.center.x, slider.y + 0.75f * slider.height);
 		Assert.Equal(90, Field<float>(Play, "m_player_heading"), 0);
 		Assert.Equal("90°", Host.Find("AngleText").GetComponent<Text>().text);
+		Assert.Equal(90, (Play.m_arrow1_object.transform.eulerAngles.z - Play.m_arrow2_object.transform.eulerAngles.z + 360) % 360, 1);
 		Button("[m_image_swim]");
 		Host.Frames(5);
 		Assert.False(Host.Controls.First(c => c.kind == "VerticalSlider").enabled);
@@ -110,8 +111,10 @@ public class Module050Tests : SceneTest
 		SetField(Play, "m_current_oxygen", 0.001f);
 		Host.Frames(60);
 		Assert.False(Host.Controls.Any(c => c.text == "Game Over"));
+		int size = AiMCore.GetSingleton().m_basic_text_style.fontSize;
 		Host.Frames(60);
 		Assert.True(Host.Controls.Any(c => c.text == "Game Over"));
+		Assert.Equal(size, AiMCore.GetSingleton().m_basic_text_style.fontSize);
 		Button("Again");
 		Assert.True(TestAngle < -1000);
 		Assert.Equal(1, Field<int>(Play, "m_current_level"));
