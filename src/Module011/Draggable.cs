@@ -18,7 +18,7 @@ namespace Module011 {
 		public void OnBeginDrag(PointerEventData eventData) {
 			// Remembered so OnEndDrag can put the piece back, whatever it was dropped on.
 			startPos = transform.position;
-			GetComponent<CanvasGroup>().blocksRaycasts = true;
+			GetComponent<CanvasGroup>().blocksRaycasts = false;
 		}
 
 		public void OnDrag(PointerEventData eventData) {
@@ -30,7 +30,7 @@ namespace Module011 {
 		}
      
 		public void OnEndDrag(PointerEventData eventData) {
-			GetComponent<CanvasGroup>().blocksRaycasts = false;
+			GetComponent<CanvasGroup>().blocksRaycasts = true;
 			// The piece never stays where it was dropped; any drop handling must read the position
 			// before this reset.
 			transform.position = startPos;
@@ -53,7 +53,7 @@ namespace Module011 {
 
 		public void OnBeginDrag(PointerEventData eventData) {
 			startPos = transform.position;
-			GetComponent<CanvasGroup>().blocksRaycasts = true;
+			GetComponent<CanvasGroup>().blocksRaycasts = false;
 		}
 
 		public void OnDrag(PointerEventData eventData) {
@@ -63,7 +63,7 @@ namespace Module011 {
 		}
      
 		public void OnEndDrag(PointerEventData eventData) {
-			GetComponent<CanvasGroup>().blocksRaycasts = false;
+			GetComponent<CanvasGroup>().blocksRaycasts = true;
 			transform.position = startPos;
 		}
 
@@ -84,7 +84,7 @@ namespace Module011 {
 
 		public void OnBeginDrag(PointerEventData eventData) {
 			startPos = transform.position;
-			GetComponent<CanvasGroup>().blocksRaycasts = true;
+			GetComponent<CanvasGroup>().blocksRaycasts = false;
 		}
 
 		public void OnDrag(PointerEventData eventData) {
@@ -93,7 +93,7 @@ namespace Module011 {
 		}
      
 		public void OnEndDrag(PointerEventData eventData) {
-			GetComponent<CanvasGroup>().blocksRaycasts = false;
+			GetComponent<CanvasGroup>().blocksRaycasts = true;
 			transform.position = startPos;
 		}
 

@@ -487,6 +487,7 @@ namespace UnityEngine
 
 		/// <summary>A press-move-lift from p to to (origin bottom left) that eases out, as a finger slows before it lifts: the last of its eight steps is 1/64 of the way.</summary>
 		static void Move(GameObject go, Vector2 p, Vector2 to) {
+			if (go != null && !EventSystems.EventSystem.Reachable(go)) go = null;	// raycasts pass through it
 			if (go != null) EventSystems.EventSystem.Drag(go, "down", p);
 			Press(p.x, Screen.height - p.y);
 			for (int i = 1; i <= 8; i++) {

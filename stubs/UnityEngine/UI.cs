@@ -81,7 +81,7 @@ namespace UnityEngine.EventSystems
 	/// <summary>Delivers the host's taps to uGUI objects and their handlers.</summary>
 	public class EventSystem : UIBehaviour
 	{
-		static bool Reachable(GameObject go) {
+		internal static bool Reachable(GameObject go) {
 			foreach (CanvasGroup g in go.GetComponentsInParentAll())
 				if (!g.blocksRaycasts) return false;
 			return true;

@@ -13,9 +13,9 @@ public class Module011Tests : SceneTest
 
 	static bool Right(MonoBehaviour slice) { return Field<bool>(slice, "spravne"); }
 
-	/// <summary>Drags the slice onto the PizzaMan.</summary>
-	static void Feed(MonoBehaviour slice) {
-		Vector2 p = Host.ScreenPoint(slice.transform.parent.parent.parent.Find("PizzaMan").gameObject);
+	/// <summary>Drags the slice onto the PizzaMan, or back onto its own place.</summary>
+	static void Feed(MonoBehaviour slice, bool pizzaman = true) {
+		Vector2 p = Host.ScreenPoint(pizzaman ? slice.transform.parent.parent.parent.Find("PizzaMan").gameObject : slice.gameObject);
 		string name = slice.name;
 		slice.name = "Fed";
 		Assert.True(Host.Drag("Fed", p.x, Screen.height - p.y));
@@ -47,6 +47,7 @@ public class Module011Tests : SceneTest
 			Assert.True(wrong.gameObject.activeSelf);
 			Assert.Equal(49, Play.getScore());
 		}
+		Feed(Slices(1).First(Right), false);
 		foreach (MonoBehaviour slice in Slices(1).Where(Right).ToArray()) Feed(slice);
 		Assert.Equal(wrong == null ? 50 : 49, UserData.GetScore(11, 1));
 		Assert.True(Active("StartScreen"));
